@@ -1,0 +1,6 @@
+using Xamarin.Forms;
+
+namespace LanneVan.Pages.Management.Tender {
+	public partial class AddTenderOrder : ContentPage {
+	}
+}

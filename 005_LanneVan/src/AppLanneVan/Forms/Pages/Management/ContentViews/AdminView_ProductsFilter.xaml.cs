@@ -1,0 +1,70 @@
+using Tellenex.Xam.Dialogs.Interfaces;
+using Syncfusion.ListView.XForms;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml
+;using Syncfusion.XForms.Buttons;
+
+
+namespace LanneVan.Pages.Management.ContentViews
+{
+    public partial class AdminView_ProductsFilter : ContentView, IContentView
+    {
+        private DataTemplate CreateCheckedItemTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var grid = new Grid();
+                grid.ColumnDefinitions.Add(new ColumnDefinition());
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(40) });
+
+                var nameLabel = new Label
+                {
+                    Margin = new Thickness(10, 0, 0, 0),
+                    FontSize = 18,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                Grid.SetColumn(nameLabel, 0);
+                nameLabel.SetBinding(Label.TextProperty, "Name");
+                grid.Children.Add(nameLabel);
+
+                var checkImage = new Forms9Patch.Image
+                {
+                    Margin = new Thickness(0, 0, 10, 0),
+                    Fill = Forms9Patch.Fill.Fill,
+                    HeightRequest = 40
+                };
+                Grid.SetColumn(checkImage, 1);
+                checkImage.Source = (ImageSource)((IMarkupExtension)new ImageMultiResourceExtension
+                {
+                    Source = "LanneVan.Resources.Images.check"
+                }).ProvideValue(null);
+                checkImage.WidthRequest = 40;
+                grid.Children.Add(checkImage);
+
+                return grid;
+            });
+        }
+
+        private DataTemplate CreateItemTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var grid = new Grid();
+                grid.ColumnDefinitions.Add(new ColumnDefinition());
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20) });
+
+                var nameLabel = new Label
+                {
+                    Margin = new Thickness(10, 0, 0, 0),
+                    FontSize = 18,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                Grid.SetColumn(nameLabel, 0);
+                nameLabel.SetBinding(Label.TextProperty, "Name");
+                grid.Children.Add(nameLabel);
+
+                return grid;
+            });
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using LanneVan.CustomControls;
+using Syncfusion.XForms.ComboBox;
+using Xamarin.Forms;
+
+namespace LanneVan.Behaviors
+{
+    public class ExtendedSfComboBoxValidationBehavior : Behavior<ExtendedSfComboBox>
+    {
+        private ExtendedSfComboBox control;
+
+        private static readonly BindablePropertyKey IsValidPropertyKey = BindableProperty.CreateReadOnly(nameof(IsValid), typeof(bool), typeof(ExtendedSfComboBoxValidationBehavior), false);
+
+        public static readonly BindableProperty IsValidProperty = IsValidPropertyKey.BindableProperty;
+
+        public bool IsValid
+        {
+            get { return (bool)GetValue(IsValidProperty); }
+            private set { SetValue(IsValidPropertyKey, value); }
+        }
+
+        protected override void OnAttachedTo(ExtendedSfComboBox bindable)
+        {
+            control = bindable;
+
+            bindable.SelectionChanged += HandleSelectionChanged;
+            
+            base.OnAttachedTo(bindable);
+          
+        }
+
+        protected override void OnDetachingFrom(ExtendedSfComboBox bindable)
+        {
+            bindable.SelectionChanged -= HandleSelectionChanged;
+            base.OnDetachingFrom(bindable);
+        }
+
+        private void HandleSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            IsValid = false;
+            
+            if (control.SelectedIndex >= -1)
+            {
+                IsValid = true;
+                control.IsValid = true;
+            }
+                
+       }
+    }
+
+  
+}

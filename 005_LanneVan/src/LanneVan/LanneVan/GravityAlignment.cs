@@ -1,0 +1,11 @@
+namespace LanneVan
+{
+    public enum GravityAlignment
+    {
+        Left,
+        Right,
+        Center,
+        CenterHorizontal,
+        CenterVertical
+    }
+}

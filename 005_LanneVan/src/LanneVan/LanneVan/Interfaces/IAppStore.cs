@@ -1,0 +1,7 @@
+namespace LanneVan.Interfaces
+{
+    public interface IAppStore
+    {
+        void OpenStore();
+    }
+}

@@ -1,0 +1,8 @@
+namespace LanneVan.Interfaces
+{
+    public interface IAppVersion
+    {
+        string GetVersion();
+        int GetBuild();
+    }
+}

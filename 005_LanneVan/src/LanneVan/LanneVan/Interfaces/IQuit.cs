@@ -1,0 +1,7 @@
+namespace LanneVan.Interfaces
+{
+   public interface IQuit
+    {
+        void CloseApplication();
+    }
+}

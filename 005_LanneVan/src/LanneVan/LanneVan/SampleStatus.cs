@@ -1,0 +1,12 @@
+namespace LanneVan
+{
+    public enum SampleStatus
+    {
+        All,
+        Requested,
+        Shipped,
+        Received,
+        EnteringStock,
+        AddedToStock
+    }
+}

@@ -1,0 +1,8 @@
+namespace LanneVan
+{
+    public enum TenderStatus
+    {
+        All,
+        Initial
+    }
+}

@@ -1,0 +1,12 @@
+namespace LanneVan
+{
+    public enum TenderOrderStatus
+    {
+        All,
+        OrderCreated,
+        ItemsShipped,
+        ItemsReceived,
+        EnteringStock,
+        AddedToStock
+    }
+}

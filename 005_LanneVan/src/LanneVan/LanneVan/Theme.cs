@@ -1,0 +1,9 @@
+namespace LanneVan
+{
+    public enum Theme
+    {
+        Light,
+        Dark,
+		Login
+	}
+}

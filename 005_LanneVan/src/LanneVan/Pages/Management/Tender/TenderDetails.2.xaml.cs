@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace LanneVan.Pages.Management.Tender
+{
+    public partial class TenderDetails : ContentPage
+    {
+    }
+}

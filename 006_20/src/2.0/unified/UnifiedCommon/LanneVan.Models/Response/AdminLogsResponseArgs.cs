@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace LanneVan.Models.Response
+{
+    public class AdminLogsResponseArgs : BaseApiResponse
+    {
+        public List<AdminLogsModel> Stream { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Response
+{
+    public class BrandResponse : BaseApiResponse
+    {
+        public BrandModel Brand { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Response
+{
+    public class CategoryTypeResponse : BaseApiResponse
+    {
+        public CategoriesModel Category { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Response
+{
+    public class CheckBarcodeResponse : BaseApiResponse
+    {
+        public BarcodesModel Barcode { get; set; }
+    }
+}

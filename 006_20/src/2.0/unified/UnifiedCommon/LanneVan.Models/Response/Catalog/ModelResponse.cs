@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Response
+{
+    public class ModelResponse : BaseApiResponse
+    {
+        public ModelModel Model { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Response
+{
+    public class PartTypeResponse : BaseApiResponse
+    {
+        public PartTypeModel PartType { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Response
+{
+    public class ProductColorResponse : BaseApiResponse
+    {
+        public ColorModel Color { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace LanneVan.Models.Response
+{
+    public class ProductTagsResponse : BaseApiResponse
+    {
+        public List<ProductTagsModel> ProducTags { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using Tellenex.Xam.Core.Utilities;
+
+namespace LanneVan.Models.Response
+{
+    /// <summary>
+    /// Login Response Arguments
+    /// </summary>
+    public class LoginResponse : BaseApiResponse
+    {
+        public UserModel UserData { get; set; }
+    }
+}

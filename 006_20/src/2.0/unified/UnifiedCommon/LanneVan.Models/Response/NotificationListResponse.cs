@@ -1,0 +1,10 @@
+using Tellenex.Xam.Core.Utilities;
+using System.Collections.Generic;
+
+namespace LanneVan.Models.Response
+{
+    public class GetNotificationsResponse : BaseApiResponse
+    {
+        public List<NotificationsModel> Notifications { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Response
+{
+    public class SearchQRCodeResponse : BaseApiResponse
+    {
+        public SearchQRCodeModel InvestingItem { get; set; }
+    }
+}

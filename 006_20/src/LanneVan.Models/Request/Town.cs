@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Request
+{
+    public class TownRequest
+    {
+        public int CityID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Response
+{
+    public class SearchHistoryResponse : BaseApiResponse
+    {
+        public SearchResponseModel SearchHistory { set; get; }
+    }
+}
