@@ -13,7 +13,6 @@ namespace LanneVan.Data
 {
     public partial class RestService
     {
-        HttpClient client;
 
         #region "Personel Rest calls"
         public async Task<RestResponseModel> GetEmployeeDetails(GetEmployeeDetailsRequestArgs ItemData)

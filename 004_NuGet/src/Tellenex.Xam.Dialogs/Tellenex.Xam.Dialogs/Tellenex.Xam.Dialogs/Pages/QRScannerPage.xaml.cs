@@ -73,6 +73,7 @@ namespace Tellenex.Xam.Dialogs.Pages
             ScanResult = "";
             zxing.IsScanning = false;
             IsCancelled = true;
+            IsFinished = true;
             await Navigation.PopAsync();
         }
     }

@@ -1,4 +1,3 @@
-using Tellenex.Xam.Core.Utilities;
 using System.Collections.Generic;
 
 namespace LanneVan.Models.Response

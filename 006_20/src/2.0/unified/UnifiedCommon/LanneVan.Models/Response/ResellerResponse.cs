@@ -1,4 +1,3 @@
-using Tellenex.Xam.Core.Utilities;
 
 namespace LanneVan.Models.Response
 {

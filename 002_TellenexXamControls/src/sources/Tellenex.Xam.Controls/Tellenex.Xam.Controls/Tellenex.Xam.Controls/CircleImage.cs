@@ -1,0 +1,6 @@
+namespace Tellenex.Xam.Controls
+{
+    public class CircleImage : Image
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Tellenex.Xam.Controls.Enums
+{
+    public enum ImageAlignment
+    {
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,7 @@
+namespace Tellenex.Xam.Controls.Interfaces
+{
+    public interface IConfigService
+    {
+        void Init();
+    }
+}

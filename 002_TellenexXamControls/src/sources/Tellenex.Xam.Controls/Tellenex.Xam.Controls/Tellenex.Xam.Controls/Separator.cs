@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace Tellenex.Xam.Controls
+{
+    public class Separator : View
+    {
+    }
+}

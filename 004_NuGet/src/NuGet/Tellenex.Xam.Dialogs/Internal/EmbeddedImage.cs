@@ -1,0 +1,6 @@
+namespace Tellenex.Xam.Dialogs.Internals
+{
+    public class EmbeddedImage
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Tellenex.Xam.Dialogs
+{
+    public delegate void OnDialogCloseDelegate(bool IsSuccess);
+}

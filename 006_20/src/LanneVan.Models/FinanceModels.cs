@@ -1,0 +1,34 @@
+using System;
+using Tellenex.Xam.Core.Attributes;
+
+namespace LanneVan.Models
+{
+    public class CurrencyModel
+    {
+        [Sortable("Create Date", true)]
+        public int ID { get; set; }
+        [Sortable("Name", false)]
+        public string Name { get; set; }
+        public string Code { get; set; }
+        public string CultureInfo { get; set; }
+        public decimal? Rate { get; set; }
+    }
+
+    public class TransactionsModel
+    {
+        public int ID { get; set; }
+        public int TransactionTypeID { get; set; }
+        public string TransactionType { get; set; }
+        public DateTime TransactionTime { get; set; }
+        public decimal Debit { get; set; }
+        public decimal Credit { get; set; }
+        public string Status { get; set; }
+        public string Attachment { get; set; }
+    }
+
+    public class TransactionTypesModel
+    {
+        public int ID { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneVan.Models.Request
+{
+    public class GetImageRequestArgs
+    {
+        public int AccountID { get; set; }
+    }
+}
