@@ -60,7 +60,7 @@ namespace Tellenex.Xam.Controls.Droid
             Context = Activity;
 
             if ((int)Build.VERSION.SdkInt >= 21)
-                WebView.EnableSlowWholeDocumentDraw();
+                Android.Webkit.WebView.EnableSlowWholeDocumentDraw();
 
             ImageCarouselRenderer.Init();
             CircleImageRenderer.Init();

@@ -11,7 +11,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AImage = Android.Graphics.Drawables.Drawable;
 using APaint = Android.Graphics.Paint;
-using APath = Android.Graphics.Path;
 using AView = Android.Views.View;
 
 [assembly: ExportRenderer(typeof(Tellenex.Xam.Controls.Button), typeof(Tellenex.Xam.Controls.Droid.Renderers.ButtonRenderer))]

@@ -6,8 +6,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Graphics.Drawables.Shapes;
-using Android.Provider;
-using Android.Text;
 using Android.Util;
 using Android.Views;
 using Android.Widget;

@@ -1,0 +1,9 @@
+namespace Tellenex.Xam.Controls.Droid.Renderers
+{
+    public static class RadioButtonRenderer
+    {
+        public static void Init()
+        {
+        }
+    }
+}
