@@ -1,17 +1,12 @@
 using System;
 using System.Runtime.CompilerServices;
 using Tellenex.Xam.Core;
-using Tellenex.Xam.Core.Interfaces;
 using Tellenex.Xam.Dialogs;
-using Tellenex.Xam.Plugins;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
-using LanneVan.Resources;
-using LanneVan.ViewModels;
 using Newtonsoft.Json;
 using Syncfusion.Licensing;
-using Syncfusion.SfListView.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Extended;

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Management.Samples
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SampleDetails : ContentPage
     {
         private InvestingSamplesModel ItemData { get; set; }

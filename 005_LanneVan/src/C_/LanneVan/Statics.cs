@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using System.Net.Http;
-using Tellenex.Xam.Core.Service;
 using System.Globalization;
 using Syncfusion.XForms.AvatarView;
 

@@ -1,7 +1,6 @@
 using Tellenex.Xam.Core;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
-using LanneVan.Models.Enums;
 using LanneVan.Models.Request;
 using Newtonsoft.Json.Linq;
 using System;

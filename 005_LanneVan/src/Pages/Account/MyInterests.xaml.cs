@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using LanneVan.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Tellenex.Xam.Core.Global;
 using Tellenex.Xam.Dialogs;
 
 namespace LanneVan.Pages.Account

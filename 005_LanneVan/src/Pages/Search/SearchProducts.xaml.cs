@@ -1,9 +1,6 @@
-using Tellenex.Xam.Dialogs.Helpers;
-using LanneVan.Extensions;
 using LanneVan.Models;
 using LanneVan.ViewModels;
 using LanneVan.ViewModels.Base;
-using LanneVan.ViewModels.Search;
 using Syncfusion.XForms.Buttons;
 using System;
 using System.Collections.Generic;
@@ -14,14 +11,8 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Search
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SearchProducts : ContentPage
     {
-        public SearchProducts()
-        {
-            InitializeComponent();
-        }
-
         #region Layout
 
         private void InitializeComponent()
@@ -314,19 +305,11 @@ namespace LanneVan.Pages.Search
 
         #region Items
 
-        private void lstItems_SelectionChanged(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs args)
-        {
-        }
-
         #endregion Items
 
         #region Chips
 
         #region Chips: Search History
-
-        private void chipHistory_ChipClicked(object sender, EventArgs args)
-        {
-        }
 
         #endregion Chips: Search History
 

@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 
 namespace LanneVan.Pages {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Pages\\MMHomeV2.xaml")]
     public partial class MMHomeV2 : global::Xamarin.Forms.ContentPage {
         

@@ -1,11 +1,6 @@
-using Tellenex.Xam.Core.Services.Database;
-using Tellenex.Xam.Core.Services.Messaging;
 using Tellenex.Xam.Dialogs.Interfaces;
 using LanneVan.Models;
 using LanneVan.Models.Moco;
-using LanneVan.Pages.Tools;
-using LanneVan.Services;
-using LanneVan.Services.ServiceCalls;
 using Rg.Plugins.Popup.Extensions;
 using Syncfusion.ListView.XForms;
 using System;
@@ -18,7 +13,6 @@ using static LanneVan.Services.Option;
 
 namespace LanneVan.Pages.Account
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyOrders : ContentPage
     {
         private Grid pnlSearchFrame;
@@ -26,11 +20,6 @@ namespace LanneVan.Pages.Account
         private Tellenex.Xam.Controls.ToolButton btnSort;
         private Tellenex.Xam.Controls.Label lblEmpty;
         private SfListView lstOrders;
-
-        public MyOrders()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {

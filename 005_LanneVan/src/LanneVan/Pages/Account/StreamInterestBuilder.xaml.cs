@@ -4,7 +4,6 @@ using Tellenex.Xam.Controls;
 using Tellenex.Xam.Core;
 using LanneVan.Models;
 using LanneVan.Pages.Account.ViewModel;
-using LanneVan.MVVMHelpers;
 using Rg.Plugins.Popup.Services;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
@@ -14,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Account
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class StreamInterestBuilder : ContentPage
 	{
         #region Fields

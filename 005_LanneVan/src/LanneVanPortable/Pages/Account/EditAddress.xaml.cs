@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using SelectionChangedEventArgs = Syncfusion.XForms.ComboBox.SelectionChangedEventArgs;
 
 namespace LanneVan.Pages.Account
 {

@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Tellenex.Xam.Controls;
-using LanneVan.Helpers;
 using Newtonsoft.Json;
 
 namespace LanneVan.Pages.ContentViews

@@ -4,7 +4,6 @@ using LanneVan.Models.Request;
 using LanneVan.Pages.Account;
 using LanneVan.Pages.ContentViews;
 using LanneVan.Views;
-using LanneVan.Views.Cart;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

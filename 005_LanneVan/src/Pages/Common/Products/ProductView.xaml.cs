@@ -9,7 +9,6 @@ using LanneVan.Models.Response;
 using LanneVan.Pages.Common.Cart;
 using LanneVan.Pages.Common.Order;
 using LanneVan.Pages.ContentViews;
-using LanneVan.Utils;
 using System;
 using System.Threading.Tasks;
 using Syncfusion.XForms.Buttons;
@@ -19,7 +18,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Common.Products
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductView : ContentPage
     {
         ProductModel ProductData { get; set; }

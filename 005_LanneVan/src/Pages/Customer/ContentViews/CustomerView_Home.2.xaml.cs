@@ -21,11 +21,6 @@ namespace LanneVan.Pages.Customer.ContentViews
         private SfListView lstBrands;
         private SfListView lstPartTypes;
 
-        public CustomerView_Home()
-        {
-            InitializeComponent();
-        }
-
         private void InitializeComponent()
         {
             var sections = new StackLayout { Padding = new Thickness(5) };

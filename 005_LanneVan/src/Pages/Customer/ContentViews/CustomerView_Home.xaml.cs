@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Customer.ContentViews
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CustomerView_Home : ContentView
     {
         private CustomerHomeFeaturedProductsView featuredView;

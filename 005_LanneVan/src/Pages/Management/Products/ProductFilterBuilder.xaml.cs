@@ -1,14 +1,11 @@
 using System;
 using System.Threading.Tasks;
 using Tellenex.Xam.Dialogs;
-using Tellenex.Xam.Dialogs.Models;
-using LanneVan.Helpers;
 using API = LanneVan.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Management.Products {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductFilterBuilder : ContentPage {
         private async Task HandlingListViewHeight(Syncfusion.ListView.XForms.SfListView ListName, int itemCount)
         {

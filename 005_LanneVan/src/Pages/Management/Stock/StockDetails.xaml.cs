@@ -1,7 +1,6 @@
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Views.Admin;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -9,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Management.Stock
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StockDetails : ContentPage
     {
         StockModel ItemData { get; set; }

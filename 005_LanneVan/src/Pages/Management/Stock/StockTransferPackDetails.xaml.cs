@@ -3,8 +3,6 @@ using Tellenex.Xam.Dialogs.Pages;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Pages.Management.ContentViews;
-using LanneVan.Pages.Views;
-using LanneVan.Views.Admin;
 using Newtonsoft.Json.Linq;
 using Syncfusion.ListView.XForms;
 using System;
@@ -13,9 +11,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Action = Tellenex.Xam.Dialogs.Action;
 
 namespace LanneVan.Pages.Management.Stock {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StockTransferPackDetails : ContentPage {
         private AdminTransferPackProductFilterModelView modelView = new AdminTransferPackProductFilterModelView();
         private AdminTransferPackHistoryModelView historyView = new AdminTransferPackHistoryModelView();

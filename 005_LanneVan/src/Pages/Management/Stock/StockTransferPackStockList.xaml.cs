@@ -4,8 +4,6 @@ using Tellenex.Xam.Dialogs.Internals;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Models.Response;
-using LanneVan.Popups;
-using LanneVan.Views.Admin;
 using Plugin.Media;
 using Syncfusion.ListView.XForms;
 using System;

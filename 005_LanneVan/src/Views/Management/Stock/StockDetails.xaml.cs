@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 namespace LanneVan.Pages.Management.Stock
 {
 	[XamlFilePath("Pages\\Management\\Stock\\StockDetails.xaml")]
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class StockDetails : ContentPage
 	{
 		public StockDetails()

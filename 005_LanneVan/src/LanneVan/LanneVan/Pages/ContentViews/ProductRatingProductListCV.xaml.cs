@@ -3,7 +3,6 @@ using Tellenex.Xam.Controls;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Pages.ContentViews.Base;
 using Newtonsoft.Json;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfRating.XForms;

@@ -1,5 +1,4 @@
 using LanneVan.CustomControls;
-using LanneVan.ViewModels.Common.Products;
 using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

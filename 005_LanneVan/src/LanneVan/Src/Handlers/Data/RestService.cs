@@ -1,6 +1,4 @@
 using Tellenex.Xam.Dialogs;
-using LanneVan.Data.Interfaces;
-using LanneVan.Helpers;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using Newtonsoft.Json;

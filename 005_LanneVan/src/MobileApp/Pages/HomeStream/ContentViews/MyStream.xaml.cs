@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using LanneVan.Views;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using System.Threading.Tasks;

@@ -6,9 +6,7 @@ using Tellenex.Xam.Controls;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Views;
-using LanneVan.Views.Admin;
 using Newtonsoft.Json.Linq;
-using Syncfusion.SfListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

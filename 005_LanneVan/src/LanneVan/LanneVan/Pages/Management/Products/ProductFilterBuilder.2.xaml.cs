@@ -1,5 +1,4 @@
 using System;
-using LanneVan.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Controls = Tellenex.Xam.Controls;

@@ -1,7 +1,5 @@
-using TellenexMobileClasses;
 using Tellenex.Xam.Controls;
 using LanneVan.Models;
-using LanneVan.Services;
 using Newtonsoft.Json;
 using P42.Utils;
 using Xamarin.Forms;

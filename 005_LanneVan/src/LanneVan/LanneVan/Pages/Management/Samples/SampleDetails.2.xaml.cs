@@ -1,13 +1,7 @@
 namespace LanneVan.Pages.Management.Samples
 {
     using System.Threading;
-    using Tellenex.Xam.Utils;
-    using Tellenex.Xam.Utils.Enums;
     using Microsoft.AppCenter.Crashes;
-    using LanneVan.Bo;
-    using LanneVan.Helpers;
-    using LanneVan.Models.Types;
-    using LanneVan.Resources;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 

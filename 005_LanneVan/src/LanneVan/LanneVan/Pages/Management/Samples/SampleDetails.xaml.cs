@@ -1,14 +1,13 @@
 #pragma warning disable RECS0108 // Warns about static fields in generic types
 using Tellenex.Xam.Controls;
 using Tellenex.Xam.Core;
-using LanneVan.Models.ManagementClient;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Label = Xamarin.Forms.Label;
 
 namespace LanneVan.Pages.Management.Samples
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SampleDetails : ContentPage
 	{
 		private static View CreateSampleItemView()

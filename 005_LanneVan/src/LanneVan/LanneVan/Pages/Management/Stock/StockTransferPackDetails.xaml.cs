@@ -7,8 +7,6 @@ using Tellenex.Xam;
 using Tellenex.Xam.Dialogs;
 
 using LanneVan.Models;
-using LanneVan.ViewModels.Management.Stock;
-using LanneVan.ViewModels.Management.Stock.PackDetails;
 
 namespace LanneVan.Pages.Management.Stock
 {

@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Account
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyOrders : ContentPage
     {
         private OrderListModelView orderView;

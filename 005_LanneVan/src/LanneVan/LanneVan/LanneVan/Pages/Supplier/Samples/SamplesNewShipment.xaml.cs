@@ -9,7 +9,6 @@ using Tellenex.Xam.Dialogs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using LanneVan.Resources;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 

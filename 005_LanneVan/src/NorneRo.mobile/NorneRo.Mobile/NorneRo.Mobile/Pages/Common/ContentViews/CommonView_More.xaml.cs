@@ -5,8 +5,6 @@ using Tellenex.Xam.Dialogs;
 using LanneVan.CustomControls;
 using LanneVan.Pages.Account;
 using LanneVan.Pages.ContentViews;
-using LanneVan.Pages.Orders;
-using LanneVan.Pages.Settings;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

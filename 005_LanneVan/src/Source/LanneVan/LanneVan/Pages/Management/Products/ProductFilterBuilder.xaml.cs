@@ -1,12 +1,10 @@
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
-using LanneVan.Resources;
 using P42.Utils;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using LanneVan.Helpers;
 
 namespace LanneVan.Pages.Management.Products
 {
