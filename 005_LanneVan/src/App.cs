@@ -34,7 +34,7 @@ namespace LanneVan
         /// </summary>
         public override void OnInitialize()
         {
-            MainPage = new NavigationPage(new StartupPage());
+            MainPage = new NavigationPage(new LanneVan.Pages.MMHomeV2_Into());
         }
 
         /// <summary>

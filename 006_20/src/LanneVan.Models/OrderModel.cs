@@ -14,6 +14,7 @@ namespace LanneVan.Models
         public string CustomerName { get; set; }
         public int? CustomerAddressID { get; set; }
         public AccountAddresModel CustomerAddress { get; set; }
+        public int StatusID { get; set; }
         public string OrderStatus { get; set; }
         public decimal? TotalAmount { get; set; }
         public string Notes { get; set; }

@@ -10,7 +10,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using OnDialogCloseDelegate = Tellenex.Xam.Dialogs.OnDialogCloseDelegate;
-using DialogCloseArgs = Tellenex.Xam.Dialogs.DialogCloseArgs;
 using CameraPicker = Tellenex.Xam.Dialogs.CameraPicker;
 using GalleryPicker = Tellenex.Xam.Dialogs.GalleryPicker;
 

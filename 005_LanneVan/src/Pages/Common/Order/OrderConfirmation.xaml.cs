@@ -69,7 +69,7 @@ namespace LanneVan.Pages.Common.Order
         {
             if (!ItemsLoaded)
             {
-                var activity = await Loader.Show(Languages.MultiLanguage.Translate(Languages.MultiLanguage.Translate("Loading")));
+                var activity = await Loader.Show(MultiLanguage.Translate(MultiLanguage.Translate("Loading")));
 
                 await this.cartView.Reload();
 
@@ -81,8 +81,8 @@ namespace LanneVan.Pages.Common.Order
                     {
                         RadioButton rb = new RadioButton
                         {
-                            Text = MultiLanguage.Translate(item.Name),
-                            CommandParameter = item
+                            Content = MultiLanguage.Translate(item.Name),
+                            Value = item
                         };
                         rb.CheckedChanged += Rb_CheckedChanged;
                         this.pnlPaymentItems.Children.Add(rb);
@@ -143,7 +143,7 @@ namespace LanneVan.Pages.Common.Order
         private void Rb_CheckedChanged(object sender, CheckedChangedEventArgs e)
         {
             var rb = (RadioButton)sender;
-            SelectedPaymentModel = (PaymentTypesModel)rb.CommandParameter;
+            SelectedPaymentModel = (PaymentTypesModel)rb.Value;
 
             orderTypeSelected = true;
 

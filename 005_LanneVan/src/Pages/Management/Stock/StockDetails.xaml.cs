@@ -61,7 +61,7 @@ namespace LanneVan.Pages.Management.Stock
 
                 if (response.Success && response.ExpectedObject != null)
                 {
-                    ItemData = response.ExpectedObject.ToObject<StockModel>();
+                    ItemData = ((Newtonsoft.Json.Linq.JToken)response.ExpectedObject).ToObject<StockModel>();
                     BindingContext = ItemData;
                 }
                 else

@@ -56,7 +56,7 @@ namespace LanneVan.Pages.Account
             await _loadingActivty.Cancel();
             if (m.Success)
             {
-                UserModel usr = m.ExpectedObject.ToObject<UserModel>();
+                UserModel usr = ((Newtonsoft.Json.Linq.JToken)m.ExpectedObject).ToObject<UserModel>();
                 App.LoggedUser = usr;
                 App.AccountID = usr.AccountID;
                 Settings.UserName = usr.Account.Email;
@@ -158,7 +158,7 @@ namespace LanneVan.Pages.Account
             await _loadingActivty.Cancel();
             if (m.Success)
             {
-                UserModel usr = m.ExpectedObject.ToObject<UserModel>();
+                UserModel usr = ((Newtonsoft.Json.Linq.JToken)m.ExpectedObject).ToObject<UserModel>();
 
                 App.LoggedUser = usr;
                 App.AccountID = usr.AccountID;

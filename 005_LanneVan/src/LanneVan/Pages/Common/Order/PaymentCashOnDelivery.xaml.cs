@@ -45,11 +45,11 @@ namespace LanneVan.Pages.Common.Order
 		#region Events ------------------------
 		private async void btnPayNow_Clicked(object sender, EventArgs e)
 		{
-			var result = await DisplayAlert.Show(
-				title: MultiLanguage.Translate("Dialog.Title.Confirm"),
-				message: string.Format(MultiLanguage.Translate("Dialog.OrderPayOnDelivery"), Statics.ConvertToUserCurrency(orderAmount)),
-				strYes: MultiLanguage.Translate("Button.Yes"),
-				strNo: MultiLanguage.Translate("Button.Cancel"));
+			var result = await Tellenex.Xam.Dialogs.DisplayAlert.Show(
+				MultiLanguage.Translate("Dialog.Title.Confirm"),
+				string.Format(MultiLanguage.Translate("Dialog.OrderPayOnDelivery"), Statics.ConvertToUserCurrency(orderAmount)),
+				MultiLanguage.Translate("Button.Yes"),
+				MultiLanguage.Translate("Button.Cancel"));
 
 			if (result)
 			{
@@ -74,10 +74,10 @@ namespace LanneVan.Pages.Common.Order
 				if (res.Success)
 				{
                     MessagingCenter.Send<Page>(this, "common_myorders_update");
-					await DisplayAlert.Show(
-						title: MultiLanguage.Translate("Dialog.Title.Success"),
-						message: MultiLanguage.Translate("Dialog.OrderCreatedSuccessfully"),
-						strOk: MultiLanguage.Translate("Button.OK"));
+					await Tellenex.Xam.Dialogs.DisplayAlert.Show(
+						MultiLanguage.Translate("Dialog.Title.Success"),
+						MultiLanguage.Translate("Dialog.OrderCreatedSuccessfully"),
+						MultiLanguage.Translate("Button.OK"));
 
 					NavStack.Clear(this, true);
 					await Navigation.PopAsync();

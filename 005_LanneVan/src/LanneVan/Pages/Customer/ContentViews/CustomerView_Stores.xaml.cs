@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Tellenex.Xam.Controls;
+using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
 using LanneVan.Views;
 using Xamarin.Essentials;
@@ -79,7 +80,7 @@ namespace LanneVan.Pages.Customer.ContentViews
       }
       catch (Exception ex)
       {
-        await Toast.Show("Internal Error #CVS77", isError: false);
+        await Toast.Show("Internal Error #CVS77", false);
       }
     }
 
@@ -96,7 +97,7 @@ namespace LanneVan.Pages.Customer.ContentViews
       }
       catch (Exception ex)
       {
-        await Toast.Show(MultiLanguage.Translate("Dialog.WhatappError"), isError: false);
+        await Toast.Show(MultiLanguage.Translate("Dialog.WhatappError"), false);
         return;
       }
     }

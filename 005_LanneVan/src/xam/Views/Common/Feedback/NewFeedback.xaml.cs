@@ -36,7 +36,7 @@ namespace LanneVan.Pages.Common.Feedback
 
         private async void btnSave_Clicked(object sender, EventArgs e)
         {
-            if (await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"), MultiLanguage.Translate("Dialog.NewFeedBack"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.Cancel")))
+            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"), MultiLanguage.Translate("Dialog.NewFeedBack"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.Cancel")))
             {
                 var activity = await Loader.Show(MultiLanguage.Translate("Loading"));
                 var args = new AddOrEditFeedbackRequestArgs();

@@ -138,7 +138,7 @@ namespace LanneVan.Pages.ContentViews
             if (res.Success)
             {
                 blnRess = true;
-                OrderModel m = res.ExpectedObject.ToObject<OrderModel>();
+                OrderModel m = ((JObject)res.ExpectedObject).ToObject<OrderModel>();
                 int iCount = m.OrderDetail.Count();
                 App.LoggedUser.CartItemsCount = iCount;
                 await App.Cart.Reload();

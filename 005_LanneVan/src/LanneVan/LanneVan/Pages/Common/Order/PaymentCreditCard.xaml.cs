@@ -34,7 +34,7 @@ namespace LanneVan.Pages.Common.Order
 
         async void btnPayNow_Clicked(object sender, EventArgs e)
         {
-            if (await DisplayAlert.Show(
+            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show(
                 MultiLanguage.Translate("Dialog.Title.Confirm"),
                 string.Format(
                     MultiLanguage.Translate("Dialog.OrderPayAbout"),
@@ -55,7 +55,7 @@ namespace LanneVan.Pages.Common.Order
                 if (res.Success)
                 {
                     MessagingCenter.Send<Page>(this, "common_myorders_update");
-                    await DisplayAlert.Show(
+                    await Tellenex.Xam.Dialogs.DisplayAlert.Show(
                         MultiLanguage.Translate("Dialog.Title.Success"),
                         MultiLanguage.Translate("Dialog.OrderCreatedSuccessfully"),
                         MultiLanguage.Translate("Button.OK"));

@@ -51,7 +51,7 @@ namespace LanneVan.Pages.Common.Order
 
         private async void btnPayNow_Clicked(object sender, EventArgs e)
         {
-            var Confirm = await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"),
+            var Confirm = await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"),
                                                             string.Format(MultiLanguage.Translate("Dialog.OrderPayStore"),
                                                                                     Statics.ConvertToUserCurrency(orderAmount)),
                                                         MultiLanguage.Translate("Button.Yes"),
@@ -77,7 +77,7 @@ namespace LanneVan.Pages.Common.Order
                 if (Res.Success == true)
                 {
                     MessagingCenter.Send<Page>(this, "common_myorders_update");
-                    await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"),
+                    await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"),
                                             MultiLanguage.Translate("Dialog.OrderCreatedSuccessfully"),
                                             MultiLanguage.Translate("Button.OK"));
                     NavStack.Clear(this, true);

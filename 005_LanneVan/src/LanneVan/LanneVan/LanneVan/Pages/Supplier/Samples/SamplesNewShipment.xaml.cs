@@ -44,7 +44,7 @@ namespace LanneVan.Pages.Supplier
         {
             base.OnAppearing();
 
-            Tellenex.Xam.Dialogs.Pages.LoadingDialogPage activity = await Tellenex.Xam.Dialogs.Loader.Show(message: MultiLanguage.Translate("Loading"));
+            Tellenex.Xam.Dialogs.Pages.LoadingDialogPage activity = await Tellenex.Xam.Dialogs.Loader.Show(MultiLanguage.Translate("Loading"));
 
             lstSampleProducts.ItemsSource = ItemData.SampleProducts;
 
@@ -95,7 +95,7 @@ namespace LanneVan.Pages.Supplier
             if (resp1)
             {
 
-                Tellenex.Xam.Dialogs.Pages.LoadingDialogPage activity = await Tellenex.Xam.Dialogs.Loader.Show(message: MultiLanguage.Translate("Loading"));
+                Tellenex.Xam.Dialogs.Pages.LoadingDialogPage activity = await Tellenex.Xam.Dialogs.Loader.Show(MultiLanguage.Translate("Loading"));
 
                 AddOrEditSampleShipmentRequestArgs newSampleShipment = new AddOrEditSampleShipmentRequestArgs
                 {

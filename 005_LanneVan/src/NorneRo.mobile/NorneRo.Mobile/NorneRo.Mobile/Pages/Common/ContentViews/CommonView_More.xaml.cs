@@ -199,7 +199,7 @@ namespace LanneVan.Pages.Common.ContentViews
                 LanneVan.Settings.UserName = null;
                 LanneVan.Settings.Password = null;
                 LanneVan.Settings.IsUserLogged = false;
-                await Navigation.PushAsync(new MMHomeV2_Into(isGuest: true));
+                await Navigation.PushAsync(new MMHomeV2_Into(NewOne: true));
             }
         }
 
@@ -288,7 +288,7 @@ namespace LanneVan.Pages.Common.ContentViews
                     await Utils.CacheVariables(true);
                     IsPopOpen = false;
 
-                    await Navigation.PushAsync(new MMHomeV2_Into(isGuest: true));
+                    await Navigation.PushAsync(new MMHomeV2_Into(NewOne: true));
                 }
             }
         }
