@@ -75,10 +75,14 @@ namespace LanneVan.Host
         static Dictionary<object, string> Names(Element root)
         {
             var names = new Dictionary<object, string>();
-            foreach (var element in new[] { root }.Concat(root.Descendants()))
+            var elements = new[] { root }.Concat(root.Descendants()).ToList();
+            foreach (var element in elements)
                 if (NameScope.GetNameScope(element) is NameScope scope)
                     foreach (var pair in scope.Names)
                         names[pair.Value] = pair.Key;
+            foreach (var element in elements)
+                if (!names.ContainsKey(element) && !string.IsNullOrEmpty(element.StyleId))
+                    names[element] = element.StyleId;
             return names;
         }
 
@@ -134,7 +138,7 @@ namespace LanneVan.Host
 
         public Element Find(string nameOrText) => Ui.Invoke(() => FindOnScreen(nameOrText));
 
-        Element FindOnScreen(string key)
+        Element FindOnScreen(string key, bool tapping = false)
         {
             var layer = Layer;
             if (layer == null)
@@ -144,6 +148,8 @@ namespace LanneVan.Host
                 candidates.AddRange(page.ToolbarItems);
             candidates.AddRange(Visible(layer));
             var names = Names(layer);
+            if (tapping)
+                candidates = candidates.Where(Responds).Concat(candidates.Where(e => !Responds(e))).ToList();
             return candidates.FirstOrDefault(e => names.TryGetValue(e, out var n) && n == key)
                 ?? candidates.FirstOrDefault(e => (e as MenuItem)?.Text == key || (!(e is MenuItem) && TextOf(e)?.Trim() == key))
                 ?? candidates.FirstOrDefault(e => TextOf(e)?.Trim().Equals(key, StringComparison.OrdinalIgnoreCase) == true);
@@ -161,7 +167,15 @@ namespace LanneVan.Host
             }
         }
 
-        Element Require(string key) => FindOnScreen(key) ?? throw new InvalidOperationException("Nothing named or showing '" + key + "' on the screen:\n" + Screen());
+        static bool Responds(Element element)
+        {
+            for (var current = element; current != null; current = current.Parent)
+                if (Tappable(current))
+                    return true;
+            return false;
+        }
+
+        Element Require(string key, bool tapping = false) => FindOnScreen(key, tapping) ?? throw new InvalidOperationException("Nothing named or showing '" + key + "' on the screen:\n" + Screen());
 
         public void Tap(string nameOrText)
         {
@@ -173,7 +187,22 @@ namespace LanneVan.Host
                     dialog.Answer(nameOrText);
                     return;
                 }
-                TapElement(Require(nameOrText));
+                TapElement(Require(nameOrText, true));
+            });
+            Settle();
+        }
+
+        public void Enter(string name)
+        {
+            Ui.Invoke(() =>
+            {
+                var element = Require(name);
+                switch (element)
+                {
+                    case SearchBar search: search.OnSearchButtonPressed(); break;
+                    case Entry entry: entry.SendCompleted(); break;
+                    default: throw new InvalidOperationException(name + " takes no Enter key.");
+                }
             });
             Settle();
         }
