@@ -41,6 +41,9 @@ namespace LanneVan.Api
         // Maps /api/{route} for POST (JSON body of TRequest) and GET (no body); the handler runs under the store's lock.
         public static void Map<TRequest>(WebApplication app, string route, Func<TRequest, Store, HttpContext, ApiResult> handler) where TRequest : class, new()
         {
+            var mapped = app.Services.GetRequiredService<Store>().Routes;
+            if (!mapped.Add(route.ToLowerInvariant()))
+                throw new InvalidOperationException("The route /api/" + route + " is mapped twice.");
             app.MapMethods("/api/" + route, new[] { "GET", "POST" }, async (HttpContext context) =>
             {
                 var store = context.RequestServices.GetRequiredService<Store>();

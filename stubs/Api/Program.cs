@@ -23,11 +23,9 @@ namespace LanneVan.Api
             builder.Logging.ClearProviders();
             builder.Services.AddSingleton(store ?? Store.Load(ArgValue(args, "--seed")));
             var app = builder.Build();
-            SettingsEndpoints.Map(app);
-            LoginEndpoints.Map(app);
-            AccountEndpoints.Map(app);
-            ProductsEndpoints.Map(app);
-            CartEndpoints.Map(app);
+            // every static class named *Endpoints maps its routes
+            foreach (var endpoints in typeof(Program).Assembly.GetTypes().Where(t => t.IsAbstract && t.IsSealed && t.Name.EndsWith("Endpoints")).OrderBy(t => t.Name))
+                endpoints.GetMethod("Map", new[] { typeof(WebApplication) })?.Invoke(null, new object[] { app });
             return app;
         }
 

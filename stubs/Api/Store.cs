@@ -54,6 +54,7 @@ namespace LanneVan.Api
         public Dictionary<int, OrderModel> Carts { get; } = new Dictionary<int, OrderModel>();
         public Dictionary<int, List<int>> Favorites { get; } = new Dictionary<int, List<int>>();
         public List<SentMail> Mails { get; } = new List<SentMail>();
+        public HashSet<string> Routes { get; } = new HashSet<string>();
         readonly Dictionary<string, int> ids = new Dictionary<string, int>();
 
         public static Store Load(string seedFile = null)
@@ -65,6 +66,12 @@ namespace LanneVan.Api
                 using (var reader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("LanneVan.Api.seed.json")))
                     json = reader.ReadToEnd();
             var store = JsonConvert.DeserializeObject<Store>(json);
+            // each area's data file (seed.<area>.json) adds its lists to the seed
+            var assembly = Assembly.GetExecutingAssembly();
+            if (seedFile == null)
+                foreach (var name in assembly.GetManifestResourceNames().Where(n => n.StartsWith("LanneVan.Api.seed.") && n != "LanneVan.Api.seed.json").OrderBy(n => n))
+                    using (var reader = new StreamReader(assembly.GetManifestResourceStream(name)))
+                        JsonConvert.PopulateObject(reader.ReadToEnd(), store);
             store.ids["Account"] = store.Accounts.Select(x => x.Account.ID).DefaultIfEmpty().Max();
             store.ids["Product"] = store.Products.Select(x => x.ID).DefaultIfEmpty().Max();
             store.ids["Stock"] = store.Stock.Select(x => x.ID).DefaultIfEmpty().Max();
