@@ -28,7 +28,7 @@ namespace LanneVan.Api
         public string Body { get; set; }
     }
 
-    public class SeedData
+    public partial class SeedData
     {
         public List<AppSettingsV2Model> Settings { get; set; } = new List<AppSettingsV2Model>();
         public List<LanguagesModel> Languages { get; set; } = new List<LanguagesModel>();
@@ -48,7 +48,7 @@ namespace LanneVan.Api
         public List<StockModel> Stock { get; set; } = new List<StockModel>();
     }
 
-    public class Store : SeedData
+    public partial class Store : SeedData
     {
         public readonly object Sync = new object();
         public Dictionary<int, OrderModel> Carts { get; } = new Dictionary<int, OrderModel>();
