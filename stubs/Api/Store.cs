@@ -71,11 +71,23 @@ namespace LanneVan.Api
             if (seedFile == null)
                 foreach (var name in assembly.GetManifestResourceNames().Where(n => n.StartsWith("LanneVan.Api.seed.") && n != "LanneVan.Api.seed.json").OrderBy(n => n))
                     using (var reader = new StreamReader(assembly.GetManifestResourceStream(name)))
-                        JsonConvert.PopulateObject(reader.ReadToEnd(), store);
+                    {
+                        var area = Newtonsoft.Json.Linq.JObject.Parse(reader.ReadToEnd());
+                        // texts are merged key by key, so an area adds its keys to each language
+                        if (area["Texts"] is Newtonsoft.Json.Linq.JObject texts && area.Remove("Texts"))
+                            foreach (var language in texts.Properties())
+                                foreach (var text in ((Newtonsoft.Json.Linq.JObject)language.Value).Properties())
+                                {
+                                    if (!store.Texts.TryGetValue(language.Name, out var values))
+                                        store.Texts[language.Name] = values = new Dictionary<string, string>();
+                                    values[text.Name] = (string)text.Value;
+                                }
+                        JsonConvert.PopulateObject(area.ToString(), store);
+                    }
             store.ids["Account"] = store.Accounts.Select(x => x.Account.ID).DefaultIfEmpty().Max();
             store.ids["Product"] = store.Products.Select(x => x.ID).DefaultIfEmpty().Max();
             store.ids["Stock"] = store.Stock.Select(x => x.ID).DefaultIfEmpty().Max();
-            store.ids["Order"] = 0;
+            store.ids["Order"] = store.Orders.Select(x => x.ID).DefaultIfEmpty().Max();
             return store;
         }
 
@@ -129,6 +141,7 @@ namespace LanneVan.Api
                 IsActive = true,
                 IsReadOnly = stored.IsReadOnly,
                 CartItemsCount = CartItemsCount(account.ID),
+                NotificationsCount = UnreadNotifications(account.ID),
                 Currency = account.Currency,
                 Language = language,
                 Account = account,

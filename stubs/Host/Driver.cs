@@ -34,7 +34,16 @@ namespace LanneVan.Host
             Settle();
         }
 
-        public void Settle() => Ui.WaitIdle(Timeout, TimeSpan.FromMilliseconds(300));
+        public void Settle()
+        {
+            Ui.WaitIdle(Timeout, TimeSpan.FromMilliseconds(300));
+            Ui.Invoke(() =>
+            {
+                Phone.AttachRenderers(HeadlessPlatform.TopPage);
+                foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
+                    Phone.AttachRenderers(popup);
+            });
+        }
 
         public bool WaitFor(Func<bool> condition, TimeSpan? timeout = null)
         {
@@ -100,7 +109,8 @@ namespace LanneVan.Host
 
         static string Line(Element element, Dictionary<object, string> names)
         {
-            names.TryGetValue(element, out var name);
+            if (!names.TryGetValue(element, out var name) && !string.IsNullOrEmpty(Placeholder(element)))
+                name = "(" + Placeholder(element) + ")";
             var text = TextOf(element);
             if (name == null && string.IsNullOrEmpty(text))
                 return null;
@@ -119,6 +129,10 @@ namespace LanneVan.Host
                     return toggle.IsToggled ? "on" : "off";
                 case CheckBox check:
                     return check.IsChecked ? "checked" : "unchecked";
+                case ImageButton image when image.CommandParameter is string command:
+                    return command;
+                case RadioButton radio:
+                    return radio.Content?.ToString();
                 case Picker picker:
                     return picker.SelectedIndex < 0 ? "" : picker.Items.ElementAtOrDefault(picker.SelectedIndex) ?? picker.SelectedItem?.ToString();
             }
@@ -129,8 +143,11 @@ namespace LanneVan.Host
             return property?.GetValue(element)?.ToString();
         }
 
+        // An unnamed field is known by its placeholder, as a user knows it.
+        static string Placeholder(Element element) => element.GetType().GetProperty("Placeholder")?.GetValue(element) as string;
+
         static bool Tappable(Element element) =>
-            element is Button || element is ImageButton || element is MenuItem || Method(element, "SendTapped") != null
+            element is Button || element is ImageButton || element is MenuItem || element is RadioButton || Method(element, "SendTapped") != null
             || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
 
         static MethodInfo Method(object target, string name, int parameters = 0) =>
@@ -151,6 +168,7 @@ namespace LanneVan.Host
             if (tapping)
                 candidates = candidates.Where(Responds).Concat(candidates.Where(e => !Responds(e))).ToList();
             return candidates.FirstOrDefault(e => names.TryGetValue(e, out var n) && n == key)
+                ?? candidates.FirstOrDefault(e => !names.ContainsKey(e) && Placeholder(e) is string hint && (hint == key || "(" + hint + ")" == key))
                 ?? candidates.FirstOrDefault(e => (e as MenuItem)?.Text == key || (!(e is MenuItem) && TextOf(e)?.Trim() == key))
                 ?? candidates.FirstOrDefault(e => TextOf(e)?.Trim().Equals(key, StringComparison.OrdinalIgnoreCase) == true);
         }
@@ -216,6 +234,8 @@ namespace LanneVan.Host
                 case ImageButton imageButton: imageButton.SendClicked(); return;
                 case Switch toggle: toggle.IsToggled = !toggle.IsToggled; return;
                 case CheckBox check: check.IsChecked = !check.IsChecked; return;
+                case InputView input: input.Focus(); return;
+                case RadioButton radio: radio.IsChecked = true; return;
             }
             for (var current = element; current != null; current = current.Parent)
             {

@@ -3,9 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Android.App;
+using Android.OS;
 using LanneVan.Interfaces;
+using Tellenex.Xam.Controls.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 
 namespace LanneVan.Host
 {
@@ -17,11 +21,25 @@ namespace LanneVan.Host
 
         internal static void Record(string request) { lock (requests) requests.Add(request); }
 
+        public static Activity Activity { get; private set; }
+
+        // What Android does when it shows a page: the exported renderers take the page's elements.
+        internal static void AttachRenderers(Element root)
+        {
+            if (Activity == null || root == null)
+                return;
+            foreach (var element in new[] { root }.Concat(root.Descendants()))
+                RendererRegistry.Attach(element, Activity);
+        }
+
         public static Driver Start(string api)
         {
             Statics.ApiUri = api;
             if (!Statics.Servers.Any(s => s.Url == api))
                 Statics.Servers.Insert(0, new Statics.ServerModel("Local", api));
+            Activity = new Activity();
+            Tellenex.Xam.Controls.Droid.Config.Init(Activity, new Bundle());
+            DependencyService.RegisterSingleton<IConfigService>(new Tellenex.Xam.Controls.Droid.Config());
             DependencyService.RegisterSingleton<IAppStore>(new AppStore());
             DependencyService.RegisterSingleton<IAppTheme>(new AppTheme());
             DependencyService.RegisterSingleton<IAppVersion>(new AppVersion());

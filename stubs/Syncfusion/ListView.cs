@@ -206,6 +206,8 @@ namespace Syncfusion.ListView.XForms
 			if (cmd != null && cmd.CanExecute(LoadMoreCommandParameter)) cmd.Execute(LoadMoreCommandParameter);
 		}
 
+		public IComparer<object> SortComparer { get; set; }
+		public void Refresh() => RefreshView();
 		public void RefreshView()
 		{
 			viewCache.Clear();

@@ -1,6 +1,5 @@
 using Tellenex.Xam.Controls;
 using Tellenex.Xam.Controls.Enums;
-using Tellenex.Xam.Core.Extensions;
 using LanneVan.Models;
 using LanneVan.Views;
 using P42.Utils;

@@ -12,6 +12,9 @@ namespace Tellenex.Xam.Dialogs
         public string FieldName { get; set; }
         public bool IsDescending { get; set; }
         public bool IsDefault { get; set; }
+        public bool? IsContext { get; set; }
+        public string Name => Text;
+        public string Property => FieldName;
         public int ID { get; set; }
 
         public SortItem() { }

@@ -101,6 +101,7 @@ namespace LanneVan.Pages
                 await Tellenex.Xam.Dialogs.DisplayAlert.Show("", MultiLanguage.Translate("Dialog.ServerError.2"));
                 return;
             }
+            await Utils.CacheVariables(false);
 
             if (Device.RuntimePlatform == Device.Android)
             {

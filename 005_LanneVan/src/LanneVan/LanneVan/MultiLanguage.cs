@@ -11,5 +11,7 @@ namespace LanneVan
                 return text;
             return Key;
         }
+
+        public static string ML(this string Key) => Translate(Key);
     }
 }

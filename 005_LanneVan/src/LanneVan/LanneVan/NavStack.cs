@@ -17,5 +17,13 @@ namespace LanneVan.Pages
                 navigation.RemovePage(stack[i]);
             }
         }
+
+        public static void ClearPrevious(Page CurrentPage, INavigation navigation)
+        {
+            var stack = navigation.NavigationStack.ToList();
+            int index = stack.IndexOf(CurrentPage);
+            if (index > 1)
+                navigation.RemovePage(stack[index - 1]);
+        }
     }
 }

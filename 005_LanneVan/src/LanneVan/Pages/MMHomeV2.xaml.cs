@@ -363,7 +363,7 @@ namespace LanneVan.Pages
 
                 if (response.Success)
                 {
-                    var model = ((JToken)response.ExpectedObject).ToObject<SearchQRCodeModel>();
+                    var model = ((JToken)response.ExpectedObject)?.ToObject<SearchQRCodeModel>();
                     if (model != null)
                     {
                         switch (model.InvestingType)

@@ -2,7 +2,6 @@ using LanneVan.Models;
 using LanneVan.Models.Request;
 using Tellenex.Xam.Dialogs;
 using Tellenex.Xam.Dialogs.Pages;
-using LanneVan.Pages.Payments.Others;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -14,9 +13,8 @@ namespace LanneVan.Pages.Account
 	{
         UserModel UserData;
 
-        public AccountForcedUpdate()
+        public AccountForcedUpdate() : this(App.LoggedUser)
 		{
-			InitializeComponent();
             OnBackConfirm();
         }
 
@@ -47,11 +45,11 @@ namespace LanneVan.Pages.Account
 
             if (result.Success)
             {
-                await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.InformationUpdateSuccess"), MultiLanguage.Translate("Button.OK"));
+                await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.InformationUpdateSuccess"), MultiLanguage.Translate("Button.OK"));
             }
             else
             {
-                await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), MultiLanguage.Translate("Form.ErrorWarning"), MultiLanguage.Translate("Button.OK"));
+                await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), MultiLanguage.Translate("Form.ErrorWarning"), MultiLanguage.Translate("Button.OK"));
             }
             activity.Cancel();
         }
@@ -62,11 +60,11 @@ namespace LanneVan.Pages.Account
             {
                 CustomBackButtonAction = async () =>
                 {
-                    var answer = await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), MultiLanguage.Translate("Form.UpdateExitWarning"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.No"));
+                    var answer = await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), MultiLanguage.Translate("Form.UpdateExitWarning"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.No"));
 
                     if (answer == true)
                     {
-                        base.OnBackButtonPressed();
+                        await Navigation.PopAsync();
                     }
                 };
             }

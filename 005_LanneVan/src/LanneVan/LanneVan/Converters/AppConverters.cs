@@ -14,7 +14,7 @@ namespace LanneVan.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotSupportedException();
+            return value;
         }
     }
 
@@ -22,8 +22,11 @@ namespace LanneVan.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            string format = parameter as string;
+            if (bool.TryParse(format, out bool withTime))
+                format = withTime ? "g" : "d";
             if (value is DateTime date)
-                return date.ToString(parameter as string ?? "g", culture);
+                return date.ToString(format ?? "g", culture);
             return value?.ToString();
         }
 

@@ -21,6 +21,9 @@ namespace LanneVan.CustomCells
             body.Children.Add(content);
             body.Children.Add(comment);
             body.Children.Add(rating);
+            var comments = new Tellenex.Xam.Controls.Label { StyleId = "btnComments", FontSize = 13, Text = MultiLanguage.Translate("Comments") };
+            comments.Clicked += async (s, e) => await App.Main.Navigation.PushAsync(new LanneVan.Pages.Common.HomeStream.StreamComment((LanneVan.Models.StreamModel)BindingContext));
+            body.Children.Add(comments);
             Content = new Frame { CornerRadius = 5, HasShadow = false, Padding = 10, Margin = new Thickness(0, 5), Content = body };
         }
     }

@@ -1,3 +1,4 @@
+using System.Collections;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 
@@ -11,6 +12,15 @@ namespace LanneVan.CustomControls
         {
             get { return (bool)GetValue(IsValidProperty); }
             set { SetValue(IsValidProperty, value); }
+        }
+
+        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(ExtendedSfComboBox), null,
+            propertyChanged: (b, o, n) => ((ExtendedSfComboBox)b).DataSource = (IEnumerable)n);
+
+        public IEnumerable ItemsSource
+        {
+            get { return (IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
         }
     }
 }

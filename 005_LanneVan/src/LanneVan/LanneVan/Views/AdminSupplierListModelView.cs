@@ -9,6 +9,8 @@ namespace LanneVan.Views
         {
         }
 
+        public Task LoadData() => RefreshData();
+
         protected override Task<RestResponseModel> Fetch(int page)
         {
             return App.RestBridge.GetSuppliers();

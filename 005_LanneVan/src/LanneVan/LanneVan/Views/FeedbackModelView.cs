@@ -14,9 +14,13 @@ namespace LanneVan.Views
 
         public bool IsAdmin { get; set; }
 
+        public SortRequest SortData { get; set; }
+
+        public FeedbackFilterModel Filter { get; set; }
+
         protected override Task<RestResponseModel> Fetch(int page)
         {
-            return App.RestBridge.GetFeedbacks(new GetFeedbackListRequestArgs { AccountID = AccountID, IsAdmin = IsAdmin });
+            return App.RestBridge.GetFeedbacks(new GetFeedbackListRequestArgs { AccountID = AccountID, IsAdmin = IsAdmin, SortData = SortData, Filter = Filter });
         }
     }
 }

@@ -21,12 +21,15 @@ namespace LanneVan.Views
 
         protected ListModelView()
         {
+            Items = CreateItems();
             LoadMoreItemsCommand = new Command(async () => await RefreshData(true), () => Items.Count < ItemsCount);
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public ObservableCollection<T> Items { get; } = new ObservableCollection<T>();
+        public ObservableCollection<T> Items { get; set; }
+
+        protected virtual ObservableCollection<T> CreateItems() => new ObservableCollection<T>();
 
         public ObservableCollection<T> ItemsMore => Items;
 

@@ -1,21 +1,13 @@
 using System;
 using LanneVan.Models;
-using Tellenex.Xam.Core.Constants.Enums;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
-using LanneVan.ViewModel;
-using LanneVan.Pages.Home;
-using LanneVan.Pages.Pickers;
-using Tellenex.Xam.Core.Extensions;
-using Tellenex.Xam.Core.Constants;
 using Plugin.Media.Abstractions;
-using LanneVan.UserControls.Dialog;
 using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Account
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AccountForcedUpdate : MMContentPage
     {
         private Tellenex.Xam.Controls.ExtendedEntry txtEmployeeFirstName;
@@ -25,21 +17,6 @@ namespace LanneVan.Pages.Account
         private Tellenex.Xam.Controls.ExtendedEntry txtMobilePhone;
         private Tellenex.Xam.Controls.ExtendedEntry txtWhatsApp;
         private Tellenex.Xam.Controls.ExtendedEntry txtEmployeeWeChat;
-
-        public AccountForcedUpdate() : base()
-        {
-            InitializeComponent();
-            this.Title = "UpdateRequired".ML();
-            this.EnableBackButtonOverride = true;
-            this.SetValue(NavigationPage.HasBackButtonProperty, true);
-        }
-
-        public async void btnUpdateClick(object sender, EventArgs e)
-        {
-            if (this.IsValid())
-            {
-            }
-        }
 
         private void InitializeComponent()
         {

@@ -215,7 +215,7 @@ namespace LanneVan.Pages.Common.Order
             decimal TotalPriceAux = 0;
             foreach (CartProductModel item in om.ProductList)
             {
-                TotalPriceAux += item.Price.Value * item.CartCount;
+                TotalPriceAux += (item.IsDiscount && item.DiscountPrice.HasValue ? item.DiscountPrice.Value : item.Price.Value) * item.CartCount;
             }
             om.TotalAmount = TotalPriceAux;
 

@@ -123,7 +123,7 @@ namespace LanneVan.Pages.Customer.ContentViews
                 ItemSize = itemSize,
                 ItemSpacing = new Thickness(5),
                 Orientation = Syncfusion.ListView.XForms.Orientation.Horizontal,
-                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.None,
+                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Single,
                 ItemTemplate = new DataTemplate(loadItem)
             };
             list.SetBinding(SfListView.ItemsSourceProperty, itemsPath);
@@ -139,7 +139,7 @@ namespace LanneVan.Pages.Customer.ContentViews
                 ItemSize = itemSize,
                 ItemSpacing = new Thickness(5),
                 Orientation = Syncfusion.ListView.XForms.Orientation.Vertical,
-                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.None,
+                SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Single,
                 LayoutManager = new Syncfusion.ListView.XForms.GridLayout { SpanCount = 3 },
                 ItemTemplate = new DataTemplate(loadItem)
             };

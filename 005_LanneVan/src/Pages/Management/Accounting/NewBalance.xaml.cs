@@ -3,8 +3,6 @@ using System.IO;
 using System.Threading.Tasks;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
-using LanneVan.Models.Interfaces;
-using LanneVan.Models.KeyValuePair;
 using LanneVan.Models.Request;
 using LanneVan.Models.Response;
 using LanneVan.Views;
@@ -69,12 +67,12 @@ namespace LanneVan.Pages.Management.Accounting
                 return;
             }
 
-            if (await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"), String.Format(MultiLanguage.Translate("Dialog.CreateBalance"), (decimal)this.txtBalance.Value, ((CurrencyModel)this.cmbCurrency.SelectedItem).Code), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.Cancel")))
+            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"), String.Format(MultiLanguage.Translate("Dialog.CreateBalance"), Convert.ToDecimal(this.txtBalance.Value), ((CurrencyModel)this.cmbCurrency.SelectedItem).Code), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.Cancel")))
             {
                 AddBalanceRequestArgs nrole = new AddBalanceRequestArgs
                 {
                     ToAccountID = this.ItemData.ID,
-                    Debit = (decimal)txtBalance.Value,
+                    Debit = Convert.ToDecimal(txtBalance.Value),
                     Note = this.txtNote.Text,
                     CurrencyID = ((CurrencyModel)cmbCurrency.SelectedItem).ID,
                     TransactionTypeID = ((TransactionTypesModel)cmbType.SelectedItem).ID,

@@ -3,7 +3,6 @@ using Tellenex.Xam.Dialogs;
 using Tellenex.Xam.Dialogs.Pages;
 using LanneVan.Pages.Management.ContentViews;
 using LanneVan.Views;
-using Syncfusion.Buttons.XForms;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
 using System;

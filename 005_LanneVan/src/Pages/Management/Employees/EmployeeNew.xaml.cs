@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Tellenex.Xam.Dialogs;
 using System.Windows.Input;
-using Tellenex.Xam.Controls.Models;
 using ZXing.Net.Mobile.Forms;
 
 namespace LanneVan.Pages.Management.Employees
@@ -78,7 +77,7 @@ namespace LanneVan.Pages.Management.Employees
             };
             objAdd.IsDefaultContact = chkIsDefault.IsToggled;
 
-            Response response = await App.RestBridge.AddOrEditEmployee(objAdd);
+            var response = await App.RestBridge.AddOrEditEmployee(objAdd);
             if (response.Success)
             {
                 MessagingCenter.Send<Page>(this, "admin_supplier_update");

@@ -3,7 +3,6 @@ using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Pages.Management.ContentViews;
-using LanneVan.Pages.Menus;
 using LanneVan.Views.Admin;
 using System;
 using System.Collections.Generic;
@@ -36,23 +35,7 @@ namespace LanneVan.Pages.Management.PaymentTypes
         }
         private async Task LoadData()
         {
-            if (!ItemsLoaded)
-            {
-                lstItems.BackgroundColor = Palette.Theme.Contrast1.Lighten(.05);
-                lstItems.DataSource = null;
-                lstItems.DataSource = modelView.Items;
-
-                //Set filter options
-                sortList.Clear();
-                foreach (var item in AdminPaymentTypesModelView.SortOptions())
-                    sortList.Add(item);
-                sortData = new SortItem(sortList[0].Sort, sortList[0].Name);
-
-                ItemsLoaded = true;
-            }
-
-            lstItems.DataSource.DeferRefresh = true;
-            pnlSearchFrame.IsEnabled = true;
+            await InitializeFunctionOf();
         }
         //UI Events
         private void filterText_TextChanged(object sender, TextChangedEventArgs e)
@@ -80,39 +63,7 @@ namespace LanneVan.Pages.Management.PaymentTypes
         }
         private async void DoSort(object sender, EventArgs e)
         {
-            sortData = await Tellenex.Xam.Dialogs.Action.Show(sortData, sortList, MultiLanguage.Translate("Title.Sorting"), MultiLanguage.Translate("Default.Sorting"));
-            if (sortData != null)
-            {
-                if (sortData.Sort == TypeSort.Cancel)
-                    return;
-
-                foreach (var item in sortList)
-                    item.Icon = "";
-
-                lstItems.DataSource.SortDescriptors.Clear();
-                switch (sortData.Sort)
-                {
-                    case TypeSort.None:
-                        sortList[0].Icon = "fas-check";
-                        break;
-                    case TypeSort.NameAsc:
-                        lstItems.DataSource.SortDescriptors.Add(new Syncfusion.DataSource.SortDescriptor
-                        {
-                            PropertyName = "Name",
-                            Direction = Syncfusion.DataSource.ListSortDirection.Ascending
-                        });
-                        sortList[1].Icon = "fas-check";
-                        break;
-                    case TypeSort.NameDesc:
-                        lstItems.DataSource.SortDescriptors.Add(new Syncfusion.DataSource.SortDescriptor
-                        {
-                            PropertyName = "Name",
-                            Direction = Syncfusion.DataSource.ListSortDirection.Descending
-                        });
-                        sortList[2].Icon = "fas-check";
-                        break;
-                }
-            }
+            goSort();
         }
         private void btnListOption_Clicked(object sender, EventArgs e)
         {

@@ -1,10 +1,4 @@
-using LanneVan.Interfaces.Utils;
 using LanneVan.Models;
-using LanneVan.Pages.FTSearch;
-using LanneVan.Pages.Products;
-using LanneVan.Pages.Sections;
-using LanneVan.Services;
-using LanneVan.ViewModels;
 using LanneVan.Views;
 using P42.Utils;
 using System;

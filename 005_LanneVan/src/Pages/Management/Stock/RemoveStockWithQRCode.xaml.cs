@@ -1,6 +1,5 @@
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Services;
 using LanneVan.Views;
 using Newtonsoft.Json.Linq;
 using System;
@@ -10,8 +9,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Tellenex.Xam.Dialogs;
-using Tellenex.Xam.Core.Models;
-using Tellenex.Xam.Core.Classes;
 
 namespace LanneVan.Pages.Management.Stock
 {
@@ -82,7 +79,7 @@ namespace LanneVan.Pages.Management.Stock
 
             if (res.Success)
             {
-                StockModel item = ((JToken)res.ExpectedObject).ToObject<StockModel>();
+                StockModel item = ((JToken)res.ExpectedObject)?.ToObject<StockModel>();
 
                 if (item != null)
                 {
@@ -176,7 +173,7 @@ namespace LanneVan.Pages.Management.Stock
 
             if (res.Success)
             {
-                var confirm = await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.KeepRemoving"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.No"));
+                var confirm = await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.KeepRemoving"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.No"));
 
                 if (confirm)
                 {

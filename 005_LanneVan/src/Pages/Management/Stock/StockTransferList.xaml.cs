@@ -12,15 +12,12 @@ using LanneVan.Models.Request;
 using LanneVan.Models.Response;
 using LanneVan.Pages.Management;
 using LanneVan.Pages.Management.ContentViews;
-using LanneVan.Controls.Views;
 using Tellenex.Xam.Dialogs.Pages;
 using LanneVan.Views;
 using LanneVan.Views.Admin;
 using Tellenex.Xam.Controls;
 using Tellenex.Xam.Controls.Enums;
 using Syncfusion.ListView.XForms;
-using LanneVan.Controls.Others;
-using LanneVan.Models.Param;
 
 namespace LanneVan.Pages.Management.Stock
 {

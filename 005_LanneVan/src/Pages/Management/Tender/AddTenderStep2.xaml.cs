@@ -74,7 +74,7 @@ namespace LanneVan.Pages.Management.Tender
 
                 if (otherProductsView.Items.Count < 1 || AppConstants.ReloadProducts)
                 {
-                    var result = await Toast.Show(AppStrings.wantLoadOfAllProducts, true);
+                    var result = await Tellenex.Xam.Dialogs.DisplayAlert.Show(null, AppStrings.wantLoadOfAllProducts, AppStrings.Ok, MultiLanguage.Translate("Button.Cancel"));
                     if (result == true)
                     {
                         lstOtherProducts.IsBusy = true;

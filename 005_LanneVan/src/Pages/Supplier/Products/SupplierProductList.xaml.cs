@@ -112,9 +112,6 @@ namespace LanneVan.Pages.Supplier.Products
                         case "View Details":
                             await Navigation.PushAsync(new Common.Products.ProductViewSimple(prod, false));
                             break;
-                        case "Update Details":
-                            await Navigation.PushAsync(new SupplierProductUpdate(prod));
-                            break;
                     }
                 }
             }

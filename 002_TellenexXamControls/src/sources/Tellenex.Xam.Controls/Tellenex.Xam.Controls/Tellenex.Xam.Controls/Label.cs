@@ -10,6 +10,7 @@ namespace Tellenex.Xam.Controls
         public static readonly BindableProperty ExcludedCharactersProperty = BindableProperty.Create(nameof(ExcludedCharacters), typeof(string), typeof(Label), null);
         public static readonly BindableProperty BorderColorProperty = BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(Label), Color.Default);
         public static readonly BindableProperty hasBorderProperty = BindableProperty.Create(nameof(hasBorder), typeof(bool), typeof(Label), false);
+        public static readonly BindableProperty IsBusyProperty = BindableProperty.Create(nameof(IsBusy), typeof(bool), typeof(Label), false);
 
         TapGestureRecognizer clickRecognizer;
         EventHandler clicked;
@@ -30,6 +31,12 @@ namespace Tellenex.Xam.Controls
         {
             get { return (string)GetValue(ExcludedCharactersProperty); }
             set { SetValue(ExcludedCharactersProperty, value); }
+        }
+
+        public bool IsBusy
+        {
+            get { return (bool)GetValue(IsBusyProperty); }
+            set { SetValue(IsBusyProperty, value); }
         }
 
         public Color BorderColor

@@ -1,10 +1,7 @@
 using Tellenex.Xam.Controls;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
-using LanneVan.Pages.Admin;
-using LanneVan.Services;
 using LanneVan.Views.Admin;
-using LanneVan.Views.Extended;
 using Syncfusion.ListView.XForms;
 using System;
 using System.Collections.Generic;

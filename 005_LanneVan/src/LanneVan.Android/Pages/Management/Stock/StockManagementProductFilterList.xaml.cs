@@ -2,8 +2,6 @@ using Tellenex.Xam.Controls.Enums;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Pages.Management.Cari;
-using LanneVan.Pages.Management.Product;
 using LanneVan.Pages.Management.Stock;
 using LanneVan.Views.Admin;
 using System;
@@ -40,6 +38,7 @@ namespace LanneVan.Pages.Management.Stock
         public StockManagementProductFilterList(StockManagementProductFilterModel WarehouseData)
         {
             InitializeComponent();
+            lstItems.ItemTemplate = lstItems.SelectedItemTemplate = CreateProductItemTemplate();
 
             this.WarehouseData = WarehouseData;
 

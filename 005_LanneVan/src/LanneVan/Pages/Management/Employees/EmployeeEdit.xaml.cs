@@ -60,7 +60,7 @@ namespace LanneVan.Pages.Management.Employees
 
             if (res.Success == true)
             {
-                await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.EmployeeSavedSuccess"), MultiLanguage.Translate("Button.OK"));
+                await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.EmployeeSavedSuccess"), MultiLanguage.Translate("Button.OK"));
                 await Navigation.PushAsync(new EmployeeDetails(request.EmployeeData));
             }
 
@@ -71,7 +71,7 @@ namespace LanneVan.Pages.Management.Employees
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                var answer = await DisplayAlert.Show(null, MultiLanguage.Translate("Dialog.AreYouSyreWantToCancel"), MultiLanguage.Translate("Button.GoBack"), MultiLanguage.Translate("Button.Stay"));
+                var answer = await Tellenex.Xam.Dialogs.DisplayAlert.Show(null, MultiLanguage.Translate("Dialog.AreYouSyreWantToCancel"), MultiLanguage.Translate("Button.GoBack"), MultiLanguage.Translate("Button.Stay"));
                 if (answer)
                 {
                     await this.Navigation.PopAsync();
@@ -87,7 +87,7 @@ namespace LanneVan.Pages.Management.Employees
             {
                 CustomBackButtonAction = async () =>
                     {
-                        var answer = await DisplayAlert.Show(null, MultiLanguage.Translate("Dialog.AreYouSyreWantToCancel"), MultiLanguage.Translate("Button.GoBack"), MultiLanguage.Translate("Button.Stay"));
+                        var answer = await Tellenex.Xam.Dialogs.DisplayAlert.Show(null, MultiLanguage.Translate("Dialog.AreYouSyreWantToCancel"), MultiLanguage.Translate("Button.GoBack"), MultiLanguage.Translate("Button.Stay"));
                         if (answer)
                         {
                             await this.Navigation.PopAsync();

@@ -36,13 +36,14 @@ namespace LanneVan.Pages.Management.Employees
                 await viewModel.LoadItemsAsync();
             isLoaded = true;
 
-            lstEmployees.DataSource = viewModel.Items;
+            lstEmployees.ItemsSource = viewModel.Items;
             lstEmployees.RefreshView();
 
             if (viewModel.Items.Count == 0)
                 lblEmpty.IsVisible = true;
             else
                 lblEmpty.IsVisible = false;
+            lstEmployees.IsVisible = !lblEmpty.IsVisible;
             base.OnAppearing();
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using LanneVan.BusinessBO;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
 using Xamarin.Forms;

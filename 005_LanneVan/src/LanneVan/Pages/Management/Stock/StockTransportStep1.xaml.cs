@@ -79,7 +79,7 @@ namespace LanneVan.Pages.Management.Stock
             await Loader.Cancel();
             if (res.Success == true)
             {
-                if (((JToken)res.ExpectedObject).ToObject<StockTransportPackModel>() != null)
+                if (((JToken)res.ExpectedObject)?.ToObject<StockTransportPackModel>() != null)
                 {
                     await Toast.Show("A package with this QR code has already been added!", true);
                     return;

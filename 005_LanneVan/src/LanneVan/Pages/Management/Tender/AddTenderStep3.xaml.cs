@@ -50,10 +50,10 @@ namespace LanneVan.Pages.Management.Tender
         protected async override void OnAppearing()
         {
             await supplierList.LoadData();
-            if (lstSuppliers.DataSource == null)
+            if (lstSuppliers.ItemsSource == null)
             {
                 // ListView
-                lstSuppliers.DataSource = supplierList.Items;
+                lstSuppliers.ItemsSource = supplierList.Items;
                 lstSuppliers.SortComparer = new SortHelper();
                 Analytics.TrackEvent("[" + this.GetType().Name + " - OnAppearing] -> Suppliers count: " + supplierList.Items.Count + " <" + Connectivity.NetworkAccess + ">", DataHelpers.GetUserDetails(App.UserDetails as AccountModel));
             }

@@ -6,7 +6,6 @@ using LanneVan.Pages.Management.ContentViews;
 using LanneVan.Views;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
-using Syncfusion.ListView.XForms.Control.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

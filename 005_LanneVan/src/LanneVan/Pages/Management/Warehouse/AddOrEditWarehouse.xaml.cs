@@ -56,7 +56,7 @@ namespace LanneVan.Pages.Management.Warehouse
 
             if (response.Success)
             {
-                await DisplayAlert.Show("Success", "Complete", "OK");
+                await Tellenex.Xam.Dialogs.DisplayAlert.Show("Success", "Complete", "OK");
                 await Navigation.PopAsync();
             }
             await activity.Cancel();

@@ -62,7 +62,7 @@ namespace LanneVan.Pages.Management.Stock
         {
             var item = (ProductModel)lstItems.SelectedItem;
 
-            await Navigation.PushAsync(new AddStockWithQRCode(item.ID, WarehouseData));
+            await App.Main.Navigation.PushAsync(new AddStockWithQRCode(item.ID, WarehouseData));
 
             lstItems.SelectedItem = -1;
         }

@@ -1,5 +1,6 @@
 namespace Tellenex.Xam.Controls.Enums
 {
+    [Xamarin.Forms.TypeConverter(typeof(ToolIconTypeConverter))]
     public enum ToolIcon
     {
         Sort, Filter, SortDefault, SortByFields, SortByFieldsActive, Search, Settings, Information,
@@ -17,6 +18,11 @@ namespace Tellenex.Xam.Controls.Enums
         Sorting, SortingStandart, SortingStatusStandart, SortingStatusStandart1, TickRecord, Up,
         UpReoord, Z_A, ZtoA, filter, howler, name_asc, name_desc, sort, sort_by_alphabet,
         sort_by_alphabet_down, sort_by_alphabet_down_2, sort_down, sort_lines,
-        sort_reverse_standard, sort_standard, sort_up, toolicon_sort
+        sort_reverse_standard, sort_standard, sort_up, toolicon_sort, toolicon_arrow_r
+    }
+
+    public class ToolIconTypeConverter : Xamarin.Forms.TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value) => System.Enum.Parse(typeof(ToolIcon), value.Trim().Replace('-', '_'), true);
     }
 }

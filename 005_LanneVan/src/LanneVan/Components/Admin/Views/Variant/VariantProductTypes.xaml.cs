@@ -7,8 +7,6 @@ using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
 using LanneVan.Pages.Management.ContentViews;
 using LanneVan.Models;
-using LanneVan.Managers;
-using LanneVan.Managers.Localize;
 using LanneVan.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -11,7 +11,6 @@ using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using LanneVan.Resx;
 using System.Threading.Tasks;
 using System.Linq;
 

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Views;
 using Newtonsoft.Json.Linq;
+using Xamarin.Forms.Extended;
 
 namespace LanneVan.Pages.HomeStream.ContentViews
 {
@@ -12,6 +14,12 @@ namespace LanneVan.Pages.HomeStream.ContentViews
         public int AccountID { get; set; }
 
         public int ViewerID { get; set; }
+
+        protected override ObservableCollection<StreamModel> CreateItems() => new InfiniteScrollCollection<StreamModel>
+        {
+            OnCanLoadMore = () => Items.Count < ItemsCount,
+            OnLoadMore = async () => { await RefreshData(true); return new StreamModel[0]; }
+        };
 
         protected override Task<RestResponseModel> Fetch(int page)
         {

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using Rg.Plugins.Popup.Services;
 using Tellenex.Xam.Dialogs;
-using LanneVan.Styles;
 using Syncfusion.ListView.XForms;
 
 namespace LanneVan.Pages.Management.Stock
@@ -280,10 +279,7 @@ namespace LanneVan.Pages.Management.Stock
                     },
                     Children=
                     {
-                        new Frame
-                        {
-                            CornerRadius=10
-                        }
+                        (View)new TransferItemTemplate().LoadDataTemplate()
                     }
                 };
 
@@ -303,10 +299,7 @@ namespace LanneVan.Pages.Management.Stock
                     },
                     Children=
                     {
-                        new Frame
-                        {
-                            CornerRadius=10
-                        }
+                        (View)new TransferItemTemplate().LoadDataTemplate()
                     }
                 };
 

@@ -82,11 +82,13 @@ namespace LanneVan.Pages.Management.Tender {
 
         async void btnCreateNowClicked(object sender, EventArgs e)
         {
-            var confirm = await DisplayAlert.Show("Confirm", "You are about to create tender with provided information.\r\nAre you sure? ", "Yes", "Cancel");
+            var confirm = await Tellenex.Xam.Dialogs.DisplayAlert.Show("Confirm", "You are about to create tender with provided information.\r\nAre you sure? ", "Yes", "Cancel");
             if(confirm == true)
             {
                 var loading = await Loader.Show("Loading...");
 
+                tenderData.Note = txtTenderNote.Text;
+                tenderData.InviteNote = txtInviteNote.Text;
                 AddTenderRequestArgs args = new AddTenderRequestArgs();
                 args.Tender = tenderData;
 

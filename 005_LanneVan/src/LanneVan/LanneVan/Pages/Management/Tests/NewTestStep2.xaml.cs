@@ -67,7 +67,7 @@ namespace LanneVan.Pages.Management.Tests
 
             if (result.Success)
             {
-                await DisplayAlert.Show("Success", "Operation Succeed", "OK");
+                await Tellenex.Xam.Dialogs.DisplayAlert.Show("Success", "Operation Succeed", "OK");
                 await Navigation.PushAsync(new TestManagement(), true);
             }
 
@@ -109,7 +109,7 @@ namespace LanneVan.Pages.Management.Tests
 
             if (result.Success)
             {
-                await DisplayAlert.Show("Success", "Operation Succeed", "OK");
+                await Tellenex.Xam.Dialogs.DisplayAlert.Show("Success", "Operation Succeed", "OK");
                 await Navigation.PushAsync(new TestManagement(), true);
             }
 

@@ -1,4 +1,3 @@
-using LanneVan.Commands;
 using LanneVan.Models;
 using Newtonsoft.Json;
 using Plugin.Media;

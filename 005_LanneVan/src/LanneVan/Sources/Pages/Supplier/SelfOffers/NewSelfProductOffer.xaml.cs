@@ -2,7 +2,6 @@ using Tellenex.Xam.Dialogs;
 using LanneVan.CustomControls;
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Pages.SharedOther;
 using LanneVan.Views;
 using System;
 using System.Collections.Generic;

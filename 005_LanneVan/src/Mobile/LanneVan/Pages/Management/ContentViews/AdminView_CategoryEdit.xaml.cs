@@ -10,11 +10,11 @@ using Tellenex.Xam.Dialogs.Interfaces;
 using LanneVan.CustomControls;
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Pages.Authentication.ContentViews;
 using Newtonsoft.Json.Linq;
 using Syncfusion.XForms.TabView;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using ZXing.Client.Result;
 using ZXing.Net.Mobile.Forms;
 

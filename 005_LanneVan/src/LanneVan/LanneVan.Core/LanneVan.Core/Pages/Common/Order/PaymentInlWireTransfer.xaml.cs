@@ -44,7 +44,7 @@ namespace LanneVan.Pages.Common.Order
             if (answer)
             {
                 var activity = await Tellenex.Xam.Dialogs.Loader.Show(MultiLanguage.Translate("Loading"));
-                var req = new PayWithBalanceRequestArgs();
+                var req = new PayWithIntlWireRequestArgs();
                 if (App.LoggedUser.CompanyID > 0)
                 {
                     req.CustomerID = App.LoggedUser.CompanyID;
@@ -53,8 +53,7 @@ namespace LanneVan.Pages.Common.Order
                     req.CustomerID = App.LoggedUser.AccountID;
                 }
                 req.OrderID = orderModel.ID;
-                req.IsCredit = false;
-                var res = await App.RestBridge.PayWithBalance(req);
+                var res = await App.RestBridge.PayWithIntlWire(req);
                 await activity.Cancel();
                 if (res.Success)
                 {

@@ -68,7 +68,7 @@ namespace LanneVan.Pages.Supplier
 
             if (res.Success)
             {
-                List<WarehouseModel> datos = ((List<WarehouseModel>)res.ExpectedObject).Where(x => x.IsSampleLocation == true).ToList();
+                List<WarehouseModel> datos = ((Newtonsoft.Json.Linq.JToken)res.ExpectedObject).ToObject<List<WarehouseModel>>().Where(x => x.IsSampleLocation == true).ToList();
 
                 if (datos.Count > 0)
                 {

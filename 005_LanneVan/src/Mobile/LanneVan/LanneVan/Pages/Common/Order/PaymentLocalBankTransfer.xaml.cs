@@ -43,7 +43,7 @@ namespace LanneVan.Pages.Common.Order
             {
                 var activity = await Tellenex.Xam.Dialogs.Loader.Show(MultiLanguage.Translate("Loading"));
 
-                PayWithBalanceRequestArgs Req = new PayWithBalanceRequestArgs();
+                PayWithLocalWireRequestArgs Req = new PayWithLocalWireRequestArgs();
 
                 if (App.LoggedUser.CompanyID > 0)
                 {
@@ -54,9 +54,8 @@ namespace LanneVan.Pages.Common.Order
                     Req.CustomerID = App.LoggedUser.AccountID;
                 }
                 Req.OrderID = orderModel.ID;
-                Req.IsCredit = false;
 
-                RestResponseModel res = await App.RestBridge.PayWithBalance(Req);
+                RestResponseModel res = await App.RestBridge.PayWithLocalWire(Req);
 
                 await activity.Cancel();
 

@@ -1,8 +1,6 @@
 using Tellenex.Xam.Dialogs;
-using Tellenex.Xam.Dialogs.Pages.Dialogs;
 using Tellenex.Xam.Controls.Enums;
 using Tellenex.Xam.Dialogs.Pages;
-using LanneVan.Dependencies;
 using LanneVan.Models;
 using System;
 using System.Threading.Tasks;
@@ -11,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Management.PaymentTypes
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentTypeManagement : ContentPage
     {
         private async Task InitializeFunctionOf()

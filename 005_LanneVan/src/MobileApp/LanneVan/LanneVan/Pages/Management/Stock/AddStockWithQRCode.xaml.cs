@@ -143,7 +143,7 @@ namespace LanneVan.Pages.Management.Stock
                     var searchQRCode = await App.RestBridge.SearchQRCode(searchItemsArgs);
                     if (searchQRCode.Success)
                     {
-                        var searchBarcode = ((JToken)searchQRCode.ExpectedObject).ToObject<SearchQRCodeModel>();
+                        var searchBarcode = ((JToken)searchQRCode.ExpectedObject)?.ToObject<SearchQRCodeModel>();
                         if (searchBarcode != null)
                         {
                             await Toast.Show("A product with this QR code has already been added to stock!", true);

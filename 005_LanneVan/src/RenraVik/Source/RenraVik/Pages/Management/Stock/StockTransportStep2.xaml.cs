@@ -72,7 +72,7 @@ namespace LanneVan.Pages.Management.Stock
             await Loader.Cancel();
             if (res.Success)
             {
-                var container = res.ExpectedObject.ToObject<StockModel>();
+                var container = (res.ExpectedObject as Newtonsoft.Json.Linq.JToken)?.ToObject<StockModel>();
                 if(container != null)
                 {
                     if (container.OnTransport)
@@ -154,7 +154,7 @@ namespace LanneVan.Pages.Management.Stock
                 await Loader.Cancel();
                 if (response.Success)
                 {
-                    if (await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.KeepAddItems"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.No")))
+                    if (await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.KeepAddItems"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.No")))
                     {
                         stockView.Items.Clear();
                         lblBarcodeCount.Text = "";

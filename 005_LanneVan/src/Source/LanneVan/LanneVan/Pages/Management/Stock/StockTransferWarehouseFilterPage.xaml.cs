@@ -1,14 +1,11 @@
 using Forms9Patch;
 using Tellenex.Xam.Dialogs;
-using LanneVan.Constants;
 using LanneVan.Models;
-using LanneVan.Models.Apis.Northwind;
 using LanneVan.Views.Admin;
 using System;
 using System.Threading.Tasks;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfImageEditor.XForms;
-using WebApiModels = LanneVan.Models.Apis.Northwind;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

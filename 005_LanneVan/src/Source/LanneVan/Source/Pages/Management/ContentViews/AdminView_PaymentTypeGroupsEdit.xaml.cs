@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Tellenex.Xam.Dialogs.Interfaces;
 using LanneVan.Models;
-using LanneVan.Models.Json;
 using LanneVan.Models.Request;
 using LanneVan.Models.Response;
 using LanneVan.Views;

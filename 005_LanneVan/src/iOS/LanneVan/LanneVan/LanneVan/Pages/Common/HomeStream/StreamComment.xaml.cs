@@ -4,7 +4,6 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Common.HomeStream
@@ -37,7 +36,7 @@ namespace LanneVan.Pages.Common.HomeStream
 
         async Task PostComment()
         {
-            CommentStreamResponseArgs WebApiResult = await App.RestBridge.CommentStream(new CommentStreamRequestArgs
+            var WebApiResult = await App.RestBridge.CommentStream(new CommentStreamRequestArgs
             {
                 AccountID = App.LoggedUser.AccountID,
                 StreamID = StreamData.ID,
