@@ -133,6 +133,39 @@ namespace LanneVan.Tests
         }
 
         [Fact]
+        public void BalanceHistoryListsTheTransaction()
+        {
+            using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))
+            {
+                Assert.True(LanneVan.App.RestBridge.AddBalanceToAccount(new AddBalanceRequestArgs { FromAccountID = 1, ToAccountID = 3, Debit = 10, CurrencyID = 1, TransactionTypeID = 2, Note = "Advance" }).Result.Success);
+                Open(app, "Money");
+                Assert.True(app.Driver.WaitForText("Rita"));
+                app.Driver.Tap("Rita");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is BalanceDetails));
+                Assert.True(app.Driver.WaitForText("Wire transfer"), app.Screen);
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("LoadingDialogPage")), app.Screen);
+                Assert.Contains("Rita", app.Screen);
+                var photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "invoice-" + System.Guid.NewGuid().ToString("N") + ".jpg");
+                System.IO.File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 });
+                app.Driver.Tap("btnListOption");
+                app.Driver.Tap("Label.AddInvoice");
+                Assert.True(app.Driver.WaitForText("btnFromCamera"), app.Screen);
+                app.Driver.Tap("btnFromCamera");
+                Assert.True(app.Driver.Photo(photo), app.Screen);
+                app.Driver.Tap("Button.Save");
+                Assert.True(app.Driver.WaitFor(() => app.Store.Transactions.Single().Attachment != null), app.Screen);
+                Assert.True(app.Driver.WaitForText("Dialog.UpdateSuccess"), app.Screen);
+                System.IO.File.Delete(photo);
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("popup")), app.Screen);
+                app.Driver.Back();
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is MoneyManagement), app.Screen);
+                app.Driver.Tap("Sam");
+                Assert.True(app.Driver.WaitForText("Label.NoTransactionHistory"), app.Screen);
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("LoadingDialogPage")), app.Screen);
+            }
+        }
+
+        [Fact]
         public void BalanceTransactionAndFeedbackRulesOfTheServer()
         {
             using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))

@@ -66,7 +66,7 @@ namespace LanneVan.Pages.Management.Accounting
                 }
 
                 lblSupplierName.Text = ItemData.Name;
-                string displayDebitCancel = Statics.ConvertToUserCurrency(ItemData.Debit.Value);
+                string displayDebitCancel = Statics.ConvertToUserCurrency(ItemData.Debit ?? 0);
                 lblDebitTotal.Text = $"{App.LoggedUser.Account.DefaultCurrency} ({displayDebitCancel:0}) {MultiLanguage.Translate("Total")}";
 
                 await activity.Cancel();
