@@ -51,6 +51,7 @@ namespace LanneVan.Api
                 if (inviter == null)
                     return ApiResult.Fail("InvalidInvitationCode");
                 invitation.AcceptedBy = acc.Account.ID;
+                acc.CompanyID = inviter.Account.ID;
                 acc.Account.TypeID = inviter.Account.TypeID;
                 acc.UserGroupIDs = inviter.UserGroupIDs.ToList();
                 return ApiResult.Ok();

@@ -23,6 +23,10 @@ namespace LanneVan.Api
                     || (!string.IsNullOrEmpty(acc.Account.SocialLoginID) && password == acc.Account.GUID.ToString()));
                 if (!valid)
                     return ApiResult.Fail("InvalidCredentials", 2);
+                // signing the saved user in again keeps the language the app now asks in
+                string culture = ctx.Request.Headers.AcceptLanguage.ToString();
+                if (culture.Length > 0 && (req.AccountID == 0 || req.AccountID == acc.Account.ID))
+                    acc.LanguageID = store.LanguageFor(culture).ID;
                 return SignedIn(store, acc, req.FirebaseToken, req.AccountID);
             });
 

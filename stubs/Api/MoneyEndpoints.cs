@@ -77,7 +77,7 @@ namespace LanneVan.Api
             });
 
             ApiRoutes.Map<GetAccountTransactionsRequestArgs>(app, "Balance/GetTransactions", (req, store, ctx) =>
-                ApiResult.Ok("Transactions", store.Transactions.Where(x => x.ToAccountID == req.AccountID
+                ApiResult.Ok("Transactions", store.Transactions.Where(x => (req.AccountID == 0 || x.ToAccountID == req.AccountID)
                     && (req.StartDate == null || x.TransactionTime >= req.StartDate) && (req.EndDate == null || x.TransactionTime <= req.EndDate))
                     .OrderByDescending(x => x.TransactionTime).ToList()));
 

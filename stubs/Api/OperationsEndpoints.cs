@@ -32,6 +32,51 @@ namespace LanneVan.Api
             ApiRoutes.Map<AddOrEditColorRequest>(app, "Products/AddOrEditColor", (req, store, ctx) =>
                 Save(store, "Color", Vars(store).Var_Colors, req.ColorData, req.IsEdit, x => x.ID, (x, id) => x.ID = id, x => x.Name));
 
+            ApiRoutes.Map(app, "Admin/GetAdminStats", (store, ctx) =>
+            {
+                var products = store.Products.Where(x => !x.IsDeleted).ToList();
+                int inStock = products.Count(x => ProductsEndpoints.IsInStock(store, x.ID));
+                int Accounts(int type) => store.Accounts.Count(x => !x.IsGuest && x.Account.TypeID == type);
+                var orders = store.Orders.Where(x => x.StatusID >= BuyingEndpoints.PaymentWaiting).ToList();
+                return ApiResult.Ok("Stats", new AdminStatsModel
+                {
+                    ProductsCount = products.Count, StockCount = inStock, OutofStockCount = products.Count - inStock,
+                    SupplierCount = Accounts(3), CustomerCount = Accounts(2), ResellerCount = Accounts(4),
+                    TenderCount = store.Tenders.Count, OfferCount = store.SelfOffers.Count, SampleCount = store.Samples.Count,
+                    OrderCount = orders.Count(x => x.StatusID < BuyingEndpoints.Shipped && x.StatusID != BuyingEndpoints.Cancelled),
+                    OrderShippedCount = orders.Count(x => x.StatusID == BuyingEndpoints.Shipped),
+                    OrderClosed = orders.Count(x => x.StatusID == BuyingEndpoints.Delivered || x.StatusID == BuyingEndpoints.Complete)
+                });
+            });
+            ApiRoutes.Map<GetAdminStreamRequestArgs>(app, "Stream/GetAdminStream", (req, store, ctx) =>
+            {
+                var logs = store.AdminLogs.OrderByDescending(x => x.LogDate).ThenByDescending(x => x.ID);
+                return ApiResult.Ok("Stream", (req.PageSize > 0 ? logs.Skip((Math.Max(req.CurrentPage, 1) - 1) * req.PageSize).Take(req.PageSize) : logs).ToList());
+            });
+
+            ApiRoutes.Map(app, "Stream/GetStreamTypes", (store, ctx) => ApiResult.Ok("StreamTypes", store.StreamTypes));
+            ApiRoutes.Map<NewStreamPostRequestArgs>(app, "Stream/NewStreamPost", (req, store, ctx) =>
+            {
+                var post = req.Stream;
+                if (post == null || string.IsNullOrWhiteSpace(post.StreamContent))
+                    return ApiResult.Fail("Form.FillRequiredField");
+                if (!store.StreamTypes.Any(x => x.ID == post.StreamTypeID))
+                    return ApiResult.Fail("StreamTypeNotFound");
+                if (req.Groups == null || req.Groups.Count == 0 || req.Groups.Any(g => !store.AccountGroups.Any(x => x.ID == g.GroupID)))
+                    return ApiResult.Fail("GroupNotFound");
+                var stored = new StreamModel { ID = store.NextIdFrom("Stream", store.Stream.Select(x => x.ID)), StreamTypeID = post.StreamTypeID, StreamContent = post.StreamContent.Trim(), ProductName = post.ProductName, Rating = post.Rating };
+                if (!string.IsNullOrWhiteSpace(post.DefaultComment?.Comment))
+                {
+                    stored.DefaultComment = new StreamCommentModel { ID = store.StreamComments.Select(x => x.ID).DefaultIfEmpty().Max() + 1, StreamID = stored.ID, UserName = "LanneVan", Comment = post.DefaultComment.Comment.Trim(), CommentDate = DateTime.UtcNow };
+                    store.StreamComments.Add(stored.DefaultComment);
+                }
+                store.Stream.Add(stored);
+                store.StreamTargets.AddRange(req.Groups.Select(g => new StreamTargetsGroupModel { StreamID = stored.ID, GroupID = g.GroupID }));
+                store.Log("Stream", "Stream post: " + stored.StreamContent);
+                return ApiResult.Ok();
+            });
+            ApiRoutes.Map(app, "Products/GetProducts", (store, ctx) => ApiResult.Ok("Products", store.Products.Where(x => !x.IsDeleted).ToList()));
+
             ApiRoutes.Map<GetMultiLangVariantDataRequest>(app, "Products/GetMLVariantData", (req, store, ctx) =>
             {
                 var v = Vars(store);

@@ -295,6 +295,118 @@ namespace LanneVan.Api
                 warehouse.IsSampleLocation = req.IsSampleLocation;
                 return ApiResult.Ok();
             });
+
+            ApiRoutes.Map(app, "Products/GetSubModels", (store, ctx) => ApiResult.Ok("SubModels", store.Variables.Var_Submodels ?? new List<SubModelModel>()));
+            ApiRoutes.Map(app, "Products/GetColors", (store, ctx) => ApiResult.Ok("Colors", store.Variables.Var_Colors ?? new List<ColorModel>()));
+            ApiRoutes.Map(app, "Products/GetProductQualities", (store, ctx) => ApiResult.Ok("ProductQualities", store.Variables.Var_Qualities ?? new List<QualityTypeModel>()));
+
+            ApiRoutes.Map<CheckBarcodeExistsRequestArgs>(app, "Products/CheckIfBarcodeExists", (req, store, ctx) =>
+                ApiResult.Ok("Barcode", store.Barcodes.FirstOrDefault(x => Same(x.Barcode, req.Barcode))));
+
+            ApiRoutes.Map<AddItemsToStockRequestArgs>(app, "Stock/AddItemsToStock", (req, store, ctx) =>
+            {
+                if (req.StockItems == null || req.StockItems.Count == 0)
+                    return ApiResult.Fail("NoStockItems");
+                foreach (var item in req.StockItems)
+                {
+                    var label = store.Barcodes.FirstOrDefault(x => Same(x.Barcode, item.QRCode));
+                    if (label == null || label.IsUsed || store.Stock.Any(x => Same(x.QRCode, item.QRCode)))
+                        return ApiResult.Fail("QRCodeNotAvailable: " + item.QRCode);
+                }
+                WarehouseModel warehouse;
+                string productName, orderName, supplierName;
+                int supplierId = 0;
+                if (req.IsSample)
+                {
+                    var sample = store.Samples.FirstOrDefault(x => x.ID == req.InvestingSampleID);
+                    var shipment = sample?.Shipments?.FirstOrDefault(x => x.ID == req.InvestingSampleShipmentID);
+                    var product = shipment?.ShipmentProducts?.FirstOrDefault(x => x.InvestingProductID == req.InvestingSampleShipmentInvestingProductID);
+                    if (product == null)
+                        return ApiResult.Fail("ShipmentProductNotFound");
+                    warehouse = store.Warehouses.FirstOrDefault(x => x.ID == shipment.WarehouseID);
+                    (productName, orderName, supplierId, supplierName) = (product.ProductName, product.OrderName, sample.SupplierID, sample.SupplierName);
+                    sample.SampleStatusID = 4;
+                    sample.Status = sample.StatusAdmin = "Entering Stock";
+                }
+                else
+                {
+                    var order = store.TenderOrders.FirstOrDefault(x => x.ID == req.InvestingOrderID);
+                    var shipment = order?.Shipments?.FirstOrDefault(x => x.ID == req.InvestingOrderShipmentID);
+                    var product = shipment?.ShipmentProducts?.FirstOrDefault(x => x.InvestingProductID == req.InvestingOrderShipmentInvestingProductID);
+                    if (product == null)
+                        return ApiResult.Fail("ShipmentProductNotFound");
+                    warehouse = store.Warehouses.FirstOrDefault(x => !x.IsSampleLocation && x.Address == order.WarehouseAddress)
+                        ?? store.Warehouses.FirstOrDefault(x => !x.IsSampleLocation);
+                    (productName, orderName, supplierName) = (product.ProductName, product.OrderName, order.Supplier);
+                    order.StatusID = 4;
+                    order.Status = order.StatusOther = "Entering Stock";
+                }
+                foreach (var item in req.StockItems)
+                {
+                    var stock = Store.Copy<StockModel>(item);
+                    stock.ID = store.NextIdFrom("Stock", store.Stock.Select(x => x.ID));
+                    stock.ProductName = productName;
+                    stock.OrderName = orderName;
+                    stock.SupplierID = supplierId;
+                    stock.SupplierName = supplierName;
+                    stock.WarehouseID = warehouse?.ID;
+                    stock.Warehouse = warehouse?.Name;
+                    stock.StockTypeID = req.IsSample ? 2 : 1;
+                    stock.StockType = store.StockTypes.FirstOrDefault(x => x.ID == stock.StockTypeID)?.Name;
+                    stock.ItemStatusID = 1;
+                    stock.ItemStatus = store.StockItemStatuses.FirstOrDefault(x => x.ID == 1)?.Name;
+                    stock.PackingStatusID = 1;
+                    stock.PackingStatus = store.StockPackingStatuses.FirstOrDefault(x => x.ID == 1)?.Name;
+                    stock.IsUsed = false;
+                    stock.OnTransport = false;
+                    stock.CreatedDate = DateTime.UtcNow;
+                    store.Stock.Add(stock);
+                    store.Barcodes.First(x => Same(x.Barcode, item.QRCode)).IsUsed = true;
+                    Record(store, stock);
+                }
+                return ApiResult.Ok();
+            });
+
+            ApiRoutes.Map<EditWarehouseAccountsRequestArgs>(app, "Tender/EditWarehouseAccounts", (req, store, ctx) =>
+            {
+                var warehouse = store.Warehouses.FirstOrDefault(x => x.ID == req.WarehouseID);
+                if (warehouse == null)
+                    return ApiResult.Fail("WarehouseNotFound");
+                var ids = req.AccountIDs ?? new List<int>();
+                if (ids.Any(id => store.FindEmployee(id) == null))
+                    return ApiResult.Fail("EmployeeNotFound");
+                warehouse.Keepers = ids.Distinct().Select(id => Keeper(store.FindEmployee(id))).ToList();
+                SyncAssignedWarehouses(store);
+                return ApiResult.Ok();
+            });
+
+            ApiRoutes.Map<EditEmployeeWarehousesRequestArgs>(app, "Employees/EditEmployeeWarehouses", (req, store, ctx) =>
+            {
+                var employee = store.FindEmployee(req.AccountID);
+                if (employee == null)
+                    return ApiResult.Fail("EmployeeNotFound");
+                var ids = req.WarehouseIDs ?? new List<int>();
+                if (ids.Any(id => !store.Warehouses.Any(x => x.ID == id)))
+                    return ApiResult.Fail("WarehouseNotFound");
+                foreach (var warehouse in store.Warehouses)
+                {
+                    var keepers = (warehouse.Keepers ?? new List<AccountModel>()).Where(x => x.ID != employee.ID).ToList();
+                    if (ids.Contains(warehouse.ID))
+                        keepers.Add(Keeper(employee));
+                    warehouse.Keepers = keepers;
+                }
+                SyncAssignedWarehouses(store);
+                return ApiResult.Ok();
+            });
+        }
+
+        static AccountModel Keeper(EmployeeModel e) => new AccountModel { ID = e.ID, Name = e.Name, SurName = e.SurName, GoodName = e.GoodName };
+
+        static void SyncAssignedWarehouses(Store store)
+        {
+            foreach (var e in store.Employees)
+                e.AssignedWarehouses = store.Warehouses.Where(w => w.Keepers != null && w.Keepers.Any(k => k.ID == e.ID))
+                    .Select(w => new WarehouseModel { ID = w.ID, AccountID = w.AccountID, Name = w.Name, Address = w.Address, WarehouseTypesName = w.WarehouseTypesName, IsSampleLocation = w.IsSampleLocation }).ToList();
         }
 
         public static IEnumerable<StockModel> InStock(Store store) => store.Stock.Where(x => !x.IsUsed);

@@ -16,6 +16,7 @@ namespace LanneVan.Api
         public bool IsGuest { get; set; }
         public bool IsReadOnly { get; set; }
         public int LanguageID { get; set; }
+        public int? CompanyID { get; set; }
         public List<int> UserGroupIDs { get; set; } = new List<int>();
         public string FirebaseToken { get; set; }
         public DateTime? LastLoginDate { get; set; }
@@ -129,7 +130,7 @@ namespace LanneVan.Api
             return new UserModel()
             {
                 AccountID = account.ID,
-                CompanyID = account.ID,
+                CompanyID = stored.CompanyID ?? account.ID,
                 CompanyName = string.IsNullOrEmpty(account.GoodName) ? name : account.GoodName,
                 CompanyTypeID = account.TypeID,
                 LoginID = account.ID,

@@ -15,6 +15,7 @@ namespace LanneVan.Api
 
         public static void Map(WebApplication app)
         {
+            MapOffers(app);
             ApiRoutes.Map<GetSamplesRequestArgs>(app, "Tender/GetSamples", (req, store, ctx) =>
                 ApiResult.Ok("Samples", store.Samples.Where(x => req.StatusID == 0 || x.SampleStatusID == req.StatusID)
                     .OrderByDescending(x => x.RequestDate).Select(Store.Copy<InvestingSamplesModel>).ToList()));
@@ -113,7 +114,7 @@ namespace LanneVan.Api
             ApiRoutes.Map<GetTenderDetailsRequestArgs>(app, "Tender/GetTenderDetails", (req, store, ctx) =>
             {
                 var tender = store.Tenders.FirstOrDefault(x => x.ID == req.TenderID);
-                return tender == null ? ApiResult.Fail("TenderNotFound") : ApiResult.Ok("Tender", Summary(store, tender));
+                return tender == null ? ApiResult.Fail("TenderNotFound") : ApiResult.Ok("Tender", SuppliersEndpoints.OwnOffers(Summary(store, tender), req.SupplierID));
             });
 
             ApiRoutes.Map<GetTenderDetailsRequestArgs>(app, "Tender/GetTenderProducts", (req, store, ctx) =>
@@ -138,7 +139,7 @@ namespace LanneVan.Api
                 copy.Suppliers = copy.Suppliers ?? new List<AccountModel>();
                 copy.Offers = new List<InvestingOffersModel>();
                 foreach (var product in copy.Products)
-                    product.InvestingProductID = product.ID = store.NextIdFrom("TenderProduct", store.Tenders.SelectMany(x => x.Products ?? new List<InvestingProductModel>()).Select(x => x.ID));
+                    product.InvestingProductID = store.NextIdFrom("TenderProduct", store.Tenders.SelectMany(x => x.Products ?? new List<InvestingProductModel>()).Select(x => x.InvestingProductID));
                 store.Tenders.Add(copy);
                 return ApiResult.Ok("Tender", Summary(store, copy));
             });
@@ -194,6 +195,65 @@ namespace LanneVan.Api
                 return ApiResult.Ok();
             });
         }
+
+        static void MapOffers(WebApplication app)
+        {
+            ApiRoutes.Map<GetTenderProductOffersRequestArgs>(app, "Tender/GetProductOffers", (req, store, ctx) =>
+            {
+                var tender = store.Tenders.FirstOrDefault(x => x.ID == req.TenderID);
+                if (tender == null)
+                    return ApiResult.Fail("TenderNotFound");
+                return ApiResult.Ok("ProductOffers", (tender.Offers ?? new List<InvestingOffersModel>()).Where(o => o.StatusID == (int)InvestingOffersModel.OfferStatus.New)
+                    .SelectMany(o => (o.OfferProducts ?? new List<InvestingOffersProductsModel>()).Where(p => p.InvestingProductID == req.InvestingProductID)
+                        .Select(p => new InvestingProductOfferModel { OfferID = o.ID, OfferCode = o.OfferCode, SupplierName = o.SupplierName, OfferPrice = p.OfferPrice, ItemCount = p.ItemCount, OfferDate = o.ModifiedDate }))
+                    .OrderBy(x => x.OfferPrice).ToList());
+            });
+
+            ApiRoutes.Map<GetOfferDetailsRequestArgs>(app, "Tender/GetOfferDetails", (req, store, ctx) =>
+            {
+                var offer = FindOffer(store, req.OfferID);
+                return offer == null ? ApiResult.Fail("OfferNotFound") : ApiResult.Ok("Offer", Store.Copy<InvestingOffersModel>(offer));
+            });
+
+            ApiRoutes.Map<NewInvestingOrderRequestArgs>(app, "Tender/AddNewInvestingOrder", (req, store, ctx) =>
+            {
+                var tender = store.Tenders.FirstOrDefault(x => x.ID == req.InvestingID);
+                var offer = tender?.Offers?.FirstOrDefault(x => x.ID == req.InvestingOfferID);
+                if (offer == null || offer.StatusID != (int)InvestingOffersModel.OfferStatus.New)
+                    return ApiResult.Fail("OfferNotFound");
+                if (tender.StatusID != 1)
+                    return ApiResult.Fail("TenderNotOngoing");
+                var warehouse = store.Warehouses.FirstOrDefault(x => x.ID == req.WareHouseID);
+                if (warehouse == null)
+                    return ApiResult.Fail("WarehouseNotFound");
+                var ordered = (req.InvestingOrderProducts ?? new List<InvestingOrderProductsModel>()).Select(x => x.InvestingProductID).ToList();
+                var lines = (offer.OfferProducts ?? new List<InvestingOffersProductsModel>()).Where(x => ordered.Contains(x.InvestingProductID) && x.ItemCount > 0).ToList();
+                if (lines.Count == 0)
+                    return ApiResult.Fail("OrderProductsRequired");
+                var order = new InvestingOrdersModel
+                {
+                    ID = store.NextIdFrom("TenderOrder", store.TenderOrders.Select(x => x.ID)),
+                    InvestingID = tender.ID,
+                    InvestingCode = tender.InvestingCode,
+                    InvestingOfferID = offer.ID,
+                    Note = req.Note,
+                    WarehouseAddress = warehouse.Address,
+                    Supplier = offer.SupplierName,
+                    CreateDate = DateTime.Now,
+                    OrderTotalQty = lines.Sum(x => x.ItemCount),
+                    OrderTotalAmount = lines.Sum(x => x.ItemCount * (x.OfferPrice ?? 0)),
+                    Products = lines.Select(x => new InvestingProductModel { ID = tender.Products.FirstOrDefault(p => p.InvestingProductID == x.InvestingProductID)?.ID ?? x.InvestingProductID, InvestingProductID = x.InvestingProductID, OrderName = x.OrderName, Name = x.OrderName, ItemCount = x.ItemCount, OfferPrice = x.OfferPrice }).ToList(),
+                    Shipments = new List<InvestingOrderShipmentModel>()
+                };
+                order.Code = "TO-" + order.ID.ToString("0000");
+                SetOrderState(order, 1);
+                store.TenderOrders.Add(order);
+                return ApiResult.Ok();
+            });
+        }
+
+        static InvestingOffersModel FindOffer(Store store, int offerID) =>
+            store.Tenders.SelectMany(x => x.Offers ?? new List<InvestingOffersModel>()).FirstOrDefault(x => x.ID == offerID);
 
         static void SetOrderState(InvestingOrdersModel order, int statusID)
         {

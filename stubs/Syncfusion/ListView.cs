@@ -17,6 +17,7 @@ namespace Syncfusion.ListView.XForms
 	public enum Orientation { Vertical, Horizontal }
 	public enum LoadMoreOption { None, Manual, Auto, AutoOnScroll }
 	public enum ItemType { Record, GroupHeader, Header, Footer, LoadMore }
+	public enum ListViewRefreshMode { None, Manual, PullDown }
 
 	public class ItemTappedEventArgs : EventArgs
 	{
@@ -175,6 +176,11 @@ namespace Syncfusion.ListView.XForms
 		public event EventHandler<ItemSelectionChangingEventArgs> SelectionChanging;
 		public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
 		public event EventHandler<ListViewLoadedEventArgs> Loaded;
+		public event EventHandler Refreshing;
+		public event EventHandler LoadMore;
+		public ListViewRefreshMode RefreshMode { get; set; }
+		public DataTemplate RefreshHeaderTemplate { get; set; }
+		public DataTemplate RefreshContentTemplate { get; set; }
 
 		public void SendItemTapped(int index)
 		{
@@ -202,6 +208,7 @@ namespace Syncfusion.ListView.XForms
 		public void SendLoadMore()
 		{
 			if (LoadMoreOption == LoadMoreOption.None || IsBusy) return;
+			LoadMore?.Invoke(this, EventArgs.Empty);
 			var cmd = LoadMoreCommand;
 			if (cmd != null && cmd.CanExecute(LoadMoreCommandParameter)) cmd.Execute(LoadMoreCommandParameter);
 		}

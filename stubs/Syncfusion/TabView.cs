@@ -31,6 +31,7 @@ namespace Syncfusion.XForms.TabView
 		public static readonly BindableProperty IsSelectedProperty = BindableProperty.Create(nameof(IsSelected), typeof(bool), typeof(SfTabItem), false);
 
 		public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+		public string Text { get => Title; set => Title = value; }
 		public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
 		public View Header { get => (View)GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
 		public double TitleFontSize { get => (double)GetValue(TitleFontSizeProperty); set => SetValue(TitleFontSizeProperty, value); }

@@ -212,12 +212,12 @@ namespace LanneVan.Tests
                 var rest = App.RestBridge;
                 Assert.Equal("InvalidAddress", rest.AddOreditAccountAddress(new AddOrEditAccountAddressRequest() { Address = new AccountAddresModel() { AccountID = 2, Title = "Empty" } }).Result.StatusDesc);
                 Assert.Equal("AddressNotFound", rest.AddOreditAccountAddress(new AddOrEditAccountAddressRequest() { Address = new AccountAddresModel() { AccountID = 3, ID = 1 }, IsEdit = true, IsDelete = true }).Result.StatusDesc);
-                Assert.Single(app.Store.Addresses);
+                Assert.Single(app.Store.Addresses, x => x.AccountID == 2);
 
                 var added = rest.AddOreditAccountAddress(new AddOrEditAccountAddressRequest() { Address = new AccountAddresModel() { AccountID = 2, Address = "5 Harbour Road", CountryID = 2, IsDefault = true } }).Result;
                 Assert.True(added.Success);
-                Assert.Equal(new[] { false, true }, app.Store.Addresses.Select(x => x.IsDefault.Value));
-                Assert.True(rest.AddOreditAccountAddress(new AddOrEditAccountAddressRequest() { Address = new AccountAddresModel() { AccountID = 2, ID = 2 }, IsEdit = true, IsDelete = true }).Result.Success);
+                Assert.Equal(new[] { false, true }, app.Store.Addresses.Where(x => x.AccountID == 2).Select(x => x.IsDefault.Value));
+                Assert.True(rest.AddOreditAccountAddress(new AddOrEditAccountAddressRequest() { Address = new AccountAddresModel() { AccountID = 2, ID = app.Store.Addresses.Last().ID }, IsEdit = true, IsDelete = true }).Result.Success);
                 Assert.True(app.Store.Addresses.Single(x => x.ID == 1).IsDefault.Value);
 
                 Assert.Equal("California", ((Newtonsoft.Json.Linq.JToken)rest.GetProvinces(new ProvienceRequest() { CountryID = 1 }).Result.ExpectedObject).Single().Value<string>("Name"));

@@ -1,7 +1,11 @@
 using System.Linq;
 using LanneVan.Models;
 using LanneVan.Models.Request;
+using LanneVan.Pages;
+using LanneVan.Pages.Management;
 using LanneVan.Pages.Management.Categories;
+using LanneVan.Pages.Management.HomeStream;
+using LanneVan.Pages.Management.Products;
 using LanneVan.Pages.Management.Variants;
 using Xunit;
 
@@ -148,6 +152,197 @@ namespace LanneVan.Tests
                 var part = app.Store.Variables.Var_Parttypes.Single(x => x.Name == "Camera Lens");
                 Assert.Equal("CAM", part.Code);
                 Assert.Equal(1, part.CategoryID);
+            }
+        }
+
+        [Fact]
+        public void DashboardShowsTheStoreCountsAndTheActivityLog()
+        {
+            using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))
+            {
+                app.Driver.Tap("lblOps");
+                app.Driver.Tap("Statistics");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is AdminDashboard));
+                int products = app.Store.Products.Count(x => !x.IsDeleted);
+                Assert.True(app.Driver.WaitForText("lblStats_ProductsCount \"" + products + "\""), app.Screen);
+                Assert.Contains("lblStats_SupplierCount \"1\"", app.Screen);
+                Assert.Contains("lblStats_TenderCount \"" + app.Store.Tenders.Count + "\"", app.Screen);
+                app.Driver.Tap("lblSeeAllStream");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is AdminActivitiyLog));
+                Assert.True(app.Driver.WaitForText("Product iPhone 11 LCD Screen Black published"), app.Screen);
+            }
+        }
+
+        [Fact]
+        public void PostToTheStreamForAGroupShowsInTheHomeStreamAndTheLog()
+        {
+            using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))
+            {
+                int posts = app.Store.Stream.Count;
+                app.Driver.Tap("lblOps");
+                app.Driver.Tap("News stream");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is StreamListPage));
+                app.Driver.Tap("Button.New");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is NewStreamPage));
+                Assert.True(app.Driver.WaitForText("Text"));
+                app.Driver.Pick("cmbTypes", "Picture");
+                app.Driver.Type("txtContent", "Fresh Galaxy screens arrived");
+                app.Driver.Type("txtDefaultComment", "Ask for bulk prices");
+                app.Driver.Tap("btnStep1");
+                Assert.True(app.Driver.WaitForText("Resellers"));
+                app.Driver.Tap("btnStep2");
+                Assert.DoesNotContain("Dialog.StreamPosted", app.Screen);
+                Assert.Equal(posts, app.Store.Stream.Count);
+                app.Driver.Tap("Resellers");
+                app.Driver.Tap("btnStep2");
+                Assert.True(app.Driver.WaitForText("Dialog.StreamPosted"), app.Screen);
+                var post = app.Store.Stream.Single(x => x.StreamContent == "Fresh Galaxy screens arrived");
+                Assert.Equal(2, post.StreamTypeID);
+                Assert.Equal("Ask for bulk prices", post.DefaultComment.Comment);
+                Assert.Equal(2, app.Store.StreamTargets.Single(x => x.StreamID == post.ID).GroupID);
+                Assert.Contains(app.Store.AdminLogs, x => x.LogText == "Stream post: Fresh Galaxy screens arrived");
+                WaitToastGone(app);
+                app.Driver.Back();
+                app.Driver.Back();
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is MMHomeV2));
+                app.Driver.Tap("lblMore");
+                app.Driver.Tap("btnLogout");
+                app.Driver.Tap("Yes");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is MMHomeV2 && App.IsGuestUser));
+                app.SignIn(AppSession.Customer, AppSession.CustomerPassword);
+                app.Driver.Tap("lblHome");
+                Assert.True(app.Driver.WaitForText("Fresh Galaxy screens arrived"), app.Screen);
+            }
+        }
+
+        [Fact]
+        public void ManageProductsPublishApproveAndPrice()
+        {
+            using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))
+            {
+                var product = app.Store.Products.Single(x => x.ID == 1);
+                product.IsPublished = false;
+                product.IsApproved = false;
+                app.Driver.Tap("lblOps");
+                app.Driver.Tap("Products");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductManagement), app.Screen);
+                Assert.True(app.Driver.WaitForText("iPhone 11 LCD Screen Black"), app.Screen);
+                app.Driver.Tap("btnOptions");
+                app.Driver.Tap("Publish");
+                app.Driver.Tap("Yes");
+                Assert.True(app.Driver.WaitFor(() => product.IsPublished == true), app.Screen);
+                WaitToastGone(app);
+                app.Driver.Tap("btnOptions");
+                app.Driver.Tap("Approve Product");
+                app.Driver.Tap("Yes");
+                Assert.True(app.Driver.WaitFor(() => product.IsApproved == true), app.Screen);
+                Assert.True(product.IsPublished);
+                WaitToastGone(app);
+                app.Driver.Tap("btnOptions");
+                app.Driver.Tap("Edit Price");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductPriceEdit));
+                app.Driver.Type("txtPrice", "");
+                app.Driver.Tap("Button.Save");
+                Assert.True(app.Driver.WaitForText("Form.FillRequiredField"));
+                Assert.Equal(89.9m, product.Price);
+                WaitToastGone(app);
+                app.Driver.Type("txtPrice", "79.50");
+                app.Driver.Tap("Button.Save");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductManagement), app.Screen);
+                Assert.Equal(79.50m, product.Price);
+                Assert.True(app.Driver.WaitForText("79.50"), app.Screen);
+                Assert.Contains(app.Store.AdminLogs, x => x.LogText == "Product iPhone 11 LCD Screen Black approved");
+            }
+        }
+
+        [Fact]
+        public void AddAProductWithANewPartTypeFromProductManagement()
+        {
+            using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))
+            {
+                int products = app.Store.Products.Count;
+                app.Driver.Tap("lblOps");
+                app.Driver.Tap("Products");
+                Assert.True(app.Driver.WaitForText("iPhone 11 LCD Screen Black"), app.Screen);
+                app.Driver.Tap("New Product");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is NewProductPage));
+                Assert.True(app.Driver.WaitForText("Screens"), app.Screen);
+                app.Driver.Tap("Screens");
+                Assert.True(app.Driver.WaitForText("Add New"), app.Screen);
+                app.Driver.Tap("Add New");
+                app.Driver.Type("txtPartTypeName", "Camera Glass");
+                app.Driver.Pick("cmbCat", "Screens");
+                app.Driver.Type("txtCode", "CG");
+                app.Driver.Tap("Button.Save");
+                app.Driver.Tap("No");
+                Assert.True(app.Driver.WaitForText("Camera Glass"), app.Screen);
+                app.Driver.Tap("Camera Glass");
+                Assert.True(app.Driver.WaitForText("Apple"), app.Screen);
+                app.Driver.Tap("Apple");
+                Assert.True(app.Driver.WaitForText("iPhone 11"), app.Screen);
+                app.Driver.Tap("iPhone 11");
+                Assert.True(app.Driver.WaitForText("iPhone 11 Pro"), app.Screen);
+                app.Driver.Tap("iPhone 11 Pro");
+                Assert.True(app.Driver.WaitForText("Original"), app.Screen);
+                app.Driver.Tap("Original");
+                Assert.True(app.Driver.WaitForText("Red"), app.Screen);
+                app.Driver.Tap("Red");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.Find("btnNext") is Xamarin.Forms.Button b && b.IsEnabled), app.Screen);
+                app.Driver.Tap("btnNext");
+                app.Driver.Tap("btnNext");
+                app.Driver.Tap("chkPublish");
+                app.Driver.Tap("btnSave");
+                app.Driver.Tap("Yes");
+                Assert.True(app.Driver.WaitForText("Dialog.ProductReferenceSaved"), app.Screen);
+                var part = app.Store.Variables.Var_Parttypes.Single(x => x.Name == "Camera Glass");
+                var product = app.Store.Products.Single(x => x.PartTypeID == part.ID);
+                Assert.Equal(products + 1, app.Store.Products.Count);
+                Assert.Equal(3, product.ColorID);
+                Assert.Equal(1, product.SubModelID);
+                Assert.True(product.IsPublished);
+                Assert.Contains("Red", product.Name);
+                app.Driver.Tap("Back to List");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductManagement), app.Screen);
+                Assert.True(app.Driver.WaitForText(product.Name), app.Screen);
+                app.Driver.Type("filterText", "Camera Glass");
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("iPhone 11 LCD Screen Black")), app.Screen);
+                app.Driver.Tap("btnOptions");
+                app.Driver.Tap("Approve Product");
+                app.Driver.Tap("Yes");
+                Assert.True(app.Driver.WaitFor(() => product.IsApproved == true), app.Screen);
+                WaitToastGone(app);
+                app.Driver.Back();
+                app.Driver.Tap("lblProducts");
+                Assert.True(app.Driver.WaitForText(product.Name), app.Screen);
+            }
+        }
+
+        [Fact]
+        public void ServerRefusesEmptyPostsBadPricesDuplicateProductsAndDeletingStockedProducts()
+        {
+            using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))
+            {
+                int posts = app.Store.Stream.Count, products = app.Store.Products.Count;
+                var noText = App.RestBridge.NewStreamPost(new NewStreamPostRequestArgs { Stream = new StreamModel { StreamTypeID = 1, StreamContent = " " }, Groups = new System.Collections.Generic.List<StreamTargetsGroupModel> { new StreamTargetsGroupModel { GroupID = 1 } } }).Result;
+                Assert.Equal("Form.FillRequiredField", noText.StatusDesc);
+                var noGroup = App.RestBridge.NewStreamPost(new NewStreamPostRequestArgs { Stream = new StreamModel { StreamTypeID = 1, StreamContent = "Hi" }, Groups = new System.Collections.Generic.List<StreamTargetsGroupModel>() }).Result;
+                Assert.Equal("GroupNotFound", noGroup.StatusDesc);
+                Assert.Equal(posts, app.Store.Stream.Count);
+
+                var price = App.RestBridge.EditProductPrices(new AdminProductsPriceEditArgs { ProductPrices = new System.Collections.Generic.List<ProductPriceEditModel> { new ProductPriceEditModel { ProductID = 2, Price = 0 } } }).Result;
+                Assert.Equal("Form.FillRequiredField", price.StatusDesc);
+                Assert.Equal(34.5m, app.Store.Products.Single(x => x.ID == 2).Price);
+
+                var copy = new ProductModel { PartTypeID = 1, BrandID = 1, ModelID = 1, QualityID = 1, ColorID = 1 };
+                var duplicate = App.RestBridge.AddOrEditProductReference(new AddOrEditProductReferanceRequest { NewProductReferances = new System.Collections.Generic.List<NewProductRefData> { new NewProductRefData { ProductData = copy, ProductReferanceData = new ProductReferenceModel { Name = "Copy" } } } }).Result;
+                Assert.Equal("ProductExists", duplicate.StatusDesc);
+                var check = App.RestBridge.CheckProductsForNew(new NewProductCheckRequestArgs { ProductList = new System.Collections.Generic.List<NewProductBaseModel> { new NewProductBaseModel { PartTypeID = 1, BrandID = 1, ModelID = 1, QualityID = 1, ColorID = 1 } } }).Result;
+                Assert.True(((System.Collections.Generic.List<NewProductBaseModel>)check.ExpectedObject).Single().IsExistsInDb);
+
+                int stocked = app.Store.Stock.First().ProductID;
+                Assert.False((bool)App.RestBridge.CheckProductDeleteable(new AdminProductDeleteRequestArgs { ProductID = stocked }).Result.ExpectedObject);
+                Assert.Equal("ProductInUse", App.RestBridge.DeleteProduct(new AdminProductDeleteRequestArgs { ProductID = stocked }).Result.StatusDesc);
+                Assert.Equal(products, app.Store.Products.Count(x => !x.IsDeleted));
             }
         }
     }

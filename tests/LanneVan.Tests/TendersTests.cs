@@ -146,15 +146,54 @@ namespace LanneVan.Tests
                 d.Type("txtInviteNote", "Quote by Friday");
                 d.Tap("Create Tender and Continue");
                 d.Answer("Yes");
-                Assert.True(d.WaitFor(() => d.TopPage is TenderManagement && d.Show().Contains("TND-0002")), d.Show());
-                var tender = app.Store.Tenders.Single(x => x.InvestingCode == "TND-0002");
-                Assert.Equal("Winter batteries", tender.Name);
+                Assert.True(d.WaitFor(() => d.TopPage is TenderManagement && app.Store.Tenders.Any(x => x.Name == "Winter batteries")), d.Show());
+                var tender = app.Store.Tenders.Single(x => x.Name == "Winter batteries");
+                Assert.True(d.WaitForText(tender.InvestingCode), d.Show());
                 Assert.Equal("Quote by Friday", tender.InviteNote);
-                Assert.Equal("iPhone 12 Battery", tender.Products.Single().OrderName);
+                Assert.Equal(("iPhone 12 Battery", 2), (tender.Products.Single().OrderName, tender.Products.Single().ID));
                 Assert.Equal(4, tender.Suppliers.Single().ID);
             }
         }
     
+
+        [Fact]
+        public void AdminOrdersFromASupplierOfferAndNoWarehouseIsRefused()
+        {
+            using (var app = AdminOnMenu("Tenders"))
+            {
+                var d = app.Driver;
+                Assert.True(d.WaitFor(() => d.TopPage is TenderManagement && d.Show().Contains("TND-0001")), d.Show());
+                d.Tap("TND-0001");
+                Assert.True(d.WaitFor(() => d.TopPage is TenderDetails && d.Show().Contains("Galaxy S10 LCD Screen Black")), d.Show());
+                d.Tap("Galaxy S10 LCD Screen Black");
+                Assert.True(d.WaitFor(() => d.TopPage is ProductOffers && d.Show().Contains("OFR-0002")), d.Show());
+                Assert.Contains("OFR-0001", d.Show());
+                d.Tap("OFR-0002");
+                Assert.True(d.WaitFor(() => d.TopPage is OfferDetails && d.Show().Contains("8.50/piece")), d.Show());
+                Assert.Contains("Sam Components Co", d.Show());
+                d.Tap("Create Tender Order");
+                Assert.True(d.WaitFor(() => d.TopPage is AddTenderOrder && d.Show().Contains("TND-0001")), d.Show());
+                Assert.Contains("255.00", d.Show());
+                var orders = app.Store.TenderOrders.Count;
+                d.Tap("btnSave");
+                Assert.True(d.WaitForText("Please select the warehouse for delivery."), d.Show());
+                d.Answer("OK");
+                Assert.Equal(orders, app.Store.TenderOrders.Count);
+                d.Pick("cmbWarehouse", "Main warehouse");
+                d.Type("txtOrderNote", "Deliver before March");
+                d.Tap("btnSave");
+                Assert.True(d.WaitFor(() => d.TopPage is TenderOrders && app.Store.TenderOrders.Count == orders + 1), d.Show());
+                var order = app.Store.TenderOrders.Single(x => x.Note == "Deliver before March");
+                Assert.True(d.WaitForText(order.Code), d.Show());
+                Assert.Equal(2, order.InvestingOfferID);
+                Assert.Equal(1, order.StatusID);
+                Assert.Equal("Deliver before March", order.Note);
+                Assert.Equal("100 Harbour Road", order.WarehouseAddress);
+                Assert.Equal(30, order.OrderTotalQty);
+                Assert.Equal(255m, order.OrderTotalAmount);
+                Assert.Equal((104, 4), (order.Products.Single().InvestingProductID, order.Products.Single().ID));
+            }
+        }
 
         [Fact]
         public void TenderRulesRefuseWhatThePagesCheck()
@@ -172,6 +211,20 @@ namespace LanneVan.Tests
                 Assert.True(rest.SetTenderStatus(new SetTenderStatusRequestArgs { TenderID = 1, StatusID = 3 }).Result.Success);
                 Assert.Equal("TenderNotOngoing", rest.SetTenderStatus(new SetTenderStatusRequestArgs { TenderID = 1, StatusID = 2 }).Result.StatusDesc);
                 Assert.Equal("Finished", app.Store.Tenders.Single(x => x.ID == 1).Status);
+                var orders = app.Store.TenderOrders.Count;
+                var order = new NewInvestingOrderRequestArgs { InvestingID = 1, InvestingOfferID = 2, WareHouseID = 1, InvestingOrderProducts = new List<InvestingOrderProductsModel> { new InvestingOrderProductsModel { InvestingProductID = 104 } } };
+                Assert.Equal("TenderNotOngoing", rest.AddNewInvestingOrder(order).Result.StatusDesc);
+                app.Store.Tenders.Single(x => x.ID == 1).StatusID = 1;
+                order.WareHouseID = 99;
+                Assert.Equal("WarehouseNotFound", rest.AddNewInvestingOrder(order).Result.StatusDesc);
+                order.WareHouseID = 1;
+                order.InvestingOrderProducts[0].InvestingProductID = 1;
+                Assert.Equal("OrderProductsRequired", rest.AddNewInvestingOrder(order).Result.StatusDesc);
+                order.InvestingOfferID = 9;
+                Assert.Equal("OfferNotFound", rest.AddNewInvestingOrder(order).Result.StatusDesc);
+                Assert.Equal(orders, app.Store.TenderOrders.Count);
+                Assert.Equal("OfferNotFound", rest.GetOfferDetails(new GetOfferDetailsRequestArgs { OfferID = 9 }).Result.StatusDesc);
+                Assert.Equal("TenderNotFound", rest.GetProductOffers(new GetTenderProductOffersRequestArgs { TenderID = 9, InvestingProductID = 104 }).Result.StatusDesc);
 
                 Assert.Equal("InvalidStatusChange", rest.SetInvestingOrderStatus(new SetTenderOrderStatusRequestArgs { TenderOrderID = 1, StatusID = 9 }).Result.StatusDesc);
                 Assert.True(rest.SetTenderOrderShipmentReceived(new SetTenderOrderShipmentReceivedRequestArgs { OrderShipmentID = 11 }).Result.Success);

@@ -52,6 +52,9 @@ namespace LanneVan.Models
 
         public int ID { get; set; }
         public string OfferCode { get; set; }
+        public int InvestingID { get; set; }
+        public int SupplierID { get; set; }
+        public string SupplierName { get; set; }
         public int StatusID { get; set; }
         public string Status { get; set; }
         public DateTime ModifiedDate { get; set; }
@@ -74,6 +77,7 @@ namespace LanneVan.Models
         public string SupplierName { get; set; }
         public decimal? OfferPrice { get; set; }
         public int ItemCount { get; set; }
+        public DateTime OfferDate { get; set; }
     }
 
     public class InvestingSamplesModel

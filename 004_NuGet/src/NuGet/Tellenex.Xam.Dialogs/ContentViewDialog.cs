@@ -9,7 +9,7 @@ namespace Tellenex.Xam.Dialogs
     /// <summary>
     /// Provides contentview dialog.
     /// </summary>
-    public static class ContentViewDialog
+    public static partial class ContentViewDialog
     {
         /// <summary>
         /// Instance of bottom sheet view.

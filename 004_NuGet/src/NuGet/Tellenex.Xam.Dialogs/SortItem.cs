@@ -5,7 +5,7 @@ namespace Tellenex.Xam.Dialogs
         internal static int SortItemID { get; set; }
     }
 
-    public class SortItem
+    public partial class SortItem
     {
         public string Text { get; set; }
         public string LocalizedText { get; set; }

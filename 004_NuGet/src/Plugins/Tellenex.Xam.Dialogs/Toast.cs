@@ -4,7 +4,7 @@ namespace Tellenex.Xam.Dialogs
     using Tellenex.Xam.Dialogs.Internals;
     using Tellenex.Xam.Dialogs.Pages;
 
-    public static class Toast
+    public static partial class Toast
     {
         public static async Task Show(string Message, bool IsLong = false)
         {

@@ -10,7 +10,6 @@ using LanneVan.Views;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using Newtonsoft.Json.Linq;
-using Tellenex.Xam.Operations;
 using Tellenex.Xam.Dialogs.Pages;
 using Tellenex.Xam.Dialogs.Extensions;
 using Tellenex.Xam.Dialogs.Internals;
@@ -179,7 +178,7 @@ namespace LanneVan.Pages.Shop
 
             if (response.Success)
             {
-                var Model = ((JToken)response.ExpectedObject).ToObject<SearchQRCodeModel>();
+                var Model = ((JToken)response.ExpectedObject)?.ToObject<SearchQRCodeModel>();
 
                 if (Model != null)
                 {

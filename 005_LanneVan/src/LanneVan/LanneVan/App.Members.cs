@@ -13,6 +13,7 @@ namespace LanneVan
         static string guestID;
         static RestService restBridge;
         static CartModelView cart;
+        static CartModelView storeCart;
         static FavoritesModelView favorites;
 
         public static UserModel LoggedUser
@@ -85,6 +86,11 @@ namespace LanneVan
         public static CartModelView Cart
         {
             get { return cart ?? (cart = new CartModelView(false)); }
+        }
+
+        public static CartModelView StoreCart
+        {
+            get { return storeCart ?? (storeCart = new CartModelView(false, true)); }
         }
 
         public static FavoritesModelView Favorites

@@ -3,6 +3,8 @@ namespace LanneVan
     public static class AppConstants
     {
         public static bool ReloadProducts { get; set; }
+
+        public enum mode { refresh, append }
     }
 
     public static class AppStrings

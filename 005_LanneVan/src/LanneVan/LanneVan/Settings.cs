@@ -16,6 +16,12 @@ namespace LanneVan
             set { Preferences.Set(nameof(BannerImage), value); }
         }
 
+        public static bool CustomerProductsPageInstantFilters
+        {
+            get { return Preferences.Get(nameof(CustomerProductsPageInstantFilters), false); }
+            set { Preferences.Set(nameof(CustomerProductsPageInstantFilters), value); }
+        }
+
         public static string DevSrv
         {
             get { return Preferences.Get(nameof(DevSrv), string.Empty); }
@@ -50,6 +56,12 @@ namespace LanneVan
         {
             get { return Preferences.Get(nameof(UserCulture), string.Empty); }
             set { Preferences.Set(nameof(UserCulture), value); }
+        }
+
+        public static string ActiveTheme
+        {
+            get { return Preferences.Get(nameof(ActiveTheme), "LightTheme"); }
+            set { Preferences.Set(nameof(ActiveTheme), value); }
         }
 
         public static string DeviceID

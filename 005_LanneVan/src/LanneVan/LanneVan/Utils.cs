@@ -28,6 +28,13 @@ namespace LanneVan
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(plainText ?? string.Empty));
         }
 
+        public static void SetTheme(Theme theme, bool notify)
+        {
+            DependencyService.Get<Interfaces.IAppTheme>()?.SetStatusBarTheme(System.Drawing.ColorTranslator.FromHtml(theme == Theme.Dark ? "#263238" : "#455A64"), theme != Theme.Dark);
+            if (notify)
+                MessagingCenter.Send<Page>(Application.Current.MainPage, "theme_update");
+        }
+
         public static async Task<bool> GetAppSettingsV3(string Culture)
         {
             var args = new AppSettingsRequest() { CulturInfo = Culture, Platform = Device.RuntimePlatform };
@@ -47,6 +54,9 @@ namespace LanneVan
             if (!res.Success || res.ExpectedObject == null)
                 return false;
             Statics.LanguageCash = ((JToken)res.ExpectedObject).ToObject<LanguageDataModel>();
+            foreach (var text in Statics.LanguageCash.Values ?? new Dictionary<string, string>())
+                if (!Application.Current.Resources.TryGetValue(text.Key, out object old) || old is string)
+                    Application.Current.Resources[text.Key] = text.Value;
             return true;
         }
 

@@ -9,7 +9,6 @@ using Xamarin.Essentials;
 using Tellenex.Xam.Dialogs;
 
 using LanneVan;
-using LanneVan.Pages.Management.Customers;
 using LanneVan.Views;
 using Tellenex.Xam.Core;
 using Tellenex.Xam.Controls;

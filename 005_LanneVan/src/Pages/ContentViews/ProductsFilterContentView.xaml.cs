@@ -3,7 +3,6 @@ using Tellenex.Xam.Dialogs.Interfaces;
 using Tellenex.Xam.Dialogs.Pages;
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Services;
 using LanneVan.Views;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.Buttons;
@@ -35,7 +34,7 @@ namespace LanneVan.Pages.ContentViews
 		ColorModel onColorAny;
 		QualityTypeModel onQualityAny;
 		PublishStatusModel onPublishAny;
-		static List<LanneVan.Models.Request.CustomerProductsFilter> lstFilters;
+		static List<LanneVan.Models.Request.CustomerProductsFilter> lstFilters = new List<LanneVan.Models.Request.CustomerProductsFilter>();
 
 		bool itemsLoaded;
 

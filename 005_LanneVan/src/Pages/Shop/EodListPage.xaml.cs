@@ -6,13 +6,8 @@ using Syncfusion.ListView.XForms;
 using Tellenex.Xam.Controls;
 using Tellenex.Xam.Core;
 using LanneVan.Pages;
-using LanneVan.Services;
 using LanneVan.Models;
-using LanneVan.Models.Enums;
 using System.Threading.Tasks;
-using Tellenex.Xam.Dialogs.Extensions;
-using LanneVan.Pages.Popups;
-using LanneVan.ViewModels;
 using Tellenex.Xam.Dialogs;
 
 namespace LanneVan.Pages.Shop

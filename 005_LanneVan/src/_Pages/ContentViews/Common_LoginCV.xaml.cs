@@ -8,11 +8,9 @@ using Tellenex.Xam.Core;
 using Tellenex.Xam.Controls;
 using Tellenex.Xam.Controls.Behaviors;
 using Tellenex.Xam;
-using Tellenex.Xam.Logging;
 using Tellenex.Xam.Dialogs.Interfaces;
 
 using LanneVan.CustomControls;
-using LanneVan.Resources.Localization;
 using Syncfusion.XForms.TabView;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Forms;

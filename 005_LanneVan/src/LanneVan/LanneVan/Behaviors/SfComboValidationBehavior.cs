@@ -1,6 +1,7 @@
 using LanneVan.CustomControls;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
+using SelectionChangedEventArgs = Syncfusion.XForms.ComboBox.SelectionChangedEventArgs;
 
 namespace LanneVan.Behaviors
 {

@@ -10,5 +10,10 @@ namespace LanneVan.Data
         {
             return await CallApiWithResponse("Account/CurrencyUpdate", ItemData, "Currency");
         }
+
+        public async Task<RestResponseModel> GetLanguages()
+        {
+            return await CallApiWithResponse("Settings/GetLanguages", null, "LangModel");
+        }
     }
 }

@@ -9,5 +9,15 @@ namespace LanneVan.Data
         {
             return await CallApiWithResponse("Account/GetAccountGroups", null, "AccountGroups");
         }
+
+        public async Task<RestResponseModel> AddOrEditCurrency(Models.Request.AddOrEditCurrencyRequestArgs ItemData)
+        {
+            return await CallApiWithResponse("Settings/AddOrEditCurrency", ItemData, "Currency");
+        }
+
+        public async Task<RestResponseModel> AddOrEditGroup(Models.Request.AddOrEditGroupRequestArgs ItemData)
+        {
+            return await CallApiWithResponse("Account/AddOrEditGroup", ItemData, "Group");
+        }
     }
 }

@@ -12,9 +12,11 @@ namespace LanneVan.Views
 
         public SampleStatus SampleStatus { get; set; }
 
+        public SampleStatus SampleStatus2 { get; set; }
+
         protected override Task<RestResponseModel> Fetch(int page)
         {
-            return App.RestBridge.GetSamples(new GetSamplesRequestArgs { StatusID = (int)SampleStatus });
+            return App.RestBridge.GetSamples(new GetSamplesRequestArgs { StatusID = (int)(SampleStatus2 != SampleStatus.All ? SampleStatus2 : SampleStatus) });
         }
     }
 }

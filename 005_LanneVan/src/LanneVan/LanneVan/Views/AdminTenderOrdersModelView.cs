@@ -12,9 +12,11 @@ namespace LanneVan.Views
 
         public TenderOrderStatus OrderStatus { get; set; }
 
+        public TenderOrderStatus OrderStatus2 { get; set; }
+
         protected override Task<RestResponseModel> Fetch(int page)
         {
-            return App.RestBridge.GetTenderOrders(new GetTenderOrdersRequestArgs { StatusID = (int)OrderStatus });
+            return App.RestBridge.GetTenderOrders(new GetTenderOrdersRequestArgs { StatusID = (int)(OrderStatus2 != TenderOrderStatus.All ? OrderStatus2 : OrderStatus) });
         }
     }
 }

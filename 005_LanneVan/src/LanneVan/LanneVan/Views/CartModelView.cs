@@ -13,6 +13,7 @@ namespace LanneVan.Views
     public class CartModelView : INotifyPropertyChanged
     {
         OrderModel order;
+        readonly bool forStore;
 
         public event PropertyChangedEventHandler PropertyChanged;
         public event Action OnItemsLoaded;
@@ -30,15 +31,17 @@ namespace LanneVan.Views
             get { return order?.TotalAmount ?? 0; }
         }
 
-        public CartModelView(bool LoadData = true)
+        public CartModelView(bool LoadData = true, bool ForStore = false)
         {
+            forStore = ForStore;
             if (LoadData)
                 _ = Reload();
         }
 
         public async Task Reload()
         {
-            var res = await App.RestBridge.GetCartForCustomer(new GetCartItemsRequestArgs() { CustomerID = App.AccountID });
+            var res = forStore ? await App.RestBridge.GetCartForStore(new GetCartItemsRequestArgs() { CustomerID = App.LoggedUser.CompanyID })
+                : await App.RestBridge.GetCartForCustomer(new GetCartItemsRequestArgs() { CustomerID = App.AccountID });
             if (res.Success && res.ExpectedObject != null)
             {
                 Order = ((JToken)res.ExpectedObject).ToObject<OrderModel>();

@@ -11,6 +11,10 @@ namespace LanneVan.Views
     {
         public int CustomerID { get; set; }
 
+        public List<CustomerProductsFilter> Filters { get; set; }
+
+        public event System.Action OnItemsLoaded;
+
         public SortRequest SortData { get; set; }
 
         public VariablesModel variableFilters { get; set; }
@@ -26,12 +30,19 @@ namespace LanneVan.Views
             return RefreshData(isLoadMore);
         }
 
+        public new async Task RefreshData(bool isLoadMore = false)
+        {
+            await base.RefreshData(isLoadMore);
+            OnItemsLoaded?.Invoke();
+        }
+
         protected override Task<RestResponseModel> Fetch(int page)
         {
             return App.RestBridge.GetCustomerProductsWithFilter(new CustomerProductsFiltersRequestArgs
             {
                 CustomerID = CustomerID,
                 variablesFilters = IsFilterApplied ? variableFilters : null,
+                Filters = IsFilterApplied ? Filters : null,
                 SortData = SortData,
                 CurrentPage = page,
                 PageSize = PageSize

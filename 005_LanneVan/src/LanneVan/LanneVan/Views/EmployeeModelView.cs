@@ -6,7 +6,7 @@ using Tellenex.Xam.Dialogs;
 
 namespace LanneVan.Views
 {
-    public class EmployeeModelView : ListModelView<EmployeeModel>
+    public partial class EmployeeModelView : ListModelView<EmployeeModel>
     {
         public EmployeeModelView(bool editable)
         {

@@ -1,4 +1,3 @@
-using LanneVan.FooterPages.HomeFooter;
 using LanneVan.Models;
 using LanneVan.Views;
 using P42.Utils;

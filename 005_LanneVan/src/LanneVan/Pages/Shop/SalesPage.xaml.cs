@@ -1,10 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Tellenex.Xam.Dialogs;
-using LanneVan.Models.Requests;
-using LanneVan.Models.Responses;
-using LanneVan.Models.Constants;
-using LanneVan.ViewModels;
 using LanneVan.Views;
 using LanneVan.Models;
 using Tellenex.Xam.Dialogs.Pages;

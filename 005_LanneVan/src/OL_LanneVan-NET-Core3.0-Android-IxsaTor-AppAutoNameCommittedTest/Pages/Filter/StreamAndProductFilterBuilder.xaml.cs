@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Filter
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StreamAndProductFilterBuilder : ContentPage
     {
         protected override void OnSizeAllocated(double width, double height)

@@ -29,6 +29,7 @@ namespace LanneVan.Pages.Common.Cart
         protected override async void OnAppearing()
 		{
             base.OnAppearing();
+            await App.Cart.Reload();
 
             if (App.Cart.Items.Count > 0)
             {

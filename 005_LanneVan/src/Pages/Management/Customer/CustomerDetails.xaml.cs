@@ -14,7 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using LanneVan.Pages.Navigation;
 using Syncfusion.SfNumericTextBox.XForms;
 using LanneVan.Models.Request;
 

@@ -1,7 +1,5 @@
 using System;
 using LanneVan.CustomControls;
-using LanneVan.DataSource;
-using LanneVan.Delegates;
 using LanneVan.Models;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
@@ -13,7 +11,6 @@ using ZXing.QrCode;
 
 namespace LanneVan.Pages.Management.HomeStream
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewStreamPage : ContentPage
     {
         private const string ButtonImageResource = "LanneVan.Resources.Images.btn_white";

@@ -10,6 +10,7 @@ using Xamarin.Forms.Xaml;
 using Syncfusion.DataSource;
 using Tellenex.Xam.Dialogs;
 using Tellenex.Xam.Controls;
+using Enums = Tellenex.Xam.Controls.Enums;
 
 namespace LanneVan.Pages.Management.Shops
 {

@@ -2,8 +2,6 @@ using Tellenex.Xam.Dialogs;
 using LanneVan.CustomControls;
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Pages.Generic;
-using LanneVan.Pages.Management.Orders;
 using LanneVan.Views;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Tellenex.Xam.Controls;
 using Tellenex.Xam.Dialogs;
 using Tellenex.Xam.Dialogs.Pages;
-using LanneVan.Libraries;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using Syncfusion.ListView.XForms;

@@ -129,11 +129,11 @@ namespace LanneVan.Pages.Management.Stock
 
             if (resFilter != null)
             {
-                resFilter = await Filter.Show(filterList, resFilter.ID, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
+                resFilter = await Tellenex.Xam.Dialogs.Filter.Show(filterList, resFilter.ID, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
             }
             else
             {
-                resFilter = await Filter.Show(filterList, 0, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
+                resFilter = await Tellenex.Xam.Dialogs.Filter.Show(filterList, 0, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
             }
             if (resFilter != null)
             {

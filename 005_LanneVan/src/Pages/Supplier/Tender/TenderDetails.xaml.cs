@@ -4,7 +4,7 @@ using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Models.Response;
-using LanneVan.Pages.BoardSupplier;
+using Xamarin.Forms.Xaml;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.TabView;
 using System;
@@ -214,7 +214,7 @@ namespace LanneVan.Pages.Supplier
         #region btnCancelOffer_Clicked
         private async void btnCancelOffer_Clicked(object sender, EventArgs e)
         {
-            var confirm = await DisplayAlert.Show
+            var confirm = await Tellenex.Xam.Dialogs.DisplayAlert.Show
                 ("Confirm", "You are about to CANCEL an offer you previously made.\r\nThis will cause negative point to your supplier point.\r\nAre you sure?",
                 "Yes", "Cancel");
 

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LanneVan.Models;
 using LanneVan.Pages.Supplier;
-using LanneVan.Resources.Localization;
 using LanneVan.Models.Request;
 using LanneVan.Pages.Supplier.TenderOrder;
 using Forms9Patch;

@@ -601,7 +601,7 @@ namespace LanneVan.Data
         public async Task<RestResponseModel> ApproveProduct(AdminProductApproveRequestArgs ItemData)
         {
             RestResponseModel oRes = new RestResponseModel();
-            var uri = new Uri(string.Format(Statics.ApiUri + "/api/Products/PublishProduct", string.Empty));
+            var uri = new Uri(string.Format(Statics.ApiUri + "/api/Products/ApproveProduct", string.Empty));
             try
             {
                 var json = JsonConvert.SerializeObject(ItemData);

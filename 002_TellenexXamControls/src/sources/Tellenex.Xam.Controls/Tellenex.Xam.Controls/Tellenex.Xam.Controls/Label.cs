@@ -51,6 +51,12 @@ namespace Tellenex.Xam.Controls
             set { SetValue(hasBorderProperty, value); }
         }
 
+        public TextDecorations TextDecoration
+        {
+            get { return TextDecorations; }
+            set { TextDecorations = value; }
+        }
+
         public event EventHandler Clicked
         {
             add

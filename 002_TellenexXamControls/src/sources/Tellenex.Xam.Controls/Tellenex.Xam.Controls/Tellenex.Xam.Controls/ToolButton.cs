@@ -33,5 +33,17 @@ namespace Tellenex.Xam.Controls
             get { return (string)GetValue(TextProperty); }
             set { SetValue(TextProperty, value); }
         }
+
+        public bool IsEmpty => string.IsNullOrEmpty(Text);
+
+        public double MaxWidth { get; set; }
+
+        public int SortMode { get; set; }
+
+        public ImageSource ImageSource
+        {
+            get { return Source; }
+            set { Source = value; }
+        }
     }
 }

@@ -79,7 +79,7 @@ namespace LanneVan.Pages.Management.HomeStream
         private async void StateButton_Clicked(object sender, EventArgs e)
         {
 
-            var selection = await Tellenex.Xam.Dialogs.Action.Show(items: new List<Tellenex.Xam.Dialogs.ActionItem>() {
+            var selection = await Tellenex.Xam.Dialogs.Action.Show(Actions: new List<Tellenex.Xam.Dialogs.ActionItem>() {
                 new Tellenex.Xam.Dialogs.ActionItem() { ID = 1, Text = MultiLanguage.Translate("Gallery.Pick") },
                 new Tellenex.Xam.Dialogs.ActionItem() { ID = 2, Text = MultiLanguage.Translate("Camera.CapturePhoto") }
             });

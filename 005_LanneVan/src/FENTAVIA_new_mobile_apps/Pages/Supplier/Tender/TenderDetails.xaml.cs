@@ -3,24 +3,14 @@ using System.Reflection;
 
 using Xamarin.Forms;
 using LanneVan.Models;
-using LanneVan.Code.Manager.Tender;
-using LanneVan.Code.Manager.File;
 using Syncfusion.ListView.XForms;
 using Forms9Patch;
-using LanneVan.Pages.Controls;
-using Xam.Plugin.TabView;
 using Syncfusion.SfNumericTextBox.XForms;
 using ImageSource = Xamarin.Forms.ImageSource;
 using Syncfusion.XForms.TabView;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
-using LanneVan.Pages.View;
-using LanneVan.Code.Manager.Offer;
-using Tellenex.Xam.Dialogs.Core.DialogServices;
-using Tellenex.Xam.Dialogs.Core.ViewModels;
-using Tellenex.Xam.Dialogs.Core.Views;
 using Tellenex.Xam.Dialogs;
-using LanneVan.Pages.Buttons;
 
 namespace LanneVan.Pages.Supplier
 {
@@ -71,7 +61,7 @@ namespace LanneVan.Pages.Supplier
             lblNoOffer.LineBreakMode = LineBreakMode.WordWrap;
             lblNoOffer.VerticalTextAlignment = Xamarin.Forms.TextAlignment.Center;
             tenderOffersGrid.Children.Add(lblNoOffer);
-            lstTenderProductsOffers = CreateListView(70, Syncfusion.ListView.XForms.SelectionMode.None, LoadTenderOfferTemplate);
+            lstTenderProductsOffers = CreateListView(70, Syncfusion.ListView.XForms.SelectionMode.Single, LoadTenderOfferTemplate);
             lstTenderProductsOffers.IsVisible = false;
             tenderOffersGrid.Children.Add(lstTenderProductsOffers);
             pnlTenderProductOffers = CreateFrame(tenderOffersGrid);

@@ -1,4 +1,3 @@
-using LanneVan.Controls.Extended;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -32,7 +32,7 @@ namespace LanneVan.Pages.Account
             RestResponseModel res = await App.RestBridge.GetCurrencies();
             if (res != null)
             {
-                var data = res.ExpectedObject.ToObject<List<CurrencyModel>>();
+                var data = ((JToken)res.ExpectedObject).ToObject<List<CurrencyModel>>();
                 cmbCurrency.DataSource = data;
                 cmbCurrency.SelectedItem = data.Where(x => x.ID == App.LoggedUser.Account.DefaultCurrencyID).FirstOrDefault();
             }

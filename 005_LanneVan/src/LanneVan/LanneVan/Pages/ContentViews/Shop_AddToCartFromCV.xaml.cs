@@ -1,4 +1,3 @@
-using Tellenex.Xam.Core.Helper;
 using Tellenex.Xam.Dialogs.Pages;
 using Tellenex.Xam.Dialogs;
 using Tellenex.Xam.Dialogs.Interfaces;

@@ -57,7 +57,7 @@ namespace LanneVan.Pages.Supplier
 
         async void btnCreateShipmentClicked(object Sender, EventArgs e)
         {
-            if (await DisplayAlert.Show("Confirm", "You are about to create shipment with selected products above.\r\nAre you sure ? ", "Yes", "Cancel"))
+            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show("Confirm", "You are about to create shipment with selected products above.\r\nAre you sure ? ", "Yes", "Cancel"))
             {
                 LoadingDialogPage activity = await Loader.Show("Loading...");
                 AddOrEditTenderOrderShipmentRequestArgs args = new AddOrEditTenderOrderShipmentRequestArgs()
@@ -81,7 +81,7 @@ namespace LanneVan.Pages.Supplier
                 await activity.Cancel();
                 if (res.Success)
                 {
-                    await DisplayAlert.Show("Success", "Shipment Created!", "OK");
+                    await Tellenex.Xam.Dialogs.DisplayAlert.Show("Success", "Shipment Created!", "OK");
                     await Navigation.PushAsync(new TenderOrders());
                 }
                 else

@@ -3,7 +3,6 @@ using Tellenex.Xam.Controls;
 using LanneVan.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using LanneVan.Classes;
 
 namespace LanneVan.Pages.Common.Team
 {

@@ -1,6 +1,5 @@
 using LanneVan.Helpers;
 using LanneVan.Models;
-using LanneVan.Pages.Management.Utils;
 using LanneVan.Views;
 using Syncfusion.ListView.XForms;
 using System;

@@ -66,7 +66,7 @@ namespace LanneVan.Pages.Management.Customer
             await activity.Cancel();
             if (res.Success)
             {
-                await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.CustomerUpdated"), MultiLanguage.Translate("Button.OK"));
+                await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Success"), MultiLanguage.Translate("Dialog.CustomerUpdated"), MultiLanguage.Translate("Button.OK"));
                 await Navigation.PushAsync(new CustomerDetails(customerEditReqs.CustomerData));
             }
             else

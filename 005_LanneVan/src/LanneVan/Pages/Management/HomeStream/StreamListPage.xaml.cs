@@ -2,13 +2,11 @@ using Tellenex.Xam.Controls;
 using Tellenex.Xam.Controls.Enums;
 using Tellenex.Xam.Core;
 using Tellenex.Xam.Dialogs;
-using Tellenex.Xam.Dialogs.DialogsInterface;
 using LanneVan.Models;
-using LanneVan.ViewModels.Management.HomeStream;
-using LanneVan.ViewModels.Management.NewsAds;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Image = Xamarin.Forms.Image;
 
 namespace LanneVan.Pages.Management.HomeStream
 {

@@ -193,7 +193,7 @@ namespace LanneVan.Pages.Management.Products
 
         public async void btnSaveClicked(System.Object sender, System.EventArgs e)
         {
-            if (await DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"), MultiLanguage.Translate("Dialog.SaveCurrentConfiguration"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.Cancel")))
+            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"), MultiLanguage.Translate("Dialog.SaveCurrentConfiguration"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.Cancel")))
             {
 
                 var activity = await Loader.Show(MultiLanguage.Translate("Loading"));
@@ -475,7 +475,7 @@ namespace LanneVan.Pages.Management.Products
                     tvProducts.SelectedTabIndex -= 1;
                 }
                 else
-                    blnCancel = await DisplayAlert.Show(null,MultiLanguage.Translate("Dialog.AreYouSyreWantToCancel"), MultiLanguage.Translate("Button.GoBack"), MultiLanguage.Translate("Button.Stay"));
+                    blnCancel = await Tellenex.Xam.Dialogs.DisplayAlert.Show(null,MultiLanguage.Translate("Dialog.AreYouSyreWantToCancel"), MultiLanguage.Translate("Button.GoBack"), MultiLanguage.Translate("Button.Stay"));
 
                 if (blnCancel)
                     await Navigation.PopAsync(true);

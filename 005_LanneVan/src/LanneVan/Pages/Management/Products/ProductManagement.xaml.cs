@@ -432,7 +432,7 @@ namespace LanneVan.Pages.Management.Products
             }
 
 
-            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show("Attention !", $"You are about to delete a product!\r\n\r\nThis operation is irreversable.\r\n\r\nAre you sure?"))
+            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show("Attention !", $"You are about to delete a product!\r\n\r\nThis operation is irreversable.\r\n\r\nAre you sure?", "Ok", "Cancel"))
             {
                 activity = await Loader.Show("Loading...");
                 AdminProductDeleteRequestArgs reqState = new AdminProductDeleteRequestArgs

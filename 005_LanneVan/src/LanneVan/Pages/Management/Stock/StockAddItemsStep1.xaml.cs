@@ -4,7 +4,6 @@ using LanneVan.Views;
 using Syncfusion.ListView.XForms;
 using System;
 using Xamarin.Forms;
-using Xamarin.Forms.StyleSheets;
 using Xamarin.Forms.Xaml;
 using Tellenex.Xam.Dialogs;
 
@@ -41,7 +40,7 @@ namespace LanneVan.Pages.Management.Stock
                 if (lstSamples.SelectedItems.Count > 0)
                 {
                     var item = (InvestingSamplesModel)lstSamples.SelectedItem;
-                    await Navigation.PushAsync(new StockAddItemsStep2(item));
+                    await Navigation.PushAsync(IsMultiple ? new StockAddItemsStep2(item, (InvestingSampleShipmentsModel)lstSampleShipments.SelectedItem) : new StockAddItemsStep2(item));
                 }
             }
             else
@@ -49,7 +48,7 @@ namespace LanneVan.Pages.Management.Stock
                 if (lstOrders.SelectedItems.Count > 0)
                 {
                     var item = (InvestingOrdersModel)lstOrders.SelectedItem;
-                    await Navigation.PushAsync(new StockAddItemsStep3(item));
+                    await Navigation.PushAsync(IsMultiple ? new StockAddItemsStep3(item, (InvestingOrderShipmentModel)lstOrderShipments.SelectedItem) : new StockAddItemsStep3(item));
                 }
             }
         }

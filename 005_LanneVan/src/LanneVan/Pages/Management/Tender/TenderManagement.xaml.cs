@@ -138,9 +138,9 @@ namespace LanneVan.Pages.Management.Tender
             Filters.Add(new FilterItem() { ID = 11, Text = "Completed" });
 
             if (resFilter != null)
-                resFilter = await Filter.Show(Filters, resFilter.ID, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
+                resFilter = await Tellenex.Xam.Dialogs.Filter.Show(Filters, resFilter.ID, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
             else
-                resFilter = await Filter.Show(Filters, 0, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
+                resFilter = await Tellenex.Xam.Dialogs.Filter.Show(Filters, 0, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
 
             if (resFilter != null)
             {

@@ -2,18 +2,14 @@ using System;
 using LanneVan.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using LanneVan.Serializables;
 using LanneVan.Models;
-using Tellenex.Xam.Dialogs.Notifications;
 using Microsoft.AppCenter.Crashes;
-using LanneVan.Extensions;
 using Tellenex.Xam.Controls;
 using LanneVan.CustomControls;
 using Syncfusion.ListView.XForms;
 using Tellenex.Xam.Dialogs;
-using LanneVan.CustomControls.ListGroup;
 
-namespace LanneVan.Pages.Management.Utils
+namespace LanneVan.Pages.Management
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AdminActivitiyLog : ContentPage

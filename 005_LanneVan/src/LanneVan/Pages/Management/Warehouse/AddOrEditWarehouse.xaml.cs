@@ -57,6 +57,7 @@ namespace LanneVan.Pages.Management.Warehouse
             if (response.Success)
             {
                 await Tellenex.Xam.Dialogs.DisplayAlert.Show("Success", "Complete", "OK");
+                MessagingCenter.Send<Page>(this, "update_whACC");
                 await Navigation.PopAsync();
             }
             await activity.Cancel();

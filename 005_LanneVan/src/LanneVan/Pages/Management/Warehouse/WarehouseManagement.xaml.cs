@@ -4,7 +4,6 @@ using Tellenex.Xam.Dialogs;
 using Tellenex.Xam.Dialogs.Pages;
 using LanneVan.CustomControls;
 using LanneVan.Models;
-using LanneVan.Resources;
 using LanneVan.Views;
 using Syncfusion.ListView.XForms;
 using System;

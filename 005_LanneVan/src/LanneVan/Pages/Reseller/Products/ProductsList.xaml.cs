@@ -244,6 +244,7 @@ namespace LanneVan.Pages.Reseller.Products
             if ( result.ExpectedObject != null )
             {
 				lstFilters = ( List<CustomerProductsFilter> ) result.ExpectedObject;
+				productsView.Filters = lstFilters;
                 if ( lstFilters.Count > 0 )
                 {
 					await ApplyFilters ();

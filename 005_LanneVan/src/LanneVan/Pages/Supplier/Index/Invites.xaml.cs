@@ -1,13 +1,10 @@
-using Tellenex.Xam.Collections;
 using Tellenex.Xam.Dialogs;
 using Tellenex.Xam.Dialogs.Pages;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Pages.Common.Products;
-using LanneVan.Pages.Supplier.Shared;
 using LanneVan.Views;
 using Newtonsoft.Json;
-using P42.Serialization.JSON;
 using System;
 using System.Threading.Tasks;
 using Syncfusion.ListView.XForms;
@@ -180,7 +177,7 @@ namespace LanneVan.Pages.Supplier
 		{
 			var PressedButton = (sender as Forms9Patch.StateButton);
 			int inviteID = (int) PressedButton.CommandParameter;
-			var confirmed = await DisplayAlert.Show(
+			var confirmed = await Tellenex.Xam.Dialogs.DisplayAlert.Show(
 									"Confirm",
 									"You are about to ACCEPT a tender invitation.\r\nAre you sure?",    //message
 									"Yes",      //Accept
@@ -202,12 +199,12 @@ namespace LanneVan.Pages.Supplier
 					tvSupplierInvitations.SelectedIndex = 0;
 					btnAcceptInvite.IsEnabled = false;
 					btnDeclineInvite.IsEnabled = false;
-					await Toast.Show("Invitation Accepted!", isError: false);
+					await Toast.Show("Invitation Accepted!", false);
 					RefreshEmptyStates();
 				}
 				else
 				{
-					await Toast.Show("Operation error, please feedback to administrator!", isError: true);
+					await Toast.Show("Operation error, please feedback to administrator!", true);
 				}
 					
 				await activity.Cancel();
@@ -218,7 +215,7 @@ namespace LanneVan.Pages.Supplier
 		{
 			var PressedButton = (sender as Forms9Patch.StateButton);
 			int inviteID = (int) PressedButton.CommandParameter;
-			var confirmed = await DisplayAlert.Show(
+			var confirmed = await Tellenex.Xam.Dialogs.DisplayAlert.Show(
 									"Confirm",
 									"You are about to DECLINE a tender invitation.\r\nAre you sure?",    //message
 									"Yes",      //Accept
@@ -240,12 +237,12 @@ namespace LanneVan.Pages.Supplier
 					tvSupplierInvitations.SelectedIndex = 0;
 					btnAcceptInvite.IsEnabled = false;
 					btnDeclineInvite.IsEnabled = false;
-					await Toast.Show("Invitation Declined!", isError: false);
+					await Toast.Show("Invitation Declined!", false);
 					RefreshEmptyStates();
 				}
 				else
 				{
-					await Toast.Show("Operation error, please feedback to administrator!", isError: true);
+					await Toast.Show("Operation error, please feedback to administrator!", true);
 				}
 					
 				await activity.Cancel();

@@ -1,12 +1,10 @@
 using Tellenex.Xam.Controls;
 using Tellenex.Xam.Controls.Enums;
-using LanneVan.ViewModels.Filter;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Filter
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class StreamAndProductFilterBuilder : ContentPage
 	{
 		public StreamAndProductFilterBuilder()

@@ -8,12 +8,9 @@ using LanneVan.CustomControls;
 using Forms9Patch;
 using P42.Utils;
 using LanneVan.Models;
-using LanneVan.Services;
 using Tellenex.Xam.Controls;
-using LanneVan.ViewModels;
 using LanneVan.Pages.Management.ContentViews;
 using ZXing;
-using LanneVan.Classes;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.ListView.XForms;
 

@@ -6,7 +6,6 @@ using Tellenex.Xam.Controls.Enums;
 using Tellenex.Xam.Core;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
-using LanneVan.Pages.Ticket;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
@@ -14,7 +13,6 @@ using Xamarin.Forms.Xaml;
 using System.Web;
 using Tellenex.Xam.Dialogs.Internals;
 using Tellenex.Xam.Dialogs.Pages;
-using Tellenex.Xam.Utils;
 using LanneVan.Views;
 
 namespace LanneVan.Pages.Supplier

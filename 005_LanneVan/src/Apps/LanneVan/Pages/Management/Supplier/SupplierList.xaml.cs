@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Tellenex.Xam.Controls.Pages;
+using Enums = Tellenex.Xam.Controls.Enums;
 using Syncfusion.DataSource;
 using LanneVan.CustomControls;
 using LanneVan.Models;

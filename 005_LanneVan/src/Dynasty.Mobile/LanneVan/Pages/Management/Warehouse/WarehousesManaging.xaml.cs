@@ -6,7 +6,6 @@ using Tellenex.Xam.Controls;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
 using LanneVan.Models.Request;
-using LanneVan.Pages.Management.Employee;
 using LanneVan.Views;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
@@ -72,6 +71,7 @@ namespace LanneVan.Pages.Management.Warehouse
                     accModel.ID = AccountData.ID;
                     await accModel.LoadWarehouses();
                 }
+                BindingContext = isWH ? (object)whModel : accModel;
 
                 ItemsLoaded = true;
             }
@@ -208,7 +208,7 @@ namespace LanneVan.Pages.Management.Warehouse
                             break;
                     }
 
-                    bindData.Source = accModel.Employees;
+                    bindData.Source = whModel.Accounts;
                     bindData.Filter = new Predicate<object>(FilterAccContacts);
 
                     this.lstEmployees.DataSource = bindData;

@@ -56,7 +56,9 @@ namespace LanneVan.Pages.Common.ContentViews
         {
             string mensaje = newMessageTemplate.Message;
             var loader = await Loader.Show(MultiLanguage.Translate("Loading"));
-
+            ((List<FeedbackMessagesModel>)lstMessages.ItemsSource).Add(new FeedbackMessagesModel { Message = mensaje, CreatorID = App.LoggedUser.Account.ID, CreatorName = App.LoggedUser.NameSurname, CreatedDate = DateTime.Now });
+            lstMessages.RefreshView();
+            editorInstance.Text = "";
             await loader.Cancel();
 
         }

@@ -1,7 +1,11 @@
+using System.Globalization;
 using System.Threading.Tasks;
+using Tellenex.Xam.Controls;
 using Tellenex.Xam.Dialogs;
 using Tellenex.Xam.Dialogs.Interfaces;
 using LanneVan.Models;
+using LanneVan.Models.Request;
+using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 
 namespace LanneVan.Pages.Management.ContentViews
@@ -10,29 +14,50 @@ namespace LanneVan.Pages.Management.ContentViews
     {
         public event OnDialogCloseDelegate OnDialogCloseRequest;
 
+        readonly CurrencyModel itemData;
+        readonly ExtendedEntry txtName, txtCode, txtRate;
+
         public AdminView_CurrencyEdit() : this(null)
         {
         }
 
         public AdminView_CurrencyEdit(CurrencyModel ItemData)
         {
-            ExpectedData = ItemData;
-            Content = new StackLayout
-            {
-                Children =
-                {
-                    new Label { StyleId = "lblName", Text = ItemData?.Name },
-                    new Label { StyleId = "lblCode", Text = ItemData?.Code },
-                    new Label { StyleId = "lblRate", Text = ItemData?.Rate.ToString() }
-                }
-            };
+            itemData = ItemData;
+            txtName = new ExtendedEntry { StyleId = "txtName", Placeholder = MultiLanguage.Translate("Label.Name"), Text = ItemData?.Name };
+            txtCode = new ExtendedEntry { StyleId = "txtCode", Placeholder = MultiLanguage.Translate("Label.Code"), Text = ItemData?.Code };
+            txtRate = new ExtendedEntry { StyleId = "txtRate", Placeholder = MultiLanguage.Translate("Label.Rate"), Keyboard = Keyboard.Numeric, Text = ItemData?.Rate?.ToString(CultureInfo.InvariantCulture) };
+            Content = new StackLayout { Children = { txtName, txtCode, txtRate } };
         }
 
         public object ExpectedData { get; set; }
 
         public Task OnAppearing() => Task.CompletedTask;
 
-        public Task<bool> DoSave() => Task.FromResult(ExpectedData != null);
+        public async Task<bool> DoSave()
+        {
+            bool rateValid = decimal.TryParse(txtRate.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal rate) && rate > 0;
+            if (string.IsNullOrWhiteSpace(txtName.Text) || string.IsNullOrWhiteSpace(txtCode.Text) || !rateValid)
+            {
+                await Toast.Show(MultiLanguage.Translate("Form.FillRequiredField"));
+                return false;
+            }
+
+            var request = new AddOrEditCurrencyRequestArgs
+            {
+                IsEdit = itemData != null,
+                Currency = new CurrencyModel { ID = itemData?.ID ?? 0, Name = txtName.Text.Trim(), Code = txtCode.Text.Trim(), CultureInfo = itemData?.CultureInfo, Rate = rate }
+            };
+            var resp = await App.RestBridge.AddOrEditCurrency(request);
+            if (!resp.Success)
+            {
+                await Toast.Show(MultiLanguage.Translate(resp.StatusDesc));
+                return false;
+            }
+            ExpectedData = ((JToken)resp.ExpectedObject).ToObject<CurrencyModel>();
+            await Toast.Show(MultiLanguage.Translate("Dialog.UpdateSuccess"));
+            return true;
+        }
 
         public Task<bool> OnAcceptButton() => DoSave();
 

@@ -40,6 +40,11 @@ namespace LanneVan.Pages.Management.Tender
             pnlOptions.IsVisible = tender.StatusID == 1;
         }
 
+        async void lstTenderProducts_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            await Navigation.PushAsync(new ProductOffers((InvestingProductModel)e.Item, tenderID));
+        }
+
         async void btnSetTenderCancel_Clicked(object sender, EventArgs e)
         {
             await SetStatus(2);

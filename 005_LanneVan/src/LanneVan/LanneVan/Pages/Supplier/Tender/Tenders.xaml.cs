@@ -7,7 +7,6 @@ using Tellenex.Xam.Controls;
 using Tellenex.Xam.Controls.Enums;
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
-using LanneVan.Services;
 using Syncfusion.ListView.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

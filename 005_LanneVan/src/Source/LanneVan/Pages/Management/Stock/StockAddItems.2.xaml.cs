@@ -14,7 +14,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Management.Stock
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class StockAddItems : ContentPage
 	{
 		private Tellenex.Xam.Controls.Label lblBreadCrumb;
@@ -32,11 +31,6 @@ namespace LanneVan.Pages.Management.Stock
 		private Forms9Patch.StateButton Cancel;
 		private Forms9Patch.StateButton btnNext;
 		private Forms9Patch.StateButton btnSave;
-
-		public StockAddItems ()
-		{
-			InitializeComponent ();
-		}
 
 		private void InitializeComponent()
 		{
@@ -295,30 +289,6 @@ namespace LanneVan.Pages.Management.Stock
 			grdMain.Children.Add(grdButtons);
 
 			Content = grdMain;
-		}
-
-		void btnBackClicked(object sender, System.EventArgs e)
-		{
-			if (tvProducts.CanNavigateToNextItem(true))
-				this.tvProducts.GoToPrevious();
-		}
-
-		void btnCancelClicked(object sender, System.EventArgs e)
-		{
-		}
-
-		void btnNextClicked(object sender, System.EventArgs e)
-		{
-			if (tvProducts.CanNavigateToNextItem(true))
-				this.tvProducts.GoToNext();
-		}
-
-		void btnSaveClicked(object sender, System.EventArgs e)
-		{
-		}
-
-		void txtQrCode_Completed(object sender, System.EventArgs e)
-		{
 		}
 	}
 }

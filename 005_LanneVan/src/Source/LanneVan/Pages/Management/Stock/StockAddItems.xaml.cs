@@ -1,6 +1,5 @@
 using Tellenex.Xam.Dialogs;
 using LanneVan.CustomControls;
-using LanneVan.Messages;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Views;

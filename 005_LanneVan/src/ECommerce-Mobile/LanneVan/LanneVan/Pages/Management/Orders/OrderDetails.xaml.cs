@@ -1,5 +1,4 @@
 using Tellenex.Xam.Dialogs;
-using LanneVan.Config;
 using LanneVan.Models;
 using LanneVan.Pages.PopUp;
 using LanneVan.Views;
@@ -120,7 +119,7 @@ namespace LanneVan.Pages.Management.Orders
 
         private async void btnCancelOrder_Clicked(object sender, EventArgs e)
         {
-            if (await DisplayAlert.Show(
+            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show(
                 MultiLanguage.Translate("Dialog.Title.Confirm"),
                 MultiLanguage.Translate("Dialog.AboutCancelOrder"),
                 MultiLanguage.Translate("Button.Yes"),
@@ -160,7 +159,7 @@ namespace LanneVan.Pages.Management.Orders
                 new FilterModel(){ID=(int)OrderStatus.PaymentFailure, Text=MultiLanguage.Translate("Payment Failure")},
                 new FilterModel(){ID=(int)OrderStatus.Cancelled, Text=MultiLanguage.Translate("Cancelled")},
                 new FilterModel(){ID=(int)OrderStatus.Fraud, Text=MultiLanguage.Translate("Fraud")},
-                new FilterModel(){ID=(int)OrderStatus.PreparingProducts, Text=MultiLanguage.Translate("Products Preparing")},
+                new FilterModel(){ID=(int)OrderStatus.ProductsPreparing, Text=MultiLanguage.Translate("Products Preparing")},
                 new FilterModel(){ID=(int)OrderStatus.Returned, Text=MultiLanguage.Translate("Returned")},
                 new FilterModel(){ID=(int)OrderStatus.Delivered, Text=MultiLanguage.Translate("Delivered")},
                 new FilterModel(){ID=(int)OrderStatus.Complete, Text=MultiLanguage.Translate("Complete")},
@@ -173,7 +172,7 @@ namespace LanneVan.Pages.Management.Orders
         private async void Filters_OnFilterChanged(FilterModel SelectedFilter)
         {
             //if yes -> set OrderState
-            if (await DisplayAlert.Show(
+            if (await Tellenex.Xam.Dialogs.DisplayAlert.Show(
                 MultiLanguage.Translate("Dialog.Title.Confirm"),
                 string.Format(MultiLanguage.Translate("Dialog.SetOrderStatus"), SelectedFilter.Text),
                 MultiLanguage.Translate("Button.Yes"),

@@ -109,9 +109,9 @@ namespace LanneVan.Pages.Management.Tender
             collection.Add(new FilterItem { ID = 6, Text = "Finished" });
 
             if (resFilter != null)
-                resFilter = await Filter.Show(collection, resFilter.ID, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
+                resFilter = await Tellenex.Xam.Dialogs.Filter.Show(collection, resFilter.ID, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
             else
-                resFilter = await Filter.Show(collection, 0, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
+                resFilter = await Tellenex.Xam.Dialogs.Filter.Show(collection, 0, MultiLanguage.Translate("Filter"), true, MultiLanguage.Translate("None"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Apply"));
 
             if (resFilter != null)
             {

@@ -225,7 +225,7 @@ namespace LanneVan.Pages.Management.Stock
             AvailableFilters.Add(new FilterItem { ID = 5, Text = MultiLanguage.Translate("Brand New") });
 
             if (resFilter != null)
-                resFilter = await Filter.Show(AvailableFilters,
+                resFilter = await Tellenex.Xam.Dialogs.Filter.Show(AvailableFilters,
                                     resFilter.ID,
                                     MultiLanguage.Translate("Filter"),
                                     true,
@@ -233,7 +233,7 @@ namespace LanneVan.Pages.Management.Stock
                                     MultiLanguage.Translate("Button.Cancel"),
                                     MultiLanguage.Translate("Button.Apply"));
             else
-                resFilter = await Filter.Show(AvailableFilters,
+                resFilter = await Tellenex.Xam.Dialogs.Filter.Show(AvailableFilters,
                                         0,
                                         MultiLanguage.Translate("Filter"),
                                         true,

@@ -34,7 +34,7 @@ namespace LanneVan.Pages.Account
                 entry.SetValue(TellenexControls.ExtendedEntry.BorderErrorColorProperty, Color.FromHex("#F44336"));
                 entry.SetValue(TellenexControls.ExtendedEntry.CornerRadiusProperty, 10);
                 entry.SetValue(TellenexControls.ExtendedEntry.ErrorTextProperty, "");
-                entry.SetValue(TellenexControls.ExtendedEntry.ImageAlignmentProperty, ImageAlignment.Left);
+                entry.SetValue(TellenexControls.ExtendedEntry.ImageAlignmentProperty, TellenexControls.Enums.ImageAlignment.Left);
                 return entry;
             }
 

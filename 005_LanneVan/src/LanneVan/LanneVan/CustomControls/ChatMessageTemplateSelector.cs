@@ -1,0 +1,6 @@
+namespace LanneVan.CustomControls
+{
+    public class ChatMessageTemplateSelector : FeedbackMessageTemplateSelector
+    {
+    }
+}

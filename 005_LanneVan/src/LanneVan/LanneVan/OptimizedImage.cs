@@ -1,0 +1,6 @@
+namespace LanneVan
+{
+    public class OptimizedImage : Xamarin.Forms.Image
+    {
+    }
+}

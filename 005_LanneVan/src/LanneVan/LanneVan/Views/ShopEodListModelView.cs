@@ -1,0 +1,23 @@
+using System;
+using System.Threading.Tasks;
+using LanneVan.Models;
+using LanneVan.Models.Request;
+
+namespace LanneVan.Views
+{
+    public class ShopEodListModelView : ListModelView<OrderModel>
+    {
+        public int CompanyID { get; set; }
+
+        public ShopEodListModelView(bool LoadData = true)
+        {
+            if (LoadData)
+                _ = RefreshData();
+        }
+
+        protected override Task<RestResponseModel> Fetch(int page)
+        {
+            return App.RestBridge.GetStoreEodList(new GetStoreSalesRequestsArg() { AccountID = CompanyID, ReportDate = DateTime.Today });
+        }
+    }
+}
