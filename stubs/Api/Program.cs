@@ -18,7 +18,7 @@ namespace LanneVan.Api
         // Builds the server on the given URLs (use http://127.0.0.1:0 for a free port); store defaults to a fresh copy of the seed.
         public static WebApplication Build(string[] args, string urls, Store store = null)
         {
-            var builder = WebApplication.CreateBuilder(new WebApplicationOptions() { Args = args, ContentRootPath = AppContext.BaseDirectory });
+            var builder = WebApplication.CreateBuilder(new WebApplicationOptions() { Args = args.Append("--hostBuilder:reloadConfigOnChange=false").ToArray(), ContentRootPath = AppContext.BaseDirectory });
             builder.WebHost.UseUrls(urls);
             builder.Logging.ClearProviders();
             builder.Services.AddSingleton(store ?? Store.Load(ArgValue(args, "--seed")));

@@ -65,6 +65,7 @@ namespace LanneVan.Tests
         {
             Driver?.Dispose();
             server.StopAsync().Wait();
+            server.DisposeAsync().AsTask().Wait();
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
     }

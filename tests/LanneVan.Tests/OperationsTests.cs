@@ -34,8 +34,15 @@ namespace LanneVan.Tests
                 Assert.Contains("[Variants]", menu);
                 Assert.Contains("[Categories]", menu);
                 app.Driver.Tap("Product references");
-                Assert.True(app.Driver.WaitForText("This page is not configured."));
-                app.Driver.Tap("OK");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductReferencesList) && app.Driver.WaitForText("P-1002"), app.Screen);
+                app.Driver.Tap("P-1002");
+                Assert.True(app.Driver.WaitForText("iPhone 12 Battery"), app.Screen);
+                app.Driver.Tap("New Prod. Ref.");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is NewProductPage) && app.Driver.WaitForText("Screens"));
+                app.Driver.Back();
+                app.Driver.Tap("Button.GoBack");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductReferencesList));
+                app.Driver.Back();
                 app.Driver.Tap("Categories");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is CategoryListPage));
                 Assert.True(app.Driver.WaitForText("Batteries"));

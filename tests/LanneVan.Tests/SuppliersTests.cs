@@ -247,6 +247,41 @@ namespace LanneVan.Tests
         }
 
         [Fact]
+        public void AdminAddsProductsToASupplier()
+        {
+            using (var app = SupplierOnMenu("Suppliers", AppSession.Admin, AppSession.AdminPassword))
+            {
+                // the wizard insists on a sub-model, and the seeded products have none
+                app.Store.Variables.Var_Submodels = new List<SubModelModel> { new SubModelModel { ID = 1, ModelID = 3, Name = "S10 Plus", Code = "S10P" } };
+                app.Store.Products.Single(x => x.ID == 4).SubModelID = 1;
+                var d = app.Driver;
+                Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierList && d.Show().Contains("Sam")), d.Show());
+                d.Tap("Sam");
+                Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierDetails && d.Show().Contains("iPhone 12 Battery")), d.Show());
+                d.Tap("Options");
+                d.Answer("Add Products");
+                Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierProductAdd && d.Show().Contains("Samsung")), d.Show());
+                d.Tap("Samsung");
+                for (int pass = 0; pass < 2; pass++)
+                {
+                    Assert.True(d.WaitForText("Galaxy S10"), d.Show());
+                    d.Tap("Galaxy S10");
+                    foreach (var choice in new[] { "S10 Plus", "LCD Screen", "Premium copy", "Black" })
+                    {
+                        Assert.True(d.WaitForText(choice), d.Show());
+                        d.Tap(choice);
+                        d.Tap("NEXT");
+                    }
+                    Assert.True(d.WaitForText("Galaxy S10 LCD Screen Black"), d.Show());
+                    d.Tap("SAVE");
+                    d.Answer("Back to Model List");
+                    Assert.True(d.WaitFor(() => app.Store.SupplierProducts[4].Contains(4)), d.Show());
+                }
+                Assert.Equal(new[] { 1, 2, 4 }, app.Store.SupplierProducts[4]);
+            }
+        }
+
+        [Fact]
         public void SupplierOpensTheirHome()
         {
             using (var app = SupplierOnMenu("Home"))

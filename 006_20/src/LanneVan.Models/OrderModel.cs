@@ -21,6 +21,7 @@ namespace LanneVan.Models
         public DateTime Created { get; set; }
         public List<OrderDetailModel> OrderDetail { get; set; }
         public List<CartProductModel> ProductList { get; set; }
+        public OrderShipmentsModel OrderShipment { get; set; }
     }
 
     public class OrderDetailModel

@@ -38,6 +38,10 @@ namespace LanneVan.Pages.Management.Products
         private sealed partial class ProductTileTemplate { internal object[] parentValues; }
         private sealed partial class azv { internal object[] parentValues; }
     }
+    public partial class ProductManagement
+    {
+        private sealed partial class bbp { internal ProductManagement root; }
+    }
 }
 
 namespace LanneVan.Pages.Management.Stock
@@ -45,5 +49,29 @@ namespace LanneVan.Pages.Management.Stock
     public partial class StockTransferPackDetails
     {
         private sealed partial class PackLineTemplate { internal object[] parentValues; }
+    }
+}
+
+namespace LanneVan.Pages.Reseller.Products
+{
+    public partial class ProductsList
+    {
+        private sealed partial class ym { internal ProductsList root; internal object[] parentValues; }
+    }
+}
+
+namespace LanneVan.Pages.Management.Stock
+{
+    public partial class StockAddItems
+    {
+        private sealed partial class aoo { internal StockAddItems root; }
+    }
+}
+
+namespace LanneVan.Pages.Supplier
+{
+    public partial class TenderOrderDetails
+    {
+        private sealed partial class tq { internal object[] parentValues; }
     }
 }

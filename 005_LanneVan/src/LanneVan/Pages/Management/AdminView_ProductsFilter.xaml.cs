@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Management.ContentViews
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdminView_ProductsFilter : ContentView, IContentView
     {
         private DataTemplate CreateCheckedItemTemplate()

@@ -1,6 +1,5 @@
 using Tellenex.Xam.Dialogs;
 using LanneVan.Models;
-using LanneVan.Tools;
 using LanneVan.Views;
 using Syncfusion.ListView.XForms;
 using System;

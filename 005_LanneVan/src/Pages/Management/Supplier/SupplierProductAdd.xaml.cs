@@ -4,7 +4,6 @@ using Tellenex.Xam.Controls.Enums;
 using LanneVan.CustomControls;
 using LanneVan.Models;
 using Syncfusion.DataSource;
-using Syncfusion.DataSource.Events;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.ComboBox;
 using Syncfusion.XForms.TabView;
@@ -14,7 +13,6 @@ using Data = Syncfusion.DataSource.DataSource;
 
 namespace LanneVan.Pages.Management.Supplier
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     // ReSharper disable once InconsistentNaming
     public partial class SupplierProductAdd : MMContentPage
     {

@@ -60,7 +60,7 @@ namespace LanneVan.Pages.Supplier.ContentViews
 			lstStream.SelectedItems.Clear();
 			switch (actualItem.ItemType)
 			{
-				case LanneVan.Models.StreamItemType.Invitation:
+				case LanneVan.Models.StreamItemType.Invite:
                     var invitingModel = Newtonsoft.Json.JsonConvert.DeserializeObject<LanneVan.Models.InvestingModel>(actualItem.actualObjectJson);
 										await Navigation.PushAsync(new Invites(invitingModel), false);
 					break;
@@ -74,7 +74,7 @@ namespace LanneVan.Pages.Supplier.ContentViews
 
 					await Navigation.PushAsync(new TenderOrderDetails(orderModel), false);
 					break;
-				case LanneVan.Models.StreamItemType.SampleCall:
+				case LanneVan.Models.StreamItemType.Sample:
 					var sampleModel = Newtonsoft.Json.JsonConvert.DeserializeObject<LanneVan.Models.InvestingSamplesModel>(actualItem.actualObjectJson);
                     await Navigation.PushAsync(new SampleRequestDetails(sampleModel), false);
 					break;

@@ -9,7 +9,6 @@ namespace LanneVan.Pages.Management.ContentViews
 {
     public partial class AdminView_ProductsFilter : ContentView, Tellenex.Xam.Dialogs.Interfaces.IContentView
     {
-        static List<CustomerProductsFilter> lstFilters = new List<CustomerProductsFilter>();
 
         private void __InitComponentRuntime()
         {

@@ -1,4 +1,3 @@
-using LanneVan.Cells;
 using LanneVan.Models;
 using LanneVan.Views;
 using System;

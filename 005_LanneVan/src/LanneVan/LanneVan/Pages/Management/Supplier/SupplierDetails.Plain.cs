@@ -79,7 +79,8 @@ namespace LanneVan.Pages.Management.Supplier
             {
                 new ActionItem { ID = 1, Text = "Edit Details" },
                 new ActionItem { ID = 2, Text = "Edit Groups" },
-                new ActionItem { ID = 3, Text = "Add Employee" }
+                new ActionItem { ID = 3, Text = "Add Employee" },
+                new ActionItem { ID = 4, Text = "Add Products" }
             });
             switch (result?.ID)
             {
@@ -91,6 +92,9 @@ namespace LanneVan.Pages.Management.Supplier
                     break;
                 case 3:
                     await Navigation.PushAsync(new EmployeeNew(SupplierData));
+                    break;
+                case 4:
+                    await Navigation.PushAsync(new SupplierProductAdd(SupplierData));
                     break;
             }
         }

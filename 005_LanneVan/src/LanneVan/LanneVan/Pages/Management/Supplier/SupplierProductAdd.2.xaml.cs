@@ -2,22 +2,15 @@ using System;
 using System.Threading.Tasks;
 using Forms9Patch;
 using Tellenex.Xam.Dialogs;
-using Tellenex.Xam.Dialogs.Models;
-using LanneVan.Enums.Param;
-using LanneVan.Models.Param;
-using LanneVan.ModelViews.Management.Supplier;
 using LanneVan.Pages.Common;
-using LanneVan.ViewModels.Management.Supplier;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Maps;
 using Xamarin.Forms.Xaml;
 using MessagingCenter = Xamarin.Forms.MessagingCenter;
 
 namespace LanneVan.Pages.Management.Supplier
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SupplierProductAdd : MMContentPage
 	{
 		public async Task goNext()

@@ -1,7 +1,5 @@
 using Forms9Patch;
-using Tellenex.Xam.Controls.Renderer;
 using Tellenex.Xam.Dialogs;
-using LanneVan.ControlsDataItems;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Views;
@@ -17,7 +15,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using System.Threading.Tasks;
-using static LanneVan.Models.RequestModels;
 
 namespace LanneVan.Pages.Management.Supplier
 {
@@ -546,7 +543,7 @@ namespace LanneVan.Pages.Management.Supplier
 
             if (prodView.NotFoundCount > 0)
             {
-                var confirm = await DisplayAlert.Show("Attention", "One or more products you selected not found in our system.\r\n\r\nWould you like to suggest this items to LanneVan for future applications?", "Yes", "Cancel and Edit");
+                var confirm = await Tellenex.Xam.Dialogs.DisplayAlert.Show("Attention", "One or more products you selected not found in our system.\r\n\r\nWould you like to suggest this items to LanneVan for future applications?", "Yes", "Cancel and Edit");
                 if (confirm == false)
                 {
                     return;

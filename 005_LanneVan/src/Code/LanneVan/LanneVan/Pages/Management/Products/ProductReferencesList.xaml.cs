@@ -1,11 +1,9 @@
-using LanneVan.ViewModels.Management.Product;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace LanneVan.Pages.Management.Products
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductReferencesList : ContentPage
     {
         private static readonly Color ReferenceTextColor = Color.FromRgb(250, 250, 250);
