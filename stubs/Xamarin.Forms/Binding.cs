@@ -190,7 +190,13 @@ namespace Xamarin.Forms
 					npc.PropertyChanged += OnSourceChanged;
 					listened.Add(npc, part);
 				}
-				if (!TryGetPart(current, part, out current)) return false;
+				var owner = current;
+				if (!TryGetPart(owner, part, out current))
+				{
+					if (!part.StartsWith("[") && FindProperty(owner.GetType(), part) == null && owner.GetType().GetField(part, BindingFlags.Public | BindingFlags.Instance) == null)
+						Internals.Log.Warning("Binding", $"'{part}' property not found on '{owner}', target property: '{target.GetType().FullName}.{property.PropertyName}'");
+					return false;
+				}
 				if (current == null) { value = null; return i == parts.Count - 1; }
 			}
 			value = current;

@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Forms: Internals (NameScope, ResourceLoader, IDataTemplate, DynamicResource) (headless).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace Xamarin.Forms.Internals
@@ -10,6 +11,23 @@ namespace Xamarin.Forms.Internals
 		object FindByName(string name);
 		void RegisterName(string name, object scopedElement);
 		void UnregisterName(string name);
+	}
+
+	// Xamarin.Forms' log: what the framework reports (such as a binding path not found) goes to each listener.
+	public abstract class LogListener
+	{
+		public abstract void Warning(string category, string message);
+	}
+
+	public static class Log
+	{
+		public static IList<LogListener> Listeners { get; } = new List<LogListener>();
+
+		public static void Warning(string category, string message)
+		{
+			foreach (var listener in Listeners.ToArray())
+				listener.Warning(category, message);
+		}
 	}
 
 	public class NameScope : INameScope
