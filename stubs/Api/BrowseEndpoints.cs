@@ -12,8 +12,13 @@ namespace LanneVan.Api
     {
         public static void Map(WebApplication app)
         {
+            // an account's stream holds the posts meant for its groups; the management list (no account) holds all
             ApiRoutes.Map<GetAccountStreamRequestArgs>(app, "Stream/GetAccountStream", (req, store, ctx) =>
-                ApiResult.Ok("Stream", Page(store.Stream.OrderByDescending(x => x.ID), req.CurrentPage, req.PageSize).ToList()));
+            {
+                int accountId = req.AccountID > 0 ? req.AccountID : req.ViewerAccountID;
+                var posts = store.Stream.Where(x => accountId == 0 || store.Reaches(store.StreamTargets.Where(t => t.StreamID == x.ID).Select(t => t.GroupID), accountId));
+                return ApiResult.Ok("Stream", Page(posts.OrderByDescending(x => x.ID), req.CurrentPage, req.PageSize).ToList());
+            });
 
             ApiRoutes.Map<CommentStreamRequestArgs>(app, "Stream/GetStreamComments", (req, store, ctx) =>
                 ApiResult.Ok("Comments", store.StreamComments.Where(x => x.StreamID == req.StreamID).OrderBy(x => x.CommentDate).ToList()));
@@ -50,7 +55,8 @@ namespace LanneVan.Api
                 if (f != null)
                     products = products.Where(x => In(f.Var_Brands?.Select(v => v.ID), x.BrandID) && In(f.Var_Models?.Select(v => v.ID), x.ModelID)
                         && In(f.Var_Submodels?.Select(v => v.ID), x.SubModelID) && In(f.Var_Parttypes?.Select(v => v.ID), x.PartTypeID)
-                        && In(f.Var_Qualities?.Select(v => v.ID), x.QualityID) && In(f.Var_Colors?.Select(v => v.ID), x.ColorID));
+                        && In(f.Var_Qualities?.Select(v => v.ID), x.QualityID) && In(f.Var_Colors?.Select(v => v.ID), x.ColorID)
+                        && In(f.Var_Categories?.Select(v => v.ID), store.Variables.Var_Parttypes?.FirstOrDefault(p => p.ID == x.PartTypeID)?.CategoryID));
                 foreach (var filter in req.Filters ?? new List<CustomerProductsFilter>())
                     products = products.Where(x => string.Equals(Field(x, filter.FieldName)?.ToString(), filter.Value, StringComparison.OrdinalIgnoreCase));
                 var sort = typeof(ProductModel).GetProperty(req.SortData?.FieldName ?? "");
@@ -155,7 +161,8 @@ namespace LanneVan.Api
         static IEnumerable<ProductModel> Visible(Store store, int accountId)
         {
             var favorites = store.Favorites.TryGetValue(accountId, out var list) ? list : new List<int>();
-            foreach (var product in store.Products.Where(x => x.IsPublished == true && x.IsApproved == true && !x.IsDeleted))
+            foreach (var product in store.Products.Where(x => x.IsPublished == true && x.IsApproved == true && !x.IsDeleted
+                && store.Reaches(store.ProductGroups.TryGetValue(x.ID, out var groups) ? groups : null, accountId)))
             {
                 var copy = Store.Copy<ProductModel>(product);
                 copy.IsInFavorites = favorites.Contains(copy.ID);

@@ -79,7 +79,7 @@ namespace LanneVan.Api
 
             ApiRoutes.Map<PayWithBalanceRequestArgs>(app, "Order/PayWithBalance", (req, store, ctx) =>
             {
-                var order = Payable(store, req.CustomerID, req.OrderID, out var error);
+                var order = Payable(store, req.CustomerID, req.OrderID, 1, out var error);
                 if (order == null)
                     return ApiResult.Fail(error);
                 var account = store.FindAccount(req.CustomerID).Account;
@@ -203,16 +203,19 @@ namespace LanneVan.Api
             order.OrderStatus = StatusNames[status];
         }
 
-        static OrderModel Payable(Store store, int customerId, int orderId, out string error)
+        // an order waiting for its payment, paid with a type that is enabled and allowed to the customer's groups
+        static OrderModel Payable(Store store, int customerId, int orderId, int paymentType, out string error)
         {
             var order = store.Orders.FirstOrDefault(x => x.ID == orderId && x.CustomerAccountID == customerId);
-            error = order == null ? "OrderNotFound" : order.StatusID != PaymentWaiting && order.StatusID != PaymentFailure ? "OrderAlreadyPaid" : null;
+            var type = store.PaymentTypes.FirstOrDefault(x => x.ID == paymentType);
+            error = order == null ? "OrderNotFound" : order.StatusID != PaymentWaiting && order.StatusID != PaymentFailure ? "OrderAlreadyPaid"
+                : type?.IsEnabled != true || !store.Reaches(type.PaymentTypesGroups?.Select(x => x.ID), customerId) ? "PaymentTypeNotAllowed" : null;
             return error == null ? order : null;
         }
 
         static ApiResult Pay(Store store, int customerId, int orderId, int paymentType)
         {
-            var order = Payable(store, customerId, orderId, out var error);
+            var order = Payable(store, customerId, orderId, paymentType, out var error);
             return order == null ? ApiResult.Fail(error) : Paid(store, order, paymentType, Processing);
         }
 

@@ -29,7 +29,7 @@ namespace LanneVan.Api
                 {
                     ID = store.NextId("Order"),
                     CustomerAccountID = accountId,
-                    CustomerName = ((account.Name ?? "") + " " + (account.SurName ?? "")).Trim(),
+                    CustomerName = NameOf(account),
                     OrderStatus = "Cart",
                     Created = DateTime.UtcNow,
                     OrderDetail = new List<OrderDetailModel>()
@@ -38,6 +38,8 @@ namespace LanneVan.Api
             }
             return cart;
         }
+
+        public static string NameOf(AccountModel account) => ((account.Name ?? "") + " " + (account.SurName ?? "")).Trim();
 
         public static OrderModel CartView(Store store, OrderModel cart)
         {

@@ -11,6 +11,9 @@ namespace LanneVan.Api
     {
         static readonly string[] FeedbackStatuses = { "Open", "In progress", "Closed" };
 
+        // an invoice is kept under the name of its transaction
+        static string InvoiceName(int transactionId) => "invoice-" + transactionId + ".jpg";
+
         public static void Map(WebApplication app)
         {
             ApiRoutes.Map(app, "Account/GetAccountGroups", (store, ctx) => ApiResult.Ok("AccountGroups", store.AccountGroups));
@@ -59,9 +62,10 @@ namespace LanneVan.Api
                     return ApiResult.Fail("InvalidBalance");
                 decimal amount = req.Debit / (currency.Rate ?? 1);
                 to.Account.Debit = (to.Account.Debit ?? 0) + amount;
+                int id = store.NextId("Transaction");
                 store.Transactions.Add(new StoredTransaction
                 {
-                    ID = store.NextId("Transaction"),
+                    ID = id,
                     FromAccountID = req.FromAccountID,
                     ToAccountID = to.Account.ID,
                     CurrencyID = currency.ID,
@@ -71,7 +75,7 @@ namespace LanneVan.Api
                     TransactionTime = System.DateTime.UtcNow,
                     Debit = amount,
                     Status = "Completed",
-                    Attachment = req.InvoiceData == null ? null : "invoice-" + to.Account.ID + ".jpg"
+                    Attachment = req.InvoiceData == null ? null : InvoiceName(id)
                 });
                 return ApiResult.Ok();
             });
@@ -94,7 +98,7 @@ namespace LanneVan.Api
                     return ApiResult.Fail("TransactionNotFound");
                 if (req.InvoiceData == null || req.InvoiceData.Length == 0)
                     return ApiResult.Fail("InvoiceMissing");
-                transaction.Attachment = "invoice-" + transaction.ID + ".jpg";
+                transaction.Attachment = InvoiceName(transaction.ID);
                 return ApiResult.Ok("Transaction", transaction);
             });
 

@@ -15,8 +15,16 @@ namespace LanneVan.Api
             ApiRoutes.Map(app, "Products/GetAdminCategories", (store, ctx) => ApiResult.Ok("Categories", Vars(store).Var_Categories.OrderBy(x => x.MenuOrder).ToList()));
             ApiRoutes.Map(app, "Products/GetModels", (store, ctx) => ApiResult.Ok("Models", Vars(store).Var_Models));
 
+            // a category carries its parent's name, kept for every category when one is saved
             ApiRoutes.Map<AddOrEditProductCategoryRequestArgs>(app, "Products/AddOrEditProductCategory", (req, store, ctx) =>
-                Save(store, "Category", Vars(store).Var_Categories, req.Category, req.IsEdit, x => x.ID, (x, id) => x.ID = id, x => x.Name));
+            {
+                var categories = Vars(store).Var_Categories;
+                if (req.Category != null)
+                    req.Category.ParentName = categories.FirstOrDefault(x => x.ID == req.Category.ParentID)?.Name;
+                var result = Save(store, "Category", categories, req.Category, req.IsEdit, x => x.ID, (x, id) => x.ID = id, x => x.Name);
+                categories.ForEach(x => x.ParentName = categories.FirstOrDefault(p => p.ID == x.ParentID)?.Name);
+                return result;
+            });
             ApiRoutes.Map<AddOrEditPartType>(app, "Products/AddOrEditPartType", (req, store, ctx) =>
                 Save(store, "PartType", Vars(store).Var_Parttypes, req.PartTypeData, req.IsEdit, x => x.ID, (x, id) => x.ID = id, x => x.Name));
             ApiRoutes.Map<AddOrEditBrandRequest>(app, "Products/AddOrEditBrand", (req, store, ctx) =>

@@ -30,7 +30,7 @@ namespace LanneVan.Api
                 var rows = items.GroupBy(x => x.ProductID).Select(g => new StockManagementProductDetailModel
                 {
                     Product = store.Products.FirstOrDefault(p => p.ID == g.Key) ?? new ProductModel { ID = g.Key, Name = g.First().ProductName },
-                    StockCount = g.Count(x => x.SampleID == null),
+                    StockCount = g.Count(),
                     SampleCount = g.Count(x => x.SampleID != null)
                 });
                 rows = req.SortData?.FieldName == "StockCount"
@@ -351,7 +351,7 @@ namespace LanneVan.Api
                     stock.SupplierName = supplierName;
                     stock.WarehouseID = warehouse?.ID;
                     stock.Warehouse = warehouse?.Name;
-                    stock.StockTypeID = req.IsSample ? 2 : 1;
+                    stock.StockTypeID = req.IsSample ? 3 : 1;
                     stock.StockType = store.StockTypes.FirstOrDefault(x => x.ID == stock.StockTypeID)?.Name;
                     stock.ItemStatusID = 1;
                     stock.ItemStatus = store.StockItemStatuses.FirstOrDefault(x => x.ID == 1)?.Name;

@@ -42,6 +42,9 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Samsung");
                 Assert.True(app.Driver.WaitFor(() => app.Screen.Contains("Galaxy S10 Back Cover White") && !app.Screen.Contains("iPhone 12 Battery")), app.Screen);
                 Assert.Contains("Galaxy S10 LCD Screen Black", app.Screen);
+                app.Driver.Tap("lblCatView");
+                app.Driver.Tap("Batteries");
+                Assert.True(app.Driver.WaitFor(() => app.Screen.Contains("iPhone 12 Battery") && !app.Screen.Contains("Galaxy S10")), app.Screen);
             }
         }
 

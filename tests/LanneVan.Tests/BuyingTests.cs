@@ -19,13 +19,16 @@ namespace LanneVan.Tests
 
         static void WaitForPage<T>(AppSession app) => Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is T), typeof(T).Name + " did not open:\n" + app.Screen);
 
-        // The customer's cart filled on the server, then the customer signs in.
+        // The guest's cart filled on the server, then the customer signs in and takes it over.
         static AppSession WithCart(params (int product, int count)[] lines)
         {
             var app = new AppSession();
             lock (app.Store.Sync)
+            {
+                int guest = app.Store.Accounts.Single(a => a.IsGuest && a.Account.GUID.ToString() == App.GuestID).Account.ID;
                 foreach (var line in lines)
-                    BuyingEndpoints.AddItem(app.Store, CartEndpoints.CartOf(app.Store, CustomerID), new OrderDetailModel() { ProductID = line.product, OrderCount = line.count });
+                    BuyingEndpoints.AddItem(app.Store, CartEndpoints.CartOf(app.Store, guest), new OrderDetailModel() { ProductID = line.product, OrderCount = line.count });
+            }
             app.SignIn(AppSession.Customer, AppSession.CustomerPassword);
             return app;
         }
@@ -104,7 +107,7 @@ namespace LanneVan.Tests
                 See(app, "US $500");
                 var order = app.Store.Orders.Single();
                 Assert.Equal((int)OrderStatus.PaymentWaiting, order.StatusID);
-                Assert.Equal(59.80m, order.TotalAmount);
+                Assert.Equal((59.80m, "Cem Customer"), (order.TotalAmount, order.CustomerName));
                 Assert.Equal(0, app.Store.CartItemsCount(CustomerID));
                 app.Driver.Tap("btnPayWithBalance");
                 app.Driver.Tap("Yes");
@@ -246,6 +249,9 @@ namespace LanneVan.Tests
                 Assert.Equal(0, app.Store.CartItemsCount(CustomerID));
 
                 var paid = WithOrder(app, (int)OrderStatus.PaymentWaiting);
+                lock (app.Store.Sync)
+                    app.Store.PaymentTypes.Single(x => x.ID == 2).PaymentTypesGroups = app.Store.AccountGroups.Where(x => x.ID == 2).ToList();
+                Assert.Equal("PaymentTypeNotAllowed", Refusal(() => rest.PayWithCC(new PayWithCreditCardRequestArgs() { CustomerID = CustomerID, OrderID = paid.ID })));
                 Assert.Equal("StoreNotFound", Refusal(() => rest.PayOnStore(new PayOnStoreRequestArgs() { CustomerID = CustomerID, OrderID = paid.ID, StoreID = 99 })));
                 Assert.Equal("OK", Refusal(() => rest.PayWithBalance(new PayWithBalanceRequestArgs() { CustomerID = CustomerID, OrderID = paid.ID })));
                 Assert.Equal("OrderAlreadyPaid", Refusal(() => rest.PayWithCC(new PayWithCreditCardRequestArgs() { CustomerID = CustomerID, OrderID = paid.ID })));

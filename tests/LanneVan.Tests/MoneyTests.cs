@@ -39,6 +39,10 @@ namespace LanneVan.Tests
                 app.Driver.Pick("cmbCurrency", "Türk Lirası");
                 app.Driver.Type("txtBalance", "325");
                 app.Driver.Type("txtNote", "Advance");
+                var photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "invoice-" + System.Guid.NewGuid().ToString("N") + ".jpg");
+                System.IO.File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 });
+                app.Driver.Tap("btnFromCamera");
+                Assert.True(app.Driver.Photo(photo), app.Screen);
                 app.Driver.Tap("btnSave");
                 Assert.True(app.Driver.WaitForText("Dialog.CreateBalance"));
                 app.Driver.Tap("Yes");
@@ -47,6 +51,8 @@ namespace LanneVan.Tests
                 Assert.Equal(10m, app.Store.FindAccount(3).Account.Debit);
                 var transaction = Assert.Single(app.Store.Transactions);
                 Assert.Equal(("Cash", 1, 3, "Advance"), (transaction.TransactionType, transaction.FromAccountID, transaction.ToAccountID, transaction.Note));
+                Assert.Equal("invoice-" + transaction.ID + ".jpg", transaction.Attachment);
+                System.IO.File.Delete(photo);
                 Assert.True(app.Driver.WaitForText("$10.00"));
             }
         }

@@ -46,6 +46,9 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Categories");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is CategoryListPage));
                 Assert.True(app.Driver.WaitForText("Batteries"));
+                app.Driver.Back();
+                app.Driver.Tap("New tender");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is LanneVan.Pages.Management.Tender.AddTenderStep1), app.Screen);
             }
         }
 
@@ -63,6 +66,7 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Button.Save");
                 Assert.True(app.Driver.WaitForText("Cables"));
                 Assert.Contains("Dialog.ItemsAdded", app.Screen);
+                Assert.Contains("Parent : Screens", app.Screen);
                 Assert.Equal(1, app.Store.Variables.Var_Categories.Single(x => x.Name == "Cables").ParentID);
             }
         }
@@ -218,7 +222,10 @@ namespace LanneVan.Tests
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is MMHomeV2 && App.IsGuestUser));
                 app.SignIn(AppSession.Customer, AppSession.CustomerPassword);
                 app.Driver.Tap("lblHome");
-                Assert.True(app.Driver.WaitForText("Fresh Galaxy screens arrived"), app.Screen);
+                Assert.True(app.Driver.WaitForText("New original iPhone 11 screens are in stock."), app.Screen);
+                Assert.DoesNotContain("Fresh Galaxy screens arrived", app.Screen);
+                var resellers = App.RestBridge.GetAccountStream(new GetAccountStreamRequestArgs { AccountID = 3, ViewerAccountID = 3 }).Result;
+                Assert.Contains("Fresh Galaxy screens arrived", resellers.ExpectedObject.ToString());
             }
         }
 
@@ -298,6 +305,7 @@ namespace LanneVan.Tests
                 app.Driver.Tap("btnNext");
                 app.Driver.Tap("btnNext");
                 app.Driver.Tap("chkPublish");
+                app.Driver.Tap("Internal");
                 app.Driver.Tap("btnSave");
                 app.Driver.Tap("Yes");
                 Assert.True(app.Driver.WaitForText("Dialog.ProductReferenceSaved"), app.Screen);
@@ -308,6 +316,7 @@ namespace LanneVan.Tests
                 Assert.Equal(1, product.SubModelID);
                 Assert.True(product.IsPublished);
                 Assert.Contains("Red", product.Name);
+                Assert.Equal(new[] { 5 }, app.Store.ProductGroups[product.ID]);
                 app.Driver.Tap("Back to List");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductManagement), app.Screen);
                 Assert.True(app.Driver.WaitForText(product.Name), app.Screen);
@@ -321,6 +330,8 @@ namespace LanneVan.Tests
                 app.Driver.Back();
                 app.Driver.Tap("lblProducts");
                 Assert.True(app.Driver.WaitForText(product.Name), app.Screen);
+                var customers = App.RestBridge.GetCustomerProductsWithFilter(new CustomerProductsFiltersRequestArgs { CustomerID = 2 }).Result;
+                Assert.DoesNotContain(product.Name, customers.ExpectedObject.ToString());
             }
         }
 
@@ -340,10 +351,10 @@ namespace LanneVan.Tests
                 Assert.Equal("Form.FillRequiredField", price.StatusDesc);
                 Assert.Equal(34.5m, app.Store.Products.Single(x => x.ID == 2).Price);
 
-                var copy = new ProductModel { PartTypeID = 1, BrandID = 1, ModelID = 1, QualityID = 1, ColorID = 1 };
+                var copy = new ProductModel { PartTypeID = 1, BrandID = 1, ModelID = 1, SubModelID = 3, QualityID = 1, ColorID = 1 };
                 var duplicate = App.RestBridge.AddOrEditProductReference(new AddOrEditProductReferanceRequest { NewProductReferances = new System.Collections.Generic.List<NewProductRefData> { new NewProductRefData { ProductData = copy, ProductReferanceData = new ProductReferenceModel { Name = "Copy" } } } }).Result;
                 Assert.Equal("ProductExists", duplicate.StatusDesc);
-                var check = App.RestBridge.CheckProductsForNew(new NewProductCheckRequestArgs { ProductList = new System.Collections.Generic.List<NewProductBaseModel> { new NewProductBaseModel { PartTypeID = 1, BrandID = 1, ModelID = 1, QualityID = 1, ColorID = 1 } } }).Result;
+                var check = App.RestBridge.CheckProductsForNew(new NewProductCheckRequestArgs { ProductList = new System.Collections.Generic.List<NewProductBaseModel> { new NewProductBaseModel { PartTypeID = 1, BrandID = 1, ModelID = 1, SubModelID = 3, QualityID = 1, ColorID = 1 } } }).Result;
                 Assert.True(((System.Collections.Generic.List<NewProductBaseModel>)check.ExpectedObject).Single().IsExistsInDb);
 
                 int stocked = app.Store.Stock.First().ProductID;

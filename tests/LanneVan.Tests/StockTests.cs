@@ -176,7 +176,7 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Details");
                 Wait(app, () => app.Driver.TopPage is StockDetails);
                 See(app, "Main warehouse");
-                See(app, "Available");
+                See(app, "Brand New");
                 Assert.Contains("Packed", app.Screen);
             }
         }
@@ -273,7 +273,10 @@ namespace LanneVan.Tests
                 See(app, "Sample room");
                 var added = app.Store.Stock.Where(x => x.SampleID == 70).ToList();
                 Assert.Equal(new[] { "LV-QR-00003", "LV-QR-00004" }, added.Select(x => x.QRCode).OrderBy(x => x));
-                Assert.All(added, x => Assert.True(x.ProductID == 2 && x.WarehouseID == 50 && x.SampleShipmentID == 71));
+                Assert.All(added, x => Assert.True(x.ProductID == 2 && x.WarehouseID == 50 && x.SampleShipmentID == 71 && x.StockType == "Sample"));
+                app.Driver.Tap("Sample room");
+                Wait(app, () => app.Driver.TopPage is StockManagementProductFilterList && app.Screen.Contains("iPhone 12 Battery"));
+                Assert.Contains("Label \"2\"", app.Screen);
                 Assert.Equal(before + 2, app.Store.Stock.Count);
                 Assert.Equal(4, app.Store.Samples.Single(x => x.ID == 70).SampleStatusID);
             }

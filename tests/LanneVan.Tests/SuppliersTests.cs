@@ -251,9 +251,6 @@ namespace LanneVan.Tests
         {
             using (var app = SupplierOnMenu("Suppliers", AppSession.Admin, AppSession.AdminPassword))
             {
-                // the wizard insists on a sub-model, and the seeded products have none
-                app.Store.Variables.Var_Submodels = new List<SubModelModel> { new SubModelModel { ID = 1, ModelID = 3, Name = "S10 Plus", Code = "S10P" } };
-                app.Store.Products.Single(x => x.ID == 4).SubModelID = 1;
                 var d = app.Driver;
                 Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierList && d.Show().Contains("Sam")), d.Show());
                 d.Tap("Sam");
@@ -266,7 +263,7 @@ namespace LanneVan.Tests
                 {
                     Assert.True(d.WaitForText("Galaxy S10"), d.Show());
                     d.Tap("Galaxy S10");
-                    foreach (var choice in new[] { "S10 Plus", "LCD Screen", "Premium copy", "Black" })
+                    foreach (var choice in new[] { "SM-G973F", "LCD Screen", "Premium copy", "Black" })
                     {
                         Assert.True(d.WaitForText(choice), d.Show());
                         d.Tap(choice);
