@@ -50,7 +50,9 @@ namespace LanneVan.Api
                 return ApiResult.Ok();
             });
 
-            ApiRoutes.Map(app, "Order/GetPaymentTypes", (store, ctx) => ApiResult.Ok("PaymentTypes", store.PaymentTypes.Where(x => x.IsEnabled).ToList()));
+            // the types offered to the signed-in account's groups
+            ApiRoutes.Map(app, "Order/GetPaymentTypes", (store, ctx) => ApiResult.Ok("PaymentTypes", store.PaymentTypes
+                .Where(x => x.IsEnabled && store.Reaches(x.PaymentTypesGroups?.Select(g => g.ID), LoginEndpoints.SessionAccount(store, ctx))).ToList()));
 
             ApiRoutes.Map(app, "Order/GetCancelTypes", (store, ctx) => ApiResult.Ok("OrderCancelTypes", store.OrderCancelTypes));
 

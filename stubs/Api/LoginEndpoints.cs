@@ -6,6 +6,7 @@ using System.Text;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 
 namespace LanneVan.Api
 {
@@ -27,7 +28,7 @@ namespace LanneVan.Api
                 string culture = ctx.Request.Headers.AcceptLanguage.ToString();
                 if (culture.Length > 0 && (req.AccountID == 0 || req.AccountID == acc.Account.ID))
                     acc.LanguageID = store.LanguageFor(culture).ID;
-                return SignedIn(store, acc, req.FirebaseToken, req.AccountID);
+                return SignedIn(store, ctx, acc, req.FirebaseToken, req.AccountID);
             });
 
             ApiRoutes.Map<LoginRequestArgs>(app, "Login/LoginGuest", (req, store, ctx) =>
@@ -37,7 +38,7 @@ namespace LanneVan.Api
                 var acc = store.Accounts.FirstOrDefault(x => x.IsGuest && x.Account.GUID == guid);
                 if (acc == null)
                     return ApiResult.Fail("GuestNotFound");
-                return SignedIn(store, acc, req.FirebaseToken, 0);
+                return SignedIn(store, ctx, acc, req.FirebaseToken, 0);
             });
 
             ApiRoutes.Map<AddOrEditCustomerRequest>(app, "Customers/AddGuestCustomer", (req, store, ctx) =>
@@ -64,7 +65,7 @@ namespace LanneVan.Api
                 var guest = store.FindAccount(req.AccountID);
                 var acc = NewAccount(store, 2, req.FirstName, req.LastName, req.Email.Trim(), guest?.LanguageID, guest?.Account.DefaultCurrencyID);
                 acc.Password = password;
-                return SignedIn(store, acc, req.FirebaseToken, req.AccountID);
+                return SignedIn(store, ctx, acc, req.FirebaseToken, req.AccountID);
             });
 
             ApiRoutes.Map<SocialLoginRequestArgs>(app, "Login/LoginWithSocial", (req, store, ctx) =>
@@ -81,7 +82,7 @@ namespace LanneVan.Api
                     acc.Account.GoodName = social.GoodName;
                 }
                 acc.Account.SocialLoginID = social.SchemeID;
-                return SignedIn(store, acc, req.FirebaseToken, req.AccountID);
+                return SignedIn(store, ctx, acc, req.FirebaseToken, req.AccountID);
             });
 
             ApiRoutes.Map<ResetPasswordRequestArgs>(app, "Login/ResetPassword", (req, store, ctx) =>
@@ -94,6 +95,12 @@ namespace LanneVan.Api
                 return ApiResult.Ok();
             });
         }
+
+        public const string SessionCookie = "LanneVanSession";
+
+        // The account signed in on the phone that calls, by its session cookie; 0 when none.
+        public static int SessionAccount(Store store, HttpContext ctx) =>
+            ctx.Request.Cookies.TryGetValue(SessionCookie, out var session) && store.Sessions.TryGetValue(session, out var id) ? id : 0;
 
         public static string Decode(string base64)
         {
@@ -136,8 +143,11 @@ namespace LanneVan.Api
         }
 
         // Signs the account in; a guest signing in or up hands over its cart and favourites.
-        static ApiResult SignedIn(Store store, StoredAccount acc, string firebaseToken, int fromAccountId)
+        static ApiResult SignedIn(Store store, HttpContext ctx, StoredAccount acc, string firebaseToken, int fromAccountId)
         {
+            var session = Guid.NewGuid().ToString("N");
+            store.Sessions[session] = acc.Account.ID;
+            ctx.Response.Cookies.Append(SessionCookie, session);
             var guest = store.FindAccount(fromAccountId);
             if (guest != null && guest.IsGuest && guest != acc)
             {

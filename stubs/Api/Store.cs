@@ -55,6 +55,8 @@ namespace LanneVan.Api
         public Dictionary<int, OrderModel> Carts { get; } = new Dictionary<int, OrderModel>();
         public Dictionary<int, List<int>> Favorites { get; } = new Dictionary<int, List<int>>();
         public List<SentMail> Mails { get; } = new List<SentMail>();
+        // the account each signed-in phone's session cookie stands for (calls without a body, such as GetPaymentTypes, carry only that)
+        public Dictionary<string, int> Sessions { get; } = new Dictionary<string, int>();
         public HashSet<string> Routes { get; } = new HashSet<string>();
         readonly Dictionary<string, int> ids = new Dictionary<string, int>();
 

@@ -119,6 +119,9 @@ namespace LanneVan.Tests
                 Assert.True(app.Driver.WaitForText("btnCurrency [TRY]"), app.Screen);
                 Assert.Equal(2, app.Store.FindAccount(2).Account.DefaultCurrencyID);
                 Assert.Equal("TRY", App.LoggedUser.Currency.Code);
+                app.Driver.Back();
+                app.Driver.Tap("lblProducts");
+                Assert.True(app.Driver.WaitForText("₺1.121,25"), app.Screen); // iPhone 12 Battery, 34.50 at 32.5
             }
         }
 

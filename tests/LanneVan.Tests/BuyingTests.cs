@@ -251,6 +251,7 @@ namespace LanneVan.Tests
                 var paid = WithOrder(app, (int)OrderStatus.PaymentWaiting);
                 lock (app.Store.Sync)
                     app.Store.PaymentTypes.Single(x => x.ID == 2).PaymentTypesGroups = app.Store.AccountGroups.Where(x => x.ID == 2).ToList();
+                Assert.DoesNotContain("Credit card", Newtonsoft.Json.JsonConvert.SerializeObject(app.Driver.Ui.InvokeAsync(() => rest.GetPaymentTypes()).Result.ExpectedObject));
                 Assert.Equal("PaymentTypeNotAllowed", Refusal(() => rest.PayWithCC(new PayWithCreditCardRequestArgs() { CustomerID = CustomerID, OrderID = paid.ID })));
                 Assert.Equal("StoreNotFound", Refusal(() => rest.PayOnStore(new PayOnStoreRequestArgs() { CustomerID = CustomerID, OrderID = paid.ID, StoreID = 99 })));
                 Assert.Equal("OK", Refusal(() => rest.PayWithBalance(new PayWithBalanceRequestArgs() { CustomerID = CustomerID, OrderID = paid.ID })));

@@ -32,7 +32,7 @@ namespace LanneVan.CustomControls
             var code = new Tellenex.Xam.Controls.Label { FontSize = 13, LineBreakMode = LineBreakMode.NoWrap };
             code.SetBinding(Label.TextProperty, "ArticleCode");
             var price = new Tellenex.Xam.Controls.Label { FontFamily = "SemiBold", FontSize = 16 };
-            price.SetBinding(Label.TextProperty, new Binding("Price", stringFormat: "{0:N2}"));
+            price.SetBinding(Label.TextProperty, new Binding("Price", converter: (IValueConverter)Application.Current.Resources["Currency"]));
 
             var fav = new MMFavButton { HeightRequest = 30, WidthRequest = 30 };
             fav.SetBinding(MMFavButton.ProductIDProperty, "ID");
