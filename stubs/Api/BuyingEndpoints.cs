@@ -201,6 +201,7 @@ namespace LanneVan.Api
         {
             order.StatusID = status;
             order.OrderStatus = StatusNames[status];
+            order.ModifiedDate = DateTime.UtcNow;
         }
 
         static OrderModel Payable(Store store, int customerId, int orderId, out string error)

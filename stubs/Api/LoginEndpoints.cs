@@ -144,6 +144,7 @@ namespace LanneVan.Api
                 if (store.Carts.Remove(guest.Account.ID, out var cart) && !store.Carts.ContainsKey(acc.Account.ID))
                 {
                     cart.CustomerAccountID = acc.Account.ID;
+                    cart.CustomerName = ((acc.Account.Name ?? "") + " " + (acc.Account.SurName ?? "")).Trim();
                     store.Carts[acc.Account.ID] = cart;
                 }
                 if (store.Favorites.Remove(guest.Account.ID, out var favorites))

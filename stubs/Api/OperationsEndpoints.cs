@@ -64,7 +64,7 @@ namespace LanneVan.Api
                     return ApiResult.Fail("StreamTypeNotFound");
                 if (req.Groups == null || req.Groups.Count == 0 || req.Groups.Any(g => !store.AccountGroups.Any(x => x.ID == g.GroupID)))
                     return ApiResult.Fail("GroupNotFound");
-                var stored = new StreamModel { ID = store.NextIdFrom("Stream", store.Stream.Select(x => x.ID)), StreamTypeID = post.StreamTypeID, StreamContent = post.StreamContent.Trim(), ProductName = post.ProductName, Rating = post.Rating };
+                var stored = new StreamModel { ID = store.NextIdFrom("Stream", store.Stream.Select(x => x.ID)), StreamTypeID = post.StreamTypeID, StreamContent = post.StreamContent.Trim(), ProductName = post.ProductName, Rating = post.Rating, CreatedAt = DateTime.UtcNow };
                 if (!string.IsNullOrWhiteSpace(post.DefaultComment?.Comment))
                 {
                     stored.DefaultComment = new StreamCommentModel { ID = store.StreamComments.Select(x => x.ID).DefaultIfEmpty().Max() + 1, StreamID = stored.ID, UserName = "LanneVan", Comment = post.DefaultComment.Comment.Trim(), CommentDate = DateTime.UtcNow };

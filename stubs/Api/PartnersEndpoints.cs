@@ -74,6 +74,7 @@ namespace LanneVan.Api
                 e.PhoneMobile = data.PhoneMobile;
                 e.PhoneWhatsApp = data.PhoneWhatsApp;
                 e.WeChat = data.WeChat;
+                e.IsDefault = req.IsDefaultContact;
                 e.SupplierName = store.AccountName(e.ParentID);
                 var acc = store.FindAccount(e.ID).Account;
                 acc.Name = e.Name;

@@ -66,6 +66,7 @@ namespace LanneVan.Api
                 }
                 order.StatusID = Shipped;
                 order.OrderStatus = "Shipped";
+                order.ModifiedDate = DateTime.UtcNow;
                 return ApiResult.Ok("Shipment", new OrderShipmentsModel() { ID = shipment.ID });
             });
         }

@@ -189,6 +189,8 @@ namespace LanneVan.Tests
                 app.Driver.Tap("lblOps");
                 app.Driver.Tap("News stream");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is StreamListPage));
+                var seeded = app.Store.Stream.Single(x => x.ID == 1);
+                Assert.True(app.Driver.WaitForText(seeded.StreamContent) && app.Screen.Contains(seeded.CreatedAt.ToString()), app.Screen);
                 app.Driver.Tap("Button.New");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is NewStreamPage));
                 Assert.True(app.Driver.WaitForText("Text"));

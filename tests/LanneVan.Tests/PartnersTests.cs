@@ -28,6 +28,7 @@ namespace LanneVan.Tests
             using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))
             {
                 OpenContacts(app);
+                Assert.Contains("\"Sam Components Co\"", app.Screen);
                 app.Driver.Type("filterText", "ros");
                 Assert.DoesNotContain("\"Lin\"", app.Screen);
                 app.Driver.Type("filterText", "");
@@ -39,15 +40,18 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Lin");
                 Assert.True(app.Driver.WaitForText("linwei88"), app.Screen);
                 Assert.Contains("Sales manager", app.Screen);
+                Assert.Contains("Sam Components Co", app.Screen);
                 app.Driver.Tap("Button.Edit");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is EmployeeEdit));
                 app.Driver.Type("txtJobTitle", "Export manager");
+                app.Driver.Tap("chkIsDefault");
                 app.Driver.Tap("btnSave");
                 Assert.True(app.Driver.WaitForText("Dialog.EmployeeSavedSuccess"), app.Screen);
                 app.Driver.Tap("OK");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is EmployeeDetails && app.Screen.Contains("Export manager")), app.Screen);
                 var lin = app.Store.Employees.Single(x => x.Name == "Lin");
                 Assert.Equal("Export manager", lin.JobTitle);
+                Assert.True(lin.IsDefault);
                 Assert.Equal("Export manager", app.Store.FindAccount(lin.ID).Account.JobTitle);
 
                 var photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wechat-" + System.Guid.NewGuid().ToString("N") + ".jpg");
@@ -134,6 +138,9 @@ namespace LanneVan.Tests
                 var order = WithOrder(app, (int)OrderStatus.Processing);
                 Open(app, "Orders", order.TransactionCode);
                 Assert.Contains("Defne Demir", app.Screen);
+                Assert.Contains("\"1 Label.Items\"", app.Screen);
+                Assert.Contains("\"2 Pieces\"", app.Screen);
+                Assert.Contains("\"" + LanneVan.Statics.ConvertToUserCurrency(order.TotalAmount.Value) + "\"", app.Screen);
                 app.Driver.Tap(order.TransactionCode);
                 WaitForPage<OrderDetails>(app);
                 Assert.True(app.Driver.WaitForText("Processing"), app.Screen);
@@ -317,6 +324,7 @@ namespace LanneVan.Tests
                 Open(app, "My team", "Tara Kaya");
                 app.Driver.Tap("Invite");
                 WaitForPage<TeamInvite>(app);
+                Assert.True(app.Driver.WaitForText("\"News stream\""), app.Screen);
                 app.Driver.Type("txtNameSurname", "Lin Wei");
                 app.Driver.Type("txtEmail", "lin.wei@samcomponents.example");
                 app.Driver.Tap("Send invitation");
@@ -348,6 +356,12 @@ namespace LanneVan.Tests
                 var pages = app.Store.EmployeePermissions[920].EmployeePages.Select(x => x.Name).ToList();
                 Assert.Equal(37, pages.Count);
                 Assert.DoesNotContain("FeedbackList", pages);
+                WaitToastGone(app);
+                app.Driver.Tap("btnOptions");
+                app.Driver.Answer("Details");
+                WaitForPage<TeamDetails>(app);
+                Assert.True(app.Driver.WaitForText("Warehouse clerk"), app.Screen);
+                Assert.DoesNotContain("Company Admin", app.Screen);
             }
         }
 

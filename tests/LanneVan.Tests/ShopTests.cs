@@ -39,6 +39,9 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Button.AddtoCart");
                 Assert.True(app.Driver.WaitFor(() => app.Store.CartItemsCount(ShopID) == 2), app.Screen);
                 app.Driver.Type("filterText", "");
+                See(app, "P-1002");
+                var amount = "\"" + Statics.ConvertToUserCurrency(2 * 29.9m) + "\"";
+                Assert.Equal(2, app.Screen.Split(amount).Length - 1); // the line's amount and the total
                 app.Driver.Tap("Button.Checkout");
                 WaitForPage<OrderConfirmation>(app);
                 See(app, "1 Market Street");
@@ -52,9 +55,11 @@ namespace LanneVan.Tests
                 Assert.Equal(0, app.Store.CartItemsCount(ShopID));
                 Open(app, "Sales");
                 See(app, sale.TransactionCode);
+                Assert.Contains(amount, app.Screen);
                 app.Driver.Back();
                 Open(app, "End of day");
                 See(app, sale.TransactionCode);
+                Assert.Contains("\"Sue Shop\"", app.Screen);
             }
         }
 

@@ -25,6 +25,8 @@ namespace LanneVan.Models
         public bool? IsSuspended { get; set; }
         public bool IsMMInvited { get; set; }
         public bool IsMMJoined { get; set; }
+        public bool IsAdmin { get; set; }
+        public bool IsDefault { get; set; }
         public List<WarehouseModel> AssignedWarehouses { get; set; }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Tellenex.Xam.Core.Attributes;
 
 namespace LanneVan.Models
@@ -19,9 +20,12 @@ namespace LanneVan.Models
         public decimal? TotalAmount { get; set; }
         public string Notes { get; set; }
         public DateTime Created { get; set; }
+        public DateTime ModifiedDate { get; set; }
         public List<OrderDetailModel> OrderDetail { get; set; }
         public List<CartProductModel> ProductList { get; set; }
         public OrderShipmentsModel OrderShipment { get; set; }
+        public int OrderItemCount => OrderDetail?.Count ?? 0;
+        public int OrderPieceCount => OrderDetail?.Sum(x => x.OrderCount ?? 0) ?? 0;
     }
 
     public class OrderDetailModel

@@ -13,6 +13,7 @@ namespace LanneVan.Models
         public string ProductName { get; set; }
         public int Rating { get; set; }
         public StreamCommentModel DefaultComment { get; set; }
+        public DateTime CreatedAt { get; set; }
     }
 
     public class StreamCommentModel

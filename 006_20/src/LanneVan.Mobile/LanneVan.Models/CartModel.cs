@@ -47,5 +47,10 @@ namespace LanneVan.Models
             set { if (_IsInStock == value) { return; } _IsInStock = value; NotifyPropertyChanged(Properties.IsInStock); }
 
         }
+
+        public decimal TotalAmt
+        {
+            get { return ((IsDiscount && DiscountPrice.HasValue ? DiscountPrice : Price) ?? 0) * CartCount; }
+        }
     }
 }

@@ -75,7 +75,7 @@ namespace LanneVan.Pages.Management.Employees
                 FontSize = 20,
                 LineBreakMode = LineBreakMode.WordWrap
             };
-            lblCompany.SetBinding(Xamarin.Forms.Label.TextProperty, "CompanyName");
+            lblCompany.SetBinding(Xamarin.Forms.Label.TextProperty, "SupplierName");
             oJobStack.Children.Add(lblCompany);
             oDetailsGrid.Children.Add(oJobStack);
 

@@ -293,7 +293,7 @@ namespace LanneVan.Pages.Management.HomeStream
                         TextColor = Color.Black,
                         FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("18"),
                     };
-                    titleLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Title"));
+                    titleLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("StreamContent"));
                     gridResult.Children.Add(titleLabel, 1, 0);
 
                     // Date
@@ -452,7 +452,7 @@ namespace LanneVan.Pages.Management.HomeStream
                         TextColor = Color.Black,
                         FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("18"),
                     };
-                    titleLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Title"));
+                    titleLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("StreamContent"));
                     gridResult.Children.Add(titleLabel, 1, 0);
 
                     // Date

@@ -114,7 +114,7 @@ namespace LanneVan.Pages.Management.Orders
 			};
 			Grid.SetRow(totalAmountLabel, 2);
 			Grid.SetColumn(totalAmountLabel, 1);
-			totalAmountLabel.SetBinding(Label.TextProperty, new Binding("TotalAmount", converterParameter: Application.Current.Resources["Currency"]));
+			totalAmountLabel.SetBinding(Label.TextProperty, new Binding("TotalAmount", converter: (IValueConverter)Application.Current.Resources["Currency"]));
 			totalAmountLabel.SetDynamicResource(Label.TextColorProperty, "WarningRed");
 
 			var frame = new Frame
