@@ -203,6 +203,7 @@ namespace LanneVan.Api
         {
             order.StatusID = status;
             order.OrderStatus = StatusNames[status];
+            order.ModifiedDate = DateTime.UtcNow;
         }
 
         // an order waiting for its payment, paid with a type that is enabled and allowed to the customer's groups
