@@ -362,6 +362,11 @@ namespace LanneVan.Tests
                 WaitForPage<TeamDetails>(app);
                 Assert.True(app.Driver.WaitForText("Warehouse clerk"), app.Screen);
                 Assert.DoesNotContain("Company Admin", app.Screen);
+                app.Driver.Tap("btnEdit");
+                WaitForPage<TeamEdit>(app);
+                app.Driver.Type("txtJobTitle", "Warehouse lead");
+                app.Driver.Tap("btnSave");
+                Assert.True(app.Driver.WaitFor(() => app.Store.Employees.Single(x => x.ID == 920).JobTitle == "Warehouse lead"), app.Screen);
             }
         }
 
