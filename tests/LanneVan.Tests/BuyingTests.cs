@@ -99,10 +99,34 @@ namespace LanneVan.Tests
         {
             using (var app = WithCart((2, 2)))
             {
-                CheckOut(app, "Account balance");
+                app.Driver.Tap("lblCart");
+                WaitForPage<CartPage>(app);
+                app.Driver.Tap("Button.Checkout");
+                WaitForPage<OrderConfirmation>(app);
+                app.Driver.Tap("btnChangeAddress");
+                app.Driver.Tap("Add New Address");
+                WaitForPage<LanneVan.Pages.Account.EditAddress>(app);
+                app.Driver.Type("txtTitle", "Office");
+                app.Driver.Type("txtContactName", "Cem Customer");
+                app.Driver.Type("txtAddress1", "5 Market Street");
+                app.Driver.Pick("cmbCountry", "United States");
+                app.Driver.Type("txtPostCode", "94105");
+                app.Driver.Tap("Button.Save");
+                WaitForPage<OrderConfirmation>(app);
+                Assert.Contains("txtAddressAddress1 \"5 Market Street\"", app.Screen);
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("== popup")), app.Screen);
+                app.Driver.Tap("btnChangeAddress");
+                See(app, "5 Market Street ");
+                app.Driver.Tap("Home");
+                app.Driver.Tap("Apply");
+                See(app, "txtAddressAddress1 \"12 Pine Street\"");
+                app.Driver.Tap("Account balance");
+                app.Driver.Tap("btnPlaceOrder");
                 WaitForPage<PaymentAccountBalance>(app);
                 See(app, "US $500");
                 var order = app.Store.Orders.Single();
+                Assert.Equal(1, order.CustomerAddressID);
+                Assert.Contains(app.Store.AddressesOf(CustomerID), x => x.Title == "Office" && x.PostCode == 94105);
                 Assert.Equal((int)OrderStatus.PaymentWaiting, order.StatusID);
                 Assert.Equal(59.80m, order.TotalAmount);
                 Assert.Equal(0, app.Store.CartItemsCount(CustomerID));
@@ -129,6 +153,19 @@ namespace LanneVan.Tests
                 var order = app.Store.Orders.Single();
                 Assert.Equal(3, app.Store.OrderPayments[order.ID]);
                 Assert.Equal((int)OrderStatus.Processing, order.StatusID);
+                app.Driver.Tap("OK");
+                WaitForPage<LanneVan.Pages.MMHomeV2>(app);
+                lock (app.Store.Sync)
+                    BuyingEndpoints.AddItem(app.Store, CartEndpoints.CartOf(app.Store, CustomerID), new OrderDetailModel() { ProductID = 4, OrderCount = 1 });
+                CheckOut(app, "Pay on store");
+                WaitForPage<PaymentPayOnStore>(app);
+                See(app, "LanneVan Harbour");
+                app.Driver.Tap("LanneVan Harbour");
+                app.Driver.Tap("btnPayNow");
+                app.Driver.Tap("Yes");
+                See(app, "Dialog.OrderCreatedSuccessfully");
+                var onStore = app.Store.Orders.Single(x => x.ID != order.ID);
+                Assert.Equal((6, 2, (int)OrderStatus.Processing), (app.Store.OrderPayments[onStore.ID], app.Store.OrderStores[onStore.ID], onStore.StatusID));
                 Assert.Equal(500m, app.Store.FindAccount(CustomerID).Account.Debit);
             }
         }

@@ -37,6 +37,15 @@ namespace LanneVan.Tests
                 Assert.Empty(app.Store.Transactions);
                 app.Driver.Pick("cmbType", "Cash");
                 app.Driver.Pick("cmbCurrency", "Türk Lirası");
+                foreach (var amount in new[] { "", "0" })
+                {
+                    app.Driver.Type("txtBalance", amount);
+                    Assert.True(app.Driver.Ui.Invoke(() => ((Syncfusion.XForms.TextInputLayout.SfTextInputLayout)app.Driver.Find("txtBalance").Parent).HasError));
+                    app.Driver.Tap("btnSave");
+                    Assert.True(app.Driver.WaitForText("Form.FillRequiredField"), app.Screen);
+                    app.Driver.WaitFor(() => !app.Screen.Contains("ToastPage"));
+                }
+                Assert.Empty(app.Store.Transactions);
                 app.Driver.Type("txtBalance", "325");
                 app.Driver.Type("txtNote", "Advance");
                 app.Driver.Tap("btnSave");
@@ -145,6 +154,10 @@ namespace LanneVan.Tests
                 Assert.True(app.Driver.WaitForText("Wire transfer"), app.Screen);
                 Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("LoadingDialogPage")), app.Screen);
                 Assert.Contains("Rita", app.Screen);
+                app.Driver.Tap("Wire transfer");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is TransactionDetails && app.Screen.Contains("$10.00")), app.Screen);
+                app.Driver.Back();
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is BalanceDetails), app.Screen);
                 var photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "invoice-" + System.Guid.NewGuid().ToString("N") + ".jpg");
                 System.IO.File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 });
                 app.Driver.Tap("btnListOption");

@@ -15,6 +15,16 @@ namespace LanneVan.Tests
     {
         static void WaitToastGone(AppSession app) => app.Driver.WaitFor(() => !app.Screen.Contains("ToastPage"));
 
+        // Taps a listed item, renames it in the edit dialog and saves.
+        static void Rename(AppSession app, string item, string field, string name)
+        {
+            app.Driver.Tap(item);
+            Assert.True(app.Driver.WaitForText("Edit Item"), app.Screen);
+            app.Driver.Type(field, name);
+            app.Driver.Tap("Button.Save");
+            Assert.True(app.Driver.WaitForText(name), app.Screen);
+        }
+
         static void OpenVariant(AppSession app, string menuItem)
         {
             app.Driver.Tap("lblOps");
@@ -64,6 +74,9 @@ namespace LanneVan.Tests
                 Assert.True(app.Driver.WaitForText("Cables"));
                 Assert.Contains("Dialog.ItemsAdded", app.Screen);
                 Assert.Equal(1, app.Store.Variables.Var_Categories.Single(x => x.Name == "Cables").ParentID);
+                WaitToastGone(app);
+                Rename(app, "Cases", "txtName", "Phone Cases");
+                Assert.Equal("Phone Cases", app.Store.Variables.Var_Categories.Single(x => x.ID == 3).Name);
             }
         }
 
@@ -98,6 +111,10 @@ namespace LanneVan.Tests
                 Assert.True(app.Driver.WaitForText("iPhone 15"));
                 var model = app.Store.Variables.Var_Models.Single(x => x.Name == "iPhone 15");
                 Assert.Equal(app.Store.Variables.Var_Brands.Single(x => x.Name == "Apple").ID, model.BrandID);
+                app.Driver.Tap("No");
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("== popup")), app.Screen);
+                Rename(app, "iPhone 12", "txtModelName", "iPhone 12 mini");
+                Assert.Equal("iPhone 12 mini", app.Store.Variables.Var_Models.Single(x => x.ID == 2).Name);
             }
         }
 
@@ -159,6 +176,10 @@ namespace LanneVan.Tests
                 var part = app.Store.Variables.Var_Parttypes.Single(x => x.Name == "Camera Lens");
                 Assert.Equal("CAM", part.Code);
                 Assert.Equal(1, part.CategoryID);
+                app.Driver.Tap("No");
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("== popup")), app.Screen);
+                Rename(app, "Back Cover", "txtPartTypeName", "Rear Cover");
+                Assert.Equal(("Rear Cover", 3), (app.Store.Variables.Var_Parttypes.Single(x => x.ID == 3).Name, app.Store.Variables.Var_Parttypes.Single(x => x.ID == 3).CategoryID));
             }
         }
 

@@ -201,8 +201,10 @@ namespace LanneVan.Tests
                 try
                 {
                     d.Tap("lblMore");
-                    for (int i = 0; i < 11; i++)
+                    for (int i = 0; i < 10; i++)
                         d.Tap("lblHiddenButton");
+                    Assert.DoesNotContain("Select server", d.Show());
+                    d.Tap("lblHiddenButton");
                     Assert.True(d.WaitForText("Select server"), d.Show());
                     d.Pick("cmbServer", "Local");
                     Assert.True(d.WaitForText("Server is good!"), d.Show());

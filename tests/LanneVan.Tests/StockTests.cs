@@ -76,6 +76,7 @@ namespace LanneVan.Tests
                 app.Driver.Tap("City shop storage");
                 Wait(app, () => app.Driver.TopPage is AddStockWithQRCode);
                 See(app, "City shop storage");
+                Assert.Empty(app.Driver.Ui.Errors);
                 Enter(app, "txtQrCode", "LV-QR-00001");
                 See(app, "(1 ");
                 Enter(app, "txtQrCode", "LV-QR-99999");
@@ -178,6 +179,16 @@ namespace LanneVan.Tests
                 See(app, "Main warehouse");
                 See(app, "Available");
                 Assert.Contains("Packed", app.Screen);
+                app.Driver.Tap("Button.Edit");
+                Wait(app, () => app.Driver.TopPage is EditStockDetails);
+                Enter(app, "txtQrCode", "LV-STK-00001");
+                See(app, "A product with this QR code has already been added to stock!");
+                ToastGone(app);
+                Enter(app, "txtQrCode", "LV-QR-00002");
+                app.Driver.Tap("btnSave");
+                Wait(app, () => app.Driver.TopPage is StockDetails && app.Screen.Contains("LV-QR-00002"));
+                Assert.Equal("LV-QR-00002", app.Store.Stock.Single(x => x.ID == 4).QRCode);
+                Assert.Empty(app.Driver.Ui.Errors);
             }
         }
 

@@ -243,6 +243,7 @@ namespace LanneVan.Tests
                 d.Tap("btnSave");
                 Assert.True(d.WaitFor(() => lin.PhoneLand == "+86 755 1234"), d.Show());
                 Assert.Equal("Lin Parts", lin.Name);
+                Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierDetails && d.Show().Contains("lblSupplierPhone \"+86 755 1234\"")), d.Show());
             }
         }
 

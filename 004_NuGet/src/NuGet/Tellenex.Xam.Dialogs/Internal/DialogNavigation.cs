@@ -15,7 +15,10 @@ namespace Tellenex.Xam.Dialogs.Internals
         {
             var popup = (PopupPage)page;
             if (!PopupNavigation.Instance.PopupStack.Contains(popup))
+            {
+                popup.Parent = Application.Current?.MainPage;
                 await PopupNavigation.Instance.PushAsync(popup, animate);
+            }
             return page;
         }
 

@@ -22,6 +22,7 @@ namespace LanneVan.Pages.Management.Stock
             MessagingCenter.Unsubscribe<Page, StockModel>(this, "update_stock");
             MessagingCenter.Subscribe<Page, StockModel>(this, "update_stock", (sender, values) =>
             {
+                this.ItemData.QRCode = values.QRCode;
                 IsLoaded = false;
             });
         }

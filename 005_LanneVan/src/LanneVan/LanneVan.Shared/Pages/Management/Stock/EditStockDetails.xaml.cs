@@ -120,7 +120,7 @@ namespace LanneVan.Pages.Management.Stock
             await Loader.Cancel();
             if (res.Success)
             {
-                var resUser = ((JToken)res.ExpectedObject).ToObject<SearchQRCodeModel>();
+                var resUser = ((JToken)res.ExpectedObject)?.ToObject<SearchQRCodeModel>();
                 if (resUser != null && resUser.ID != ItemData.ID)
                 {                  
                      await Toast.Show("A product with this QR code has already been added to stock!", true);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Pages.Management.AccountGroups;
@@ -12,16 +13,20 @@ namespace LanneVan.Pages.Management.Supplier
 {
     public class SupplierDetails : ContentPage
     {
-        readonly AccountModel SupplierData;
+        AccountModel SupplierData;
+        readonly AdminSupplierListModelView suppliersView = new AdminSupplierListModelView(false);
         readonly SupplierProductsModelView supplierProductsView;
         readonly EmployeeModelView supplierEmployeesView = new EmployeeModelView(false);
         readonly ListView lstProducts = new ListView { StyleId = "lstProducts" };
         readonly ListView lstEmployees = new ListView { StyleId = "lstEmployees" };
+        readonly Label lblSupplierTitle = new Label { StyleId = "lblSupplierTitle" }, lblSupplierEmail = new Label { StyleId = "lblSupplierEmail" },
+            lblSupplierPhone = new Label { StyleId = "lblSupplierPhone" }, lblSupplierAddress = new Label { StyleId = "lblSupplierAddress" },
+            lblSupplierBazaar = new Label { StyleId = "lblSupplierBazaar" }, lblSupplierDebit = new Label { StyleId = "lblSupplierDebit" };
 
         public SupplierDetails(AccountModel supplierData)
         {
             SupplierData = supplierData;
-            Title = supplierData.Name;
+            ShowSupplier();
             supplierProductsView = new SupplierProductsModelView(supplierData.ID, false);
             supplierEmployeesView.AccountID = supplierData.ID;
             var options = new ToolbarItem { Text = "Options" };
@@ -39,12 +44,7 @@ namespace LanneVan.Pages.Management.Supplier
                     Padding = 10,
                     Children =
                     {
-                        new Label { Text = supplierData.Title, StyleId = "lblSupplierTitle" },
-                        new Label { Text = supplierData.Email, StyleId = "lblSupplierEmail" },
-                        new Label { Text = supplierData.PhoneLand ?? supplierData.PhoneMobile, StyleId = "lblSupplierPhone" },
-                        new Label { Text = supplierData.Address, StyleId = "lblSupplierAddress" },
-                        new Label { Text = supplierData.Bazaar, StyleId = "lblSupplierBazaar" },
-                        new Label { Text = string.Format("Debit: {0:N2}", supplierData.Debit ?? 0), StyleId = "lblSupplierDebit" },
+                        lblSupplierTitle, lblSupplierEmail, lblSupplierPhone, lblSupplierAddress, lblSupplierBazaar, lblSupplierDebit,
                         new Label { Text = "Products", FontSize = 18 },
                         lstProducts,
                         new Label { Text = "Employees", FontSize = 18 },
@@ -54,9 +54,23 @@ namespace LanneVan.Pages.Management.Supplier
             };
         }
 
+        void ShowSupplier()
+        {
+            Title = SupplierData.Name;
+            lblSupplierTitle.Text = SupplierData.Title;
+            lblSupplierEmail.Text = SupplierData.Email;
+            lblSupplierPhone.Text = SupplierData.PhoneLand ?? SupplierData.PhoneMobile;
+            lblSupplierAddress.Text = SupplierData.Address;
+            lblSupplierBazaar.Text = SupplierData.Bazaar;
+            lblSupplierDebit.Text = string.Format("Debit: {0:N2}", SupplierData.Debit ?? 0);
+        }
+
         protected override async void OnAppearing()
         {
             base.OnAppearing();
+            await suppliersView.RefreshData();
+            SupplierData = suppliersView.Items.FirstOrDefault(x => x.ID == SupplierData.ID) ?? SupplierData;
+            ShowSupplier();
             await supplierProductsView.RefreshData();
             lstProducts.ItemsSource = supplierProductsView.Items;
             await supplierEmployeesView.RefreshData();
