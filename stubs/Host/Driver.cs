@@ -2,11 +2,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using Plugin.Media;
 using Rg.Plugins.Popup.Services;
+using Syncfusion.XForms.AvatarView;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Headless;
@@ -64,17 +66,18 @@ namespace LanneVan.Host
         {
             var sb = new StringBuilder();
             var page = HeadlessPlatform.TopPage;
+            var numbers = Numbered(Layer).Select((element, index) => (element, index)).ToDictionary(x => (object)x.element, x => "#" + (x.index + 1) + " ");
             if (page != null)
             {
                 sb.AppendLine("== " + page.GetType().Name + (string.IsNullOrEmpty(page.Title) ? "" : ": " + page.Title));
-                var tools = page.ToolbarItems.Where(t => !string.IsNullOrEmpty(t.Text)).Select(t => "[" + t.Text + "]").ToList();
+                var tools = page.ToolbarItems.Where(t => !string.IsNullOrEmpty(t.Text) || numbers.ContainsKey(t)).Select(t => (numbers.TryGetValue(t, out var number) ? number : "") + "[" + t.Text + "]").ToList();
                 if (tools.Count > 0) sb.AppendLine("toolbar: " + string.Join(" ", tools));
-                Describe(page, Names(page), sb, 0);
+                Describe(page, Names(page), numbers, sb, 0);
             }
             foreach (var popup in PopupNavigation.Instance.PopupStack)
             {
                 sb.AppendLine("== popup " + popup.GetType().Name);
-                Describe(popup, Names(popup), sb, 0);
+                Describe(popup, Names(popup), numbers, sb, 0);
             }
             foreach (var dialog in Dialogs.Pending)
                 sb.AppendLine("== " + dialog.Kind.ToString().ToLowerInvariant() + ": " + dialog.Title + " | " + dialog.Message + " " + string.Join(" ", dialog.Buttons.Select(b => "[" + b + "]")));
@@ -95,29 +98,46 @@ namespace LanneVan.Host
             return names;
         }
 
-        static void Describe(Element element, Dictionary<object, string> names, StringBuilder sb, int depth)
+        static void Describe(Element element, Dictionary<object, string> names, Dictionary<object, string> numbers, StringBuilder sb, int depth)
         {
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
-            var line = Line(element, names);
+            var line = Line(element, names, numbers.TryGetValue(element, out var number) ? number : null);
             if (line != null)
                 sb.Append(' ', depth * 2).AppendLine(line);
             foreach (var child in element.LogicalChildren)
                 if (!(child is ToolbarItem))
-                    Describe(child, names, sb, line != null ? depth + 1 : depth);
+                    Describe(child, names, numbers, sb, line != null ? depth + 1 : depth);
         }
 
-        static string Line(Element element, Dictionary<object, string> names)
+        static string Line(Element element, Dictionary<object, string> names, string number)
         {
             if (!names.TryGetValue(element, out var name) && !string.IsNullOrEmpty(Placeholder(element)))
                 name = "(" + Placeholder(element) + ")";
             var text = TextOf(element);
-            if (name == null && string.IsNullOrEmpty(text))
+            if (name == null && string.IsNullOrEmpty(text) && number == null)
                 return null;
             var kind = element.GetType().Name;
             var value = text == null ? "" : Tappable(element) ? " [" + text + "]" : " \"" + text + "\"";
-            return kind + (name == null ? "" : " " + name) + value;
+            return number + kind + (name == null ? "" : " " + name) + value + (Selected(element) ? " (selected)" : "");
         }
+
+        // A row its list shows as selected.
+        static bool Selected(Element row) =>
+            Row(row).rows != null && row.BindingContext != null && (row.Parent.GetType().GetProperty("SelectedItems")?.GetValue(row.Parent) is IList items && items.Contains(row.BindingContext)
+                || Equals(row.Parent.GetType().GetProperty("SelectedItem")?.GetValue(row.Parent), row.BindingContext));
+
+        // What a finger reaches on the top layer, numbered from 1 as `show` prints them: toolbar items, what responds to a tap, list rows and input fields.
+        static List<Element> Numbered(Element layer)
+        {
+            if (layer == null)
+                return new List<Element>();
+            return (layer is Page page ? page.ToolbarItems.Cast<Element>() : Enumerable.Empty<Element>())
+                .Concat(Visible(layer).Where(e => !(e is ToolbarItem) && (Tappable(e) || e is Switch || e is CheckBox || Input(e) || Row(e).rows != null))).ToList();
+        }
+
+        static bool Input(Element element) =>
+            element is InputView || element is Picker || new[] { "SendText", "SendRate", "SelectByText", "SelectTab" }.Any(name => Method(element, name, 1) != null);
 
         static string TextOf(Element element)
         {
@@ -135,6 +155,8 @@ namespace LanneVan.Host
                     return radio.Content?.ToString();
                 case Picker picker:
                     return picker.SelectedIndex < 0 ? "" : picker.Items.ElementAtOrDefault(picker.SelectedIndex) ?? picker.SelectedItem?.ToString();
+                case SfAvatarView avatar when avatar.ContentType == ContentType.AvatarCharacter:
+                    return avatar.AvatarCharacter.ToString();
             }
             var property = element.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance);
             if (property != null && property.PropertyType == typeof(string))
@@ -160,6 +182,8 @@ namespace LanneVan.Host
             var layer = Layer;
             if (layer == null)
                 return null;
+            if (key.StartsWith("#") && int.TryParse(key.Substring(1), out var number))
+                return Numbered(layer).ElementAtOrDefault(number - 1);
             var candidates = new List<Element> { layer };
             if (layer is Page page)
                 candidates.AddRange(page.ToolbarItems);
@@ -254,23 +278,28 @@ namespace LanneVan.Host
                         return;
                     }
                 }
-                if (current.Parent != null && TapRow(current.Parent, current))
+                if (TapRow(current))
                     return;
             }
             throw new InvalidOperationException(element.GetType().Name + " '" + TextOf(element) + "' does not respond to a tap.");
         }
 
-        static bool TapRow(Element list, Element row)
+        static bool TapRow(Element row)
+        {
+            var (rows, tap) = Row(row);
+            if (rows == null)
+                return false;
+            Method(row.Parent, tap, 1).Invoke(row.Parent, new object[] { rows.IndexOf(row) });
+            return true;
+        }
+
+        // The rows its list realised that hold the element as a row, with the list's method for a tapped row.
+        static (IList rows, string tap) Row(Element row)
         {
             foreach (var (rows, tap) in new[] { ("RealizedItems", "SendItemTapped"), ("RealizedCells", "NotifyRowTapped"), ("RealizedViews", "NotifyItemTapped") })
-            {
-                if (list.GetType().GetProperty(rows)?.GetValue(list) is IList realized && realized.IndexOf(row) is int index && index >= 0)
-                {
-                    Method(list, tap, 1).Invoke(list, new object[] { index });
-                    return true;
-                }
-            }
-            return false;
+                if (row.Parent?.GetType().GetProperty(rows)?.GetValue(row.Parent) is IList realized && realized.Contains(row))
+                    return (realized, tap);
+            return (null, null);
         }
 
         public void Type(string name, string text)
@@ -278,8 +307,8 @@ namespace LanneVan.Host
             Ui.Invoke(() =>
             {
                 var element = Require(name);
-                if (Method(element, "SendText", 1) is MethodInfo send)
-                    send.Invoke(element, new object[] { text });
+                if ((Method(element, "SendText", 1) ?? Method(element, "SendRate", 1)) is MethodInfo send)
+                    send.Invoke(element, new[] { Convert.ChangeType(text, send.GetParameters()[0].ParameterType, CultureInfo.CurrentCulture) });
                 else
                     (element.GetType().GetProperty("Text") ?? throw new InvalidOperationException(name + " takes no text.")).SetValue(element, text);
             });

@@ -1,6 +1,7 @@
 // Stand-in for the phone: the platform services the app gets from DependencyService, and the start of the app as the platform does it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
@@ -34,6 +35,9 @@ namespace LanneVan.Host
 
         public static Driver Start(string api)
         {
+            // a phone has a locale: the environment's (LC_ALL, LANG ...) where one is set, else en-US
+            if (CultureInfo.CurrentCulture.Equals(CultureInfo.InvariantCulture))
+                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
             Statics.ApiUri = api;
             if (!Statics.Servers.Any(s => s.Url == api))
                 Statics.Servers.Insert(0, new Statics.ServerModel("Local", api));

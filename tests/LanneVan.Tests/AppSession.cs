@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using LanneVan.Api;
 using LanneVan.Host;
 using Microsoft.AspNetCore.Builder;
@@ -60,6 +61,16 @@ namespace LanneVan.Tests
         }
 
         public string Screen => Driver.Show();
+
+        // The number `show` gives the first element of the kind at or after the line showing the text (a row's icon, a rating), as a user reads it off the screen.
+        public string Numbered(string text, string kind)
+        {
+            var lines = Screen.Split('\n');
+            var from = Array.FindIndex(lines, l => l.Contains(text));
+            var line = from < 0 ? null : lines.Skip(from).FirstOrDefault(l => l.TrimStart().StartsWith("#") && (l + " ").Contains(" " + kind + " "));
+            Assert.True(line != null, "no " + kind + " at '" + text + "':\n" + Screen);
+            return line.Trim().Split(' ')[0];
+        }
 
         public void Dispose()
         {

@@ -5,7 +5,6 @@ using LanneVan.Models;
 using LanneVan.Models.Request;
 using LanneVan.Pages.Common.Cart;
 using LanneVan.Pages.Common.Order;
-using Syncfusion.SfRating.XForms;
 using Xamarin.Forms;
 using Xunit;
 
@@ -161,12 +160,21 @@ namespace LanneVan.Tests
                 Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("Dialog.DeliveryConfirmed"), TimeSpan.FromSeconds(10)), app.Screen);
                 app.Driver.Tap("Button.ProductRating");
                 See(app, "iPhone 11 LCD Screen Black");
-                app.Driver.Ui.Invoke(() => ((SfRating)app.Driver.Layer.Descendants().OfType<SfRating>().First()).Value = 4);
+                app.Driver.Type(app.Numbered("iPhone 11 LCD Screen Black", "SfRating"), "4");
                 app.Driver.Type("txtComment", "Fits well");
                 app.Driver.Tap("Button.Save");
                 See(app, "Dialog.SuccessRating");
                 var review = app.Store.ProductReviews.Single(x => x.OrderID == order.ID);
                 Assert.Equal((1, 4, CustomerID), (review.ProductID, review.Rating1.Value, review.AccountID));
+
+                app.Driver.Tap("OK");
+                app.Driver.Back();
+                app.Driver.Back();
+                app.Driver.Tap("lblProducts");
+                app.Driver.Tap("iPhone 11 LCD Screen Black");
+                app.Driver.Tap("lblReviews");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is LanneVan.Pages.Common.Products.ProductReviewsDetails && app.Screen.Contains("Fits well")), app.Screen);
+                Assert.Contains("SfRating \"4\"", app.Screen);
             }
         }
 

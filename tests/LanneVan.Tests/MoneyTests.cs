@@ -116,9 +116,7 @@ namespace LanneVan.Tests
                 Open(app, "Feedback");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is FeedbackList));
                 Assert.True(app.Driver.WaitForText("Missing invoice"));
-                app.Driver.Ui.Invoke(() => ((Xamarin.Forms.Element)app.Driver.TopPage).Descendants().OfType<Tellenex.Xam.Controls.ToolButton>()
-                    .First(b => b.BindingContext is FeedbackModel f && f.ID == 1).SendClicked());
-                app.Driver.Settle();
+                app.Driver.Tap(app.Numbered("Missing invoice", "ToolButton"));
                 app.Driver.Tap("Button.ViewDetails");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is FeedbackDetails));
                 app.Driver.Type("txtEditor", "We are checking it");
@@ -129,6 +127,20 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Button.SetInProgress");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is FeedbackList));
                 Assert.Equal(2, app.Store.Feedbacks.Single(x => x.ID == 1).StatusID);
+
+                // the customer sees the reply and the status
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("ToastPage")), app.Screen);
+                app.Driver.Back();
+                app.Driver.Tap("lblMore");
+                app.Driver.Tap("btnLogout");
+                app.Driver.Tap("Yes");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is LanneVan.Pages.MMHomeV2 && LanneVan.App.IsGuestUser), app.Screen);
+                app.SignIn(AppSession.Customer, AppSession.CustomerPassword);
+                app.Driver.Tap("lblMore");
+                app.Driver.Tap("Feedback");
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is LanneVan.Pages.Common.Feedback.FeedbackList && app.Screen.Contains("In progress")), app.Screen);
+                app.Driver.Tap("Missing invoice");
+                Assert.True(app.Driver.WaitForText("We are checking it"), app.Screen);
             }
         }
 

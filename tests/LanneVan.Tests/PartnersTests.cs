@@ -89,19 +89,8 @@ namespace LanneVan.Tests
             Assert.True(app.Driver.WaitForText(text), app.Screen);
         }
 
-        // The row's options icon (an unnamed image button bound to the item's ID).
-        static void TapRowOptions(AppSession app, string rowText)
-        {
-            var label = app.Driver.Find(rowText);
-            app.Driver.Ui.Invoke(() =>
-            {
-                Xamarin.Forms.Element row = label;
-                while (!(row.Parent is Syncfusion.ListView.XForms.SfListView))
-                    row = row.Parent;
-                row.Descendants().OfType<Tellenex.Xam.Controls.ToolButton>().First().SendClicked();
-            });
-            app.Driver.Settle();
-        }
+        // The row's options icon (an unnamed image button bound to the item's ID), tapped by the number `show` gives it.
+        static void TapRowOptions(AppSession app, string rowText) => app.Driver.Tap(app.Numbered("\"" + rowText + "\"", "ToolButton"));
 
         static void WaitToastGone(AppSession app) => Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("ToastPage")), app.Screen);
 

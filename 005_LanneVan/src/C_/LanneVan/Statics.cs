@@ -231,6 +231,8 @@ namespace LanneVan
                         string checkAva = "Avatar999";
                         if (App.LoggedUser.Account.Avatar.Length > checkAva.Length)
                             res = ContentType.Image;
+                        else
+                            res = ContentType.AvatarCharacter;
                     }
                 }
                 catch
