@@ -164,6 +164,7 @@ namespace LanneVan.Api
                     pack = Store.Copy<StockTransportPackModel>(details);
                     pack.ID = store.NextId("StockTransportPack");
                     pack.ToAccountID = warehouse.AccountID;
+                    pack.CreatedDate = DateTime.UtcNow;
                     SetStatus(store, pack, 6, details.CreatorID, details.Note);
                     store.Packs.Add(pack);
                     store.PackStocks[pack.ID] = new List<int>();
@@ -210,7 +211,10 @@ namespace LanneVan.Api
                     StatusID = x.StatusID,
                     Status = x.Status,
                     FromAccount = AccountName(store, x.FromAccountID),
-                    ToAccount = store.Warehouses.FirstOrDefault(w => w.ID == x.ToWarehouseID)?.Name ?? AccountName(store, x.ToAccountID)
+                    ToAccount = store.Warehouses.FirstOrDefault(w => w.ID == x.ToWarehouseID)?.Name ?? AccountName(store, x.ToAccountID),
+                    CreatedDate = x.CreatedDate,
+                    StockCount = PackItems(store, x.ID).Count(s => s.SampleID == null),
+                    SampleCount = PackItems(store, x.ID).Count(s => s.SampleID != null)
                 }).ToList();
                 return ApiResult.Ok("StockTransportPackages", new { StockTransportPackages = Page(list, req.CurrentPage, req.PageSize), ItemsCount = list.Count, req.CurrentPage, req.PageSize });
             });

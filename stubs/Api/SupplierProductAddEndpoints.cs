@@ -19,7 +19,8 @@ namespace LanneVan.Api
                     {
                         BrandID = x.BrandID, ModelID = x.ModelID, SubModelID = x.SubModelID, PartTypeID = x.PartTypeID, QualityID = x.QualityID, ColorID = x.ColorID,
                         ProductName = product?.Name ?? string.Join(" ", new[] { store.Variables.Var_Brands?.FirstOrDefault(b => b.ID == x.BrandID)?.Name, store.Variables.Var_Models?.FirstOrDefault(m => m.ID == x.ModelID)?.Name, store.Variables.Var_Parttypes?.FirstOrDefault(t => t.ID == x.PartTypeID)?.Name }.Where(n => n != null)),
-                        IsExistsInDb = product != null
+                        IsExistsInDb = product != null,
+                        IsExistsInSup = product != null && store.SupplierProducts.TryGetValue(req.SupplierAccountID, out var ids) && ids.Contains(product.ID)
                     };
                 }).ToList()));
 

@@ -54,7 +54,7 @@ namespace LanneVan.Api
 
             ApiRoutes.Map<GetTestRequestArgs>(app, "Tender/GetTests", (req, store, ctx) =>
                 ApiResult.Ok("Tests", store.Tests.Where(x => req.StatusID == 0 || x.TestStatusID == req.StatusID)
-                    .OrderByDescending(x => x.TestDate).Select(Store.Copy<InvestingSampleProductTestModel>).ToList()));
+                    .OrderByDescending(x => x.TestDate).Select(Store.Copy<InvestingSampleProductTestModel>).Select(x => { x.TesterName = store.AccountName(x.TesterID); return x; }).ToList()));
 
             ApiRoutes.Map<GetTestProductRequestArgs>(app, "Tender/GetProductForTest", (req, store, ctx) =>
             {

@@ -32,9 +32,11 @@ namespace LanneVan.Tests
                 Assert.True(App.RestBridge.AddBalanceToAccount(new AddBalanceRequestArgs { FromAccountID = 1, ToAccountID = 3, Debit = 10, CurrencyID = 1, TransactionTypeID = 2, Note = "Advance" }).Result.Success);
                 OpenDashboard(app);
                 app.Driver.Tap("lblFinance");
-                Assert.True(app.Driver.WaitForText("$10.00 from"), app.Screen);
+                Assert.True(app.Driver.WaitForText("$10.00 from Ada Admin"), app.Screen);
                 Assert.DoesNotContain("lblNoHistory", app.Screen);
-                app.Driver.Tap("$10.00 from");
+                Assert.DoesNotContain("Tender Order", app.Screen);
+                Assert.Contains("Label \"$10.00\"", app.Screen);
+                app.Driver.Tap("$10.00 from Ada Admin");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is TransactionDetails), app.Screen);
                 Assert.True(app.Driver.WaitForText("Wire transfer"), app.Screen);
                 app.Driver.Back();

@@ -145,6 +145,7 @@ namespace LanneVan.Tests
                 Assert.True(app.Driver.WaitForText("Wire transfer"), app.Screen);
                 Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("LoadingDialogPage")), app.Screen);
                 Assert.Contains("Rita", app.Screen);
+                Assert.Contains("Debt : 10.00 USD", app.Screen);
                 var photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "invoice-" + System.Guid.NewGuid().ToString("N") + ".jpg");
                 System.IO.File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 1, 2, 3 });
                 app.Driver.Tap("btnListOption");

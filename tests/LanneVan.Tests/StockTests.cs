@@ -149,6 +149,9 @@ namespace LanneVan.Tests
                 app.Driver.Tap("City shop storage");
                 Wait(app, () => app.Driver.TopPage is StockTransferList);
                 See(app, "LV-PACK-009");
+                var lines = app.Screen.Split('\n');
+                Assert.Contains("\"2\"", lines[Array.FindIndex(lines, x => x.Contains("\"Stocks\"")) + 1]);
+                Assert.Contains("\"0\"", lines[Array.FindIndex(lines, x => x.Contains("\"Sample Count\"")) + 1]);
                 app.Driver.Tap("LV-PACK-009");
                 app.Driver.Tap("Package Delivered");
                 See(app, "Confirmation Waiting");

@@ -27,6 +27,7 @@ namespace LanneVan.Tests
             {
                 var d = app.Driver;
                 Assert.True(d.WaitFor(() => d.TopPage is Samples && d.Show().Contains("SMP-0001")), d.Show());
+                Assert.Contains("Requested for 2 Items", d.Show());
                 d.Tap("SMP-0001");
                 Assert.True(d.WaitFor(() => d.TopPage is SampleRequestDetails && d.Show().Contains("OFR-0001")), d.Show());
                 d.Tap("btnCreateShipment");
@@ -54,6 +55,7 @@ namespace LanneVan.Tests
                 var d = app.Driver;
                 Assert.True(d.WaitFor(() => d.TopPage is SupplierProductList && d.Show().Contains("iPhone 12")), d.Show());
                 Assert.DoesNotContain("Galaxy S10", d.Show());
+                Assert.Contains("LCD Screen", d.Show());
                 d.Type("filterText", "battery");
                 Assert.DoesNotContain("iPhone 11", d.Show());
                 d.Tap("iPhone 12");
@@ -119,6 +121,7 @@ namespace LanneVan.Tests
                 d.Tap("Tender Name");
                 Assert.True(d.WaitForText("iPhone 12 batteries"), d.Show());
                 Assert.Contains("Quotes for 50 pieces, please", d.Show());
+                Assert.Contains("Label \"iPhone 12 Battery\"\n      Label \"50\"", d.Show());
                 d.Tap("btnAcceptInvite");
                 d.Answer("Yes");
                 Assert.True(d.WaitFor(() => app.Store.TenderInvites.Single(x => x.ID == 2).StatusID == 2), d.Show());
@@ -273,6 +276,7 @@ namespace LanneVan.Tests
                         d.Tap("NEXT");
                     }
                     Assert.True(d.WaitForText("Galaxy S10 LCD Screen Black"), d.Show());
+                    Assert.Equal(pass == 1, d.Show().Contains("And already added to supplier!"));
                     d.Tap("SAVE");
                     d.Answer("Back to Model List");
                     Assert.True(d.WaitFor(() => app.Store.SupplierProducts[4].Contains(4)), d.Show());

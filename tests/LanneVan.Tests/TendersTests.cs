@@ -54,6 +54,10 @@ namespace LanneVan.Tests
             {
                 var d = app.Driver;
                 Assert.True(d.WaitFor(() => d.TopPage is TestManagement && d.Show().Contains("LV-SMP-00060")), d.Show());
+                d.Tap("LV-SMP-00060");
+                Assert.True(d.WaitFor(() => d.TopPage is TestDetails && d.Show().Contains("Tested by : Ada Admin")), d.Show());
+                d.Back();
+                Assert.True(d.WaitFor(() => d.TopPage is TestManagement), d.Show());
                 d.Tap("btnNew");
                 Assert.True(d.WaitFor(() => d.TopPage is NewTestStep1), d.Show());
                 d.Tap("btnContinue");
@@ -98,6 +102,7 @@ namespace LanneVan.Tests
             {
                 var d = app.Driver;
                 Assert.True(d.WaitFor(() => d.TopPage is TenderOrders && d.Show().Contains("TO-0001")), d.Show());
+                Assert.Contains("\" " + new System.DateTime(2026, 11, 26).ToString("d") + "\"", d.Show());
                 d.Tap("TO-0001");
                 Assert.True(d.WaitFor(() => d.TopPage is TenderOrderDetails && d.Show().Contains("Galaxy S10 LCD Screen Black")), d.Show());
                 d.Tap("Shipments");

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using Tellenex.Xam.Core.Attributes;
 
 namespace LanneVan.Models
@@ -24,6 +25,14 @@ namespace LanneVan.Models
         public decimal Credit { get; set; }
         public string Status { get; set; }
         public string Attachment { get; set; }
+        public string CurrencyCode { get; set; }
+        public string FromAccountName { get; set; }
+        public string ToAccountName { get; set; }
+        public bool IsTenderOrder { get; set; }
+        public string OrderCode { get; set; }
+        public string DebitWithCode => Debit.ToString("N2") + " " + CurrencyCode;
+        public string CircleText => IsTenderOrder ? ToAccountName : FromAccountName;
+        public Color CircleColor => IsTenderOrder ? Color.FromArgb(0xD3, 0x2F, 0x2F) : Color.FromArgb(0x43, 0xA0, 0x47);
     }
 
     public class TransactionTypesModel

@@ -96,6 +96,7 @@ namespace LanneVan.Models
         public DateTime RequestDate { get; set; }
         public List<InvestingSampleProductsModel> SampleProducts { get; set; }
         public List<InvestingSampleShipmentsModel> Shipments { get; set; }
+        public int ItemsCount => SampleProducts?.Count ?? 0;
     }
 
     public class InvestingSampleProductsModel
@@ -133,6 +134,7 @@ namespace LanneVan.Models
         public int ID { get; set; }
         public int StockID { get; set; }
         public int TesterID { get; set; }
+        public string TesterName { get; set; }
         [Sortable("QR Code", false)]
         public string QRCode { get; set; }
         public string SampleCode { get; set; }

@@ -99,5 +99,6 @@ namespace LanneVan.Models
         public int QualityID { get; set; }
         public int ColorID { get; set; }
         public bool IsExistsInDb { get; set; }
+        public bool IsExistsInSup { get; set; }
     }
 }

@@ -110,6 +110,7 @@ namespace LanneVan.Models
         public int ToWarehouseID { get; set; }
         public DateTime EstimatedArrival { get; set; }
         public string Note { get; set; }
+        public DateTime CreatedDate { get; set; }
     }
 
     public class StockTransportPackFilterModel
@@ -163,5 +164,8 @@ namespace LanneVan.Models
         public string Status { get; set; }
         public string FromAccount { get; set; }
         public string ToAccount { get; set; }
+        public DateTime CreatedDate { get; set; }
+        public int StockCount { get; set; }
+        public int SampleCount { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using LanneVan.Models;
 using LanneVan.Models.Request;
@@ -8,11 +9,16 @@ namespace LanneVan.Views
     {
         public AdminTransactionsModelView(bool load)
         {
+            Items.CollectionChanged += (s, e) => { OnPropertyChanged(nameof(Incoming)); OnPropertyChanged(nameof(OutGoing)); };
             if (load)
                 _ = RefreshData();
         }
 
         public int AccountID { get; set; }
+
+        public decimal Incoming => Items.Where(x => !x.IsTenderOrder).Sum(x => x.Debit);
+
+        public decimal OutGoing => Items.Where(x => x.IsTenderOrder).Sum(x => x.Debit);
 
         protected override Task<RestResponseModel> Fetch(int page)
         {
