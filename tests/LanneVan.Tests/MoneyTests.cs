@@ -172,6 +172,7 @@ namespace LanneVan.Tests
                 Assert.True(app.Driver.WaitForText("Wire transfer"), app.Screen);
                 Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("LoadingDialogPage")), app.Screen);
                 Assert.Contains("Rita", app.Screen);
+                Assert.Contains("Debt : 10.00 USD", app.Screen);
                 app.Driver.Tap("Wire transfer");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is TransactionDetails && app.Screen.Contains("$10.00")), app.Screen);
                 app.Driver.Back();
