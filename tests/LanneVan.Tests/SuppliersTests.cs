@@ -121,7 +121,7 @@ namespace LanneVan.Tests
                 d.Tap("Tender Name");
                 Assert.True(d.WaitForText("iPhone 12 batteries"), d.Show());
                 Assert.Contains("Quotes for 50 pieces, please", d.Show());
-                Assert.Contains("Label \"iPhone 12 Battery\"\n      Label \"50\"", d.Show());
+                Assert.Matches("Label \"iPhone 12 Battery\"\n *Label \"50\"", d.Show());
                 d.Tap("btnAcceptInvite");
                 d.Answer("Yes");
                 Assert.True(d.WaitFor(() => app.Store.TenderInvites.Single(x => x.ID == 2).StatusID == 2), d.Show());
