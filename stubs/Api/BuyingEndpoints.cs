@@ -171,7 +171,7 @@ namespace LanneVan.Api
                     var review = Store.Copy<ProductReviewsModel>(rating);
                     review.ID = store.NextId("ProductReview");
                     review.CreatedDate = DateTime.UtcNow;
-                    review.CustomerName = ((account.Name ?? "") + " " + (account.SurName ?? "")).Trim();
+                    review.CustomerName = review.IsNameHidden ? null : ((account.Name ?? "") + " " + (account.SurName ?? "")).Trim();
                     store.ProductReviews.RemoveAll(x => x.OrderID == review.OrderID && x.ProductID == review.ProductID && x.AccountID == review.AccountID);
                     store.ProductReviews.Add(review);
                 }
@@ -226,6 +226,8 @@ namespace LanneVan.Api
         {
             store.OrderPayments[order.ID] = paymentType;
             SetStatus(order, status);
+            if (status != RequestedCredit)
+                store.RecordOrder(order.CustomerAccountID, store.Accounts.FirstOrDefault(x => x.Account.IsAdmin == true)?.Account.ID ?? 0, order.TotalAmount ?? 0, order.TransactionCode, false);
             return ApiResult.Ok();
         }
     }

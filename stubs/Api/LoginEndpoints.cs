@@ -142,7 +142,7 @@ namespace LanneVan.Api
             return acc;
         }
 
-        // Signs the account in; a guest signing in or up hands over its cart and favourites.
+        // Signs the account in; a guest signing in or up hands over its cart, or adds its lines to the account's, and its favourites.
         static ApiResult SignedIn(Store store, HttpContext ctx, StoredAccount acc, string firebaseToken, int fromAccountId)
         {
             var session = Guid.NewGuid().ToString("N");
@@ -151,7 +151,9 @@ namespace LanneVan.Api
             var guest = store.FindAccount(fromAccountId);
             if (guest != null && guest.IsGuest && guest != acc)
             {
-                if (store.Carts.Remove(guest.Account.ID, out var cart) && !store.Carts.ContainsKey(acc.Account.ID))
+                if (store.Carts.Remove(guest.Account.ID, out var cart) && store.Carts.TryGetValue(acc.Account.ID, out var earlier))
+                    cart.OrderDetail.ForEach(x => BuyingEndpoints.AddItem(store, earlier, x));
+                else if (cart != null)
                 {
                     cart.CustomerAccountID = acc.Account.ID;
                     cart.CustomerName = CartEndpoints.NameOf(acc.Account);

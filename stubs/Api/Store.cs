@@ -129,11 +129,12 @@ namespace LanneVan.Api
             account.DefaultCurrency = account.Currency.Code;
             var groups = UserGroups.Where(x => stored.UserGroupIDs.Contains(x.GroupID)).OrderBy(x => x.MenuOrder).ToList();
             string name = ((account.Name ?? "") + " " + (account.SurName ?? "")).Trim();
+            int companyId = stored.CompanyID ?? (account.IsMMInvited ? 0 : account.ID);
             return new UserModel()
             {
                 AccountID = account.ID,
-                CompanyID = stored.CompanyID ?? account.ID,
-                CompanyName = string.IsNullOrEmpty(account.GoodName) ? name : account.GoodName,
+                CompanyID = companyId,
+                CompanyName = AccountName(companyId == 0 ? account.ID : companyId),
                 CompanyTypeID = account.TypeID,
                 LoginID = account.ID,
                 Alias = account.Email,

@@ -248,6 +248,7 @@ namespace LanneVan.Api
                 order.Code = "TO-" + order.ID.ToString("0000");
                 SetOrderState(order, 1);
                 store.TenderOrders.Add(order);
+                store.RecordOrder(warehouse.AccountID, offer.SupplierID, order.OrderTotalAmount, order.Code, true);
                 return ApiResult.Ok();
             });
         }

@@ -30,12 +30,30 @@ namespace LanneVan.Tests
             using (var app = new AppSession(AppSession.Admin, AppSession.AdminPassword))
             {
                 Assert.True(App.RestBridge.AddBalanceToAccount(new AddBalanceRequestArgs { FromAccountID = 1, ToAccountID = 3, Debit = 10, CurrencyID = 1, TransactionTypeID = 2, Note = "Advance" }).Result.Success);
+                OrderModel order;
+                lock (app.Store.Sync)
+                {
+                    var cart = LanneVan.Api.CartEndpoints.CartOf(app.Store, 2);
+                    LanneVan.Api.BuyingEndpoints.AddItem(app.Store, cart, new OrderDetailModel { ProductID = 3, OrderCount = 1 });
+                    order = LanneVan.Api.CartEndpoints.CartView(app.Store, cart);
+                    order.TransactionCode = "LV" + order.ID.ToString("D6");
+                    order.StatusID = (int)OrderStatus.PaymentWaiting;
+                    app.Store.Carts.Remove(2);
+                    app.Store.Orders.Add(order);
+                }
+                Assert.True(App.RestBridge.PayWithIntlWire(new PayWithIntlWireRequestArgs { CustomerID = 2, OrderID = order.ID }).Result.Success);
+                Assert.True(App.RestBridge.AddNewInvestingOrder(new NewInvestingOrderRequestArgs { InvestingID = 1, InvestingOfferID = 2, WareHouseID = 1, InvestingOrderProducts = new List<InvestingOrderProductsModel> { new InvestingOrderProductsModel { InvestingProductID = 104 } } }).Result.Success);
+                var tenderOrder = app.Store.TenderOrders.Last().Code;
                 OpenDashboard(app);
                 app.Driver.Tap("lblFinance");
                 Assert.True(app.Driver.WaitForText("$10.00 from Ada Admin"), app.Screen);
                 Assert.DoesNotContain("lblNoHistory", app.Screen);
-                Assert.DoesNotContain("Tender Order", app.Screen);
-                Assert.Contains("Label \"$10.00\"", app.Screen);
+                Assert.Contains("\"$12.00 from Cem Customer\"", app.Screen);
+                Assert.Contains("\"Customer Order" + order.TransactionCode + "\"", app.Screen);
+                Assert.Contains("\"$255.00 to Sam Components Co\"", app.Screen);
+                Assert.Contains("\"Tender Order" + tenderOrder + "\"", app.Screen);
+                Assert.Contains("Label \"$22.00\"", app.Screen);
+                Assert.Contains("Label \"$255.00\"", app.Screen);
                 app.Driver.Tap("$10.00 from Ada Admin");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is TransactionDetails), app.Screen);
                 Assert.True(app.Driver.WaitForText("Wire transfer"), app.Screen);

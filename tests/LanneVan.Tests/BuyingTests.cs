@@ -18,12 +18,16 @@ namespace LanneVan.Tests
 
         static void WaitForPage<T>(AppSession app) => Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is T), typeof(T).Name + " did not open:\n" + app.Screen);
 
-        // The guest's cart filled on the server, then the customer signs in and takes it over.
-        static AppSession WithCart(params (int product, int count)[] lines)
+        static AppSession WithCart(params (int product, int count)[] lines) => WithCart(0, lines);
+
+        // The guest's cart filled on the server, and the customer's own earlier line of one piece unless ownProduct is 0; then the customer signs in and takes the guest's lines over.
+        static AppSession WithCart(int ownProduct, params (int product, int count)[] lines)
         {
             var app = new AppSession();
             lock (app.Store.Sync)
             {
+                if (ownProduct != 0)
+                    BuyingEndpoints.AddItem(app.Store, CartEndpoints.CartOf(app.Store, CustomerID), new OrderDetailModel() { ProductID = ownProduct, OrderCount = 1 });
                 int guest = app.Store.Accounts.Single(a => a.IsGuest && a.Account.GUID.ToString() == App.GuestID).Account.ID;
                 foreach (var line in lines)
                     BuyingEndpoints.AddItem(app.Store, CartEndpoints.CartOf(app.Store, guest), new OrderDetailModel() { ProductID = line.product, OrderCount = line.count });
@@ -33,12 +37,13 @@ namespace LanneVan.Tests
         }
 
         // An order of the customer in the given state, as PlaceOrder leaves it.
-        static OrderModel WithOrder(AppSession app, int status)
+        static OrderModel WithOrder(AppSession app, int status, params int[] products)
         {
             lock (app.Store.Sync)
             {
                 var cart = CartEndpoints.CartOf(app.Store, CustomerID);
-                BuyingEndpoints.AddItem(app.Store, cart, new OrderDetailModel() { ProductID = 1, OrderCount = 1 });
+                foreach (var product in products.Length == 0 ? new[] { 1 } : products)
+                    BuyingEndpoints.AddItem(app.Store, cart, new OrderDetailModel() { ProductID = product, OrderCount = 1 });
                 var order = CartEndpoints.CartView(app.Store, cart);
                 order.TransactionCode = "LV" + order.ID.ToString("D6");
                 order.StatusID = status;
@@ -192,7 +197,7 @@ namespace LanneVan.Tests
         {
             using (var app = new AppSession(AppSession.Customer, AppSession.CustomerPassword))
             {
-                var order = WithOrder(app, (int)OrderStatus.Shipped);
+                var order = WithOrder(app, (int)OrderStatus.Shipped, 1, 2);
                 OpenOrder(app, order);
                 app.Driver.Tap("Button.ConfirmDelivery");
                 app.Driver.Tap("Yes");
@@ -202,10 +207,13 @@ namespace LanneVan.Tests
                 See(app, "iPhone 11 LCD Screen Black");
                 app.Driver.Type(app.Numbered("iPhone 11 LCD Screen Black", "SfRating"), "4");
                 app.Driver.Type("txtComment", "Fits well");
+                // the second row, iPhone 12 Battery, follows the first row's comment
+                app.Driver.Type(app.Numbered("\"Fits well\"", "SfRating"), "5");
+                app.Driver.Tap(app.Numbered("\"Fits well\"", "SfCheckBox"));
                 app.Driver.Tap("Button.Save");
                 See(app, "Dialog.SuccessRating");
-                var review = app.Store.ProductReviews.Single(x => x.OrderID == order.ID);
-                Assert.Equal((1, 4, CustomerID), (review.ProductID, review.Rating1.Value, review.AccountID));
+                var reviews = app.Store.ProductReviews.Where(x => x.OrderID == order.ID).OrderBy(x => x.ProductID).ToList();
+                Assert.Equal(new[] { (1, 4, CustomerID, "Cem Customer"), (2, 5, CustomerID, null) }, reviews.Select(x => (x.ProductID, x.Rating1.Value, x.AccountID, x.CustomerName)));
 
                 app.Driver.Tap("OK");
                 app.Driver.Back();
@@ -237,8 +245,9 @@ namespace LanneVan.Tests
         [Fact]
         public void PlacingWithoutPaymentTypeOrCancellingWithoutReasonStoresNothing()
         {
-            using (var app = WithCart((3, 1)))
+            using (var app = WithCart(2, (3, 1), (2, 2)))
             {
+                Assert.Equal(new[] { (2, 3), (3, 1) }, app.Store.Carts[CustomerID].OrderDetail.Select(x => (x.ProductID, x.OrderCount.Value)));
                 app.Driver.Tap("lblCart");
                 WaitForPage<CartPage>(app);
                 app.Driver.Tap("Button.Checkout");
@@ -248,7 +257,7 @@ namespace LanneVan.Tests
                 app.Driver.Settle();
                 Assert.True(app.Driver.TopPage is OrderConfirmation);
                 Assert.Empty(app.Store.Orders);
-                Assert.Equal(1, app.Store.CartItemsCount(CustomerID));
+                Assert.Equal(4, app.Store.CartItemsCount(CustomerID));
 
                 app.Driver.Back();
                 app.Driver.Back();

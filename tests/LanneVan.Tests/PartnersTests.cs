@@ -330,6 +330,7 @@ namespace LanneVan.Tests
                 Assert.Equal(1, ece.ParentID);
                 Assert.Equal(new[] { "SalesPage" }, app.Store.EmployeePermissions[ece.ID].EmployeePages.Select(x => x.Name));
                 Assert.Contains(app.Store.Mails, x => x.To == ece.Email && x.Body.Contains(ece.InvitationCode));
+                Assert.Equal(0, app.Store.UserOf(app.Store.FindAccount(ece.ID)).CompanyID);
                 app.Driver.Tap("OK");
                 WaitForPage<TeamList>(app);
                 Assert.True(app.Driver.WaitForText("Ece Yilmaz"), app.Screen);

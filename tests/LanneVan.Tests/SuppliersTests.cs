@@ -214,6 +214,11 @@ namespace LanneVan.Tests
                 Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierList && d.Show().Contains("Sam")), d.Show());
                 d.Tap("Sam");
                 Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierDetails && d.Show().Contains("iPhone 11 LCD Screen Black")), d.Show());
+                d.Tap("Options");
+                d.Answer("Edit Details");
+                Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierEdit && d.Show().Contains("txtSupplierPhone \"+1 555 0104\"")), d.Show());
+                Assert.Contains("txtSupplierTitle \"Sam Components Co\"", d.Show());
+                d.Back();
                 d.Tap("iPhone 11 LCD Screen Black");
                 d.Answer("Delete Product");
                 d.Answer("Yes");
