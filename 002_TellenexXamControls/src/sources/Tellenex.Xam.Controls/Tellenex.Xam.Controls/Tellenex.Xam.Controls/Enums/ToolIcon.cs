@@ -23,6 +23,6 @@ namespace Tellenex.Xam.Controls.Enums
 
     public class ToolIconTypeConverter : Xamarin.Forms.TypeConverter
     {
-        public override object ConvertFromInvariantString(string value) => System.Enum.Parse(typeof(ToolIcon), value.Trim().Replace('-', '_'), true);
+        public override object ConvertFromInvariantString(string value) => System.Enum.TryParse(value.Trim().Replace('-', '_'), false, out ToolIcon icon) ? icon : System.Enum.Parse(typeof(ToolIcon), value.Trim().Replace('-', '_'), true);
     }
 }
