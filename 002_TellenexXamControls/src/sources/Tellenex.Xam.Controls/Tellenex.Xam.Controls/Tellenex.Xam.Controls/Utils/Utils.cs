@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
 using System.Threading.Tasks;
 
 using Xamarin.Forms;
@@ -15,14 +16,14 @@ namespace Tellenex.Xam.Controls
             {
                 var stream = (StreamingSource as StreamImageSource).Stream(new System.Threading.CancellationToken());
                 var svgContent = stream.Result;
-                long hash = 0;
+                string hash;
                 using (var memoryStream = new MemoryStream())
                 {
                     svgContent.CopyTo(memoryStream);
                     var bytes = memoryStream.ToArray();
-                    foreach (var b in bytes)
+                    using (var sha = SHA256.Create())
                     {
-                        hash += b;
+                        hash = BitConverter.ToString(sha.ComputeHash(bytes)).Replace("-", "");
                     }
                     var ext = ".lhmnx";
                     if (isForced)
