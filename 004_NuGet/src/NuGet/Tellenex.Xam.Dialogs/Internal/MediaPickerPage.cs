@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading.Tasks;
 using Plugin.Media;
@@ -22,8 +23,19 @@ namespace Tellenex.Xam.Dialogs.Internals
         {
             base.OnAppearing();
             imageBytes = null;
-            await CrossMedia.Current.Initialize();
-            using (var file = await GetPhoto())
+            MediaFile file;
+            try
+            {
+                await CrossMedia.Current.Initialize();
+                file = await GetPhoto();
+            }
+            catch (Exception)
+            {
+                if (Ret < 1)
+                    await Cancel();
+                return;
+            }
+            using (file)
             {
                 if (Ret > 0)
                     return;
