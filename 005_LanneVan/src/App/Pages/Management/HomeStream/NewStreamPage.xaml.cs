@@ -83,7 +83,7 @@ namespace LanneVan.Pages.Management.HomeStream
                 new Tellenex.Xam.Dialogs.ActionItem() { ID = 1, Text = MultiLanguage.Translate("Gallery.Pick") },
                 new Tellenex.Xam.Dialogs.ActionItem() { ID = 2, Text = MultiLanguage.Translate("Camera.CapturePhoto") }
             });
-            imageBytes = new byte[] { };
+            var previousBytes = imageBytes;
             if (selection != null)
             {
                 if (selection.ID == 1)
@@ -97,6 +97,10 @@ namespace LanneVan.Pages.Management.HomeStream
                 if (imageBytes != null)
                 {
                     UpdateImage(imageBytes);
+                }
+                else
+                {
+                    imageBytes = previousBytes;
                 }
             }
         }
@@ -118,9 +122,13 @@ namespace LanneVan.Pages.Management.HomeStream
 
         private async void btnStep2_Clicked(object sender, EventArgs e)
         {
+            if (!(cmbTypes.SelectedItem is StreamTypeModel streamType))
+            {
+                return;
+            }
             var stream = new StreamModel()
             {
-                StreamTypeID = (cmbTypes.SelectedItem as StreamTypeModel).ID,
+                StreamTypeID = streamType.ID,
                 StreamContent = txtContent.Text,
                 DefaultComment = new StreamCommentModel() { Comment = txtDefaultComment.Text },
                 Rating = 0
