@@ -26,7 +26,7 @@ namespace LanneVan.Pages.Management.Accounting
             MessagingCenter.Subscribe<Page>(this, "added_NewBalance", (sender) =>
             {
                 ItemsLoaded = false;
-                Task.Run(async () =>
+                MainThread.BeginInvokeOnMainThread(async () =>
                 {
                     await LoadData();
                 });
