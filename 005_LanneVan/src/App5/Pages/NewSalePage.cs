@@ -38,7 +38,7 @@ namespace LanneVan.Pages.Shop
             MessagingCenter.Unsubscribe<Page>(this, "storecart_update");
             MessagingCenter.Subscribe<Page>(this, "storecart_update", (sender) => 
             {
-                System.Threading.Tasks.Task.Run(async () => 
+                Device.BeginInvokeOnMainThread(async () => 
                 {
                     await this.LoadData();
                 });
