@@ -29,7 +29,7 @@ namespace LanneVan.Pages.Management.Products
             {
                 List<CategoriesModel> Result = (List<CategoriesModel>)dialogResult.ExpectedObject;
 
-                if (Result.Except(this.filterView.CategoryItemData).Count() > 0)
+                if (Result.Except(this.filterView.CategoryItemData).Count() > 0 || Result.Count != this.filterView.CategoryItemData.Count)
                 {
                     this.hasChanged = true;
                 }
@@ -97,7 +97,7 @@ namespace LanneVan.Pages.Management.Products
             {
                 List<PublishStatusModel> Result = (List<PublishStatusModel>)dialogResult.ExpectedObject;
 
-                if (Result.Except(this.filterView.StatusItemData).Count() > 0)
+                if (Result.Except(this.filterView.StatusItemData).Count() > 0 || Result.Count != this.filterView.StatusItemData.Count)
                 {
                     this.hasChanged = true;
                 }
