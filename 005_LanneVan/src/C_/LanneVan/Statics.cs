@@ -290,7 +290,7 @@ namespace LanneVan
         where targetProperty != null
               && (targetProperty.GetSetMethod(true) != null
                   && !targetProperty.GetSetMethod(true).IsPrivate)
-              && ((targetProperty.GetSetMethod().Attributes
+              && ((targetProperty.GetSetMethod(true).Attributes
                    & MethodAttributes.Static) == 0)
               && targetProperty.PropertyType.IsAssignableFrom(sourceProp.PropertyType)
         select new { s = sourceProp, t = targetProperty };
