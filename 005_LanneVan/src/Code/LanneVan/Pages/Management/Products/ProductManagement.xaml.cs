@@ -55,6 +55,7 @@ namespace LanneVan.Pages.Management.Products
 		protected override async void OnAppearing()
 		{
 			base.OnAppearing();
+			if (pullToRefresh == null) return;
 
 			// first start up or pulled refreshed ...
 			if ((Server.UserContext.ServerSettings == null) || pullToRefresh.IsRefreshing)
@@ -122,7 +123,8 @@ namespace LanneVan.Pages.Management.Products
                 lblEmptyFilter.IsVisible = false;
                 return;
             }
-            if (!string.IsNullOrWhiteSpace(filterText.Text))
+            if (!string.IsNullOrWhiteSpace(filterText.Text)
+                && !(Server.ListOfProductPartial is System.Collections.IEnumerable partialItems && partialItems.GetEnumerator().MoveNext()))
             {
                 lblEmpty.IsVisible = false;
                 lblEmptyFilter.IsVisible = true;
