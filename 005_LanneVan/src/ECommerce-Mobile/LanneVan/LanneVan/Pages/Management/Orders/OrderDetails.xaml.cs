@@ -81,6 +81,7 @@ namespace LanneVan.Pages.Management.Orders
             lstItems.ItemsSource = orderView.Items;
 
             //Check if can Create New Shippment -> if all products are In Stock
+            if (orderView.Items != null)
             foreach (CartProductModel item in orderView.Items)
             {
                 if (!item.IsInStock)
