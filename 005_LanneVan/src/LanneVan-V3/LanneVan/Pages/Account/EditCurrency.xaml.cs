@@ -30,7 +30,7 @@ namespace LanneVan.Pages.Account
         {
             var activity = await Loader.Show("Loading...");
             RestResponseModel res = await App.RestBridge.GetCurrencies();
-            if (res != null)
+            if (res != null && res.Success && res.ExpectedObject != null)
             {
                 var data = ((JToken)res.ExpectedObject).ToObject<List<CurrencyModel>>();
                 cmbCurrency.DataSource = data;
@@ -43,6 +43,8 @@ namespace LanneVan.Pages.Account
 
         public async void btnSave_Clicked(object s, EventArgs e)
         {
+            if (cmbCurrency.SelectedItem == null)
+                return;
             var activity = await Loader.Show("Loading...");
             var reqModel = new CurrencyUpdateRequest();
             reqModel.UserID = App.LoggedUser.Account.ID;
