@@ -46,7 +46,7 @@ namespace LanneVan.Pages.Management.Stock
             MessagingCenter.Subscribe<Page, List<StockModel>>(this, "added_ProductStockDetail", (sender, value) =>
             {
                 ItemsLoaded = false;
-                Task.Run(async () =>
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     await LoadData();
                 });
@@ -171,8 +171,8 @@ namespace LanneVan.Pages.Management.Stock
             {
                 var prod = (obj as StockManagementProductDetailModel);
                 if (prod.Product.Name.ToLower().Contains(searchBar.Text.ToLower()) ||
-                    prod.Product.ArticleCode.ToLower().Contains(searchBar.Text.ToLower()) ||
-                    prod.Product.OemCode.ToLower().Contains(searchBar.Text.ToLower()))
+                    (prod.Product.ArticleCode ?? string.Empty).ToLower().Contains(searchBar.Text.ToLower()) ||
+                    (prod.Product.OemCode ?? string.Empty).ToLower().Contains(searchBar.Text.ToLower()))
                 {
                     return true;
                 }
