@@ -15,7 +15,16 @@ namespace LanneVan.Pages.Common.Team
     public partial class TeamInvite : ContentPage
     {
         #region PROPERTIES
-        public TeamInviteModel Model { get; set; }
+        private TeamInviteModel _model;
+        public TeamInviteModel Model
+        {
+            get => _model;
+            set
+            {
+                _model = value;
+                FillEditFields();
+            }
+        }
         private bool _isEdit => this.Model?.Id is not null && this.Model.Id != Guid.Empty;
         #endregion
 
@@ -29,7 +38,12 @@ namespace LanneVan.Pages.Common.Team
 
             BindingContext = this;
 
-            if (this._isEdit)
+            FillEditFields();
+        }
+
+        private void FillEditFields()
+        {
+            if (this._isEdit && this.txtNameSurname is not null)
             {
                 this.txtNameSurname.Text = this.Model.Name;
                 this.txtEmail.Text = this.Model.Email;
