@@ -13,6 +13,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Extended;
 using System.Collections.Generic;
+using System.Linq;
 using LanneVan.Code.Models.Orders;
 using LanneVan.Code.Models.Settings;
 using Syncfusion.ListView.XForms;
@@ -156,7 +157,12 @@ namespace LanneVan.Pages.Management.Tender
 
                     
                     //Assign shipments list items source
-                    lstShipments.ItemsSource = TendersListPage.SelectedOrderToOpenDetails.Tender.CreateSupplierTenderOrder().Shipments;
+                    var shipments = TendersListPage.SelectedOrderToOpenDetails.Tender.CreateSupplierTenderOrder().Shipments;
+                    lstShipments.ItemsSource = shipments;
+
+                    bool hasShipments = shipments != null && shipments.Any();
+                    pnlShipments.IsVisible = hasShipments;
+                    lblNoShipment.IsVisible = !hasShipments;
                     
 
                     #endregion
@@ -300,7 +306,8 @@ namespace LanneVan.Pages.Management.Tender
             Grid.SetRow(shipmentsLabel, 0);
             shipmentsLabel.Text = "Shipments";
 
-            lstShipments = CreateListView(SelectionMode.None);
+            lstShipments = CreateListView(SelectionMode.Single);
+            lstShipments.ItemTapped += ShipmentsList_ItemTapped;
             Grid.SetRow(lstShipments, 1);
             lstShipments.ItemTemplate = new DataTemplate(LoadShipmentTemplate);
             lstShipments.SelectedItemTemplate = new DataTemplate(LoadSelectedShipmentTemplate);
@@ -677,7 +684,7 @@ namespace LanneVan.Pages.Management.Tender
 
         private void ShipmentsList_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
-            ShipmentModel shipment = ((SfListView)sender).SelectedItem as ShipmentModel;
+            ShipmentModel shipment = e.ItemData as ShipmentModel;
             if (shipment != null)
             {
                 CurrentShipmentId = shipment.Id;
