@@ -56,7 +56,7 @@ namespace LanneVan.Pages.Management.ContentViews
 
         bool itemsLoaded = false;
 
-        static List<CustomerProductsFilter> lstFilters = new List<CustomerProductsFilter>();
+        List<CustomerProductsFilter> lstFilters = new List<CustomerProductsFilter>();
 
         public AdminView_ProductsFilter()
         {
@@ -485,6 +485,8 @@ namespace LanneVan.Pages.Management.ContentViews
         {
             tvFilters.SelectedIndex = 0;
 
+            bool instantFilters = Settings.CustomerProductsPageInstantFilters;
+
             chkInstant.IsChecked = false;
 
             lstCategories.SelectedItem = onCategoryAny;
@@ -501,7 +503,7 @@ namespace LanneVan.Pages.Management.ContentViews
             lbtnCategories.Text = lbtnPartTypes.Text = lbtnBrands.Text = lbtnModels.Text = lbtnSubModels.Text = lbtnColors.Text = lbtnQuality.Text = 
                 lbtnPublish.Text = "Any";
 
-            chkInstant.IsChecked = Settings.CustomerProductsPageInstantFilters;
+            chkInstant.IsChecked = instantFilters;
 
             lstFilters.Clear();
         }
