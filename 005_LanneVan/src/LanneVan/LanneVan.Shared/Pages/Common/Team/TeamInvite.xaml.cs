@@ -241,7 +241,7 @@ namespace LanneVan.Pages.Common.Team
                 FontFamily = "Medium",
                 FontSize = 16,
                 HorizontalTextAlignment = TextAlignment.Start,
-                InputTransparent = true
+                InputTransparent = false
             };
             Grid.SetRow(lblSelectAll, 2);
             lblSelectAll.Clicked += lblSelectAll_Clicked;
