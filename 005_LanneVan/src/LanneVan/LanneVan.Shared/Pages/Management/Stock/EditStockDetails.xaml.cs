@@ -149,6 +149,9 @@ namespace LanneVan.Pages.Management.Stock
 
         private async Task SaveQrCode()
         {
+            IsContinue = true;
+            if (!string.IsNullOrEmpty(txtQrCode.Text))
+                await CheckQrCode(txtQrCode.Text);
             if (IsContinue)
             {
                 await Loader.Show(MultiLanguage.Translate("Loading"));
