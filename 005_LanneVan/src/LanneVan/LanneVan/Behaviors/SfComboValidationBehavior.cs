@@ -38,8 +38,9 @@ namespace LanneVan.Behaviors
         private void HandleSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             IsValid = false;
+            control.IsValid = false;
             
-            if (control.SelectedIndex >= -1)
+            if (control.SelectedIndex >= 0)
             {
                 IsValid = true;
                 control.IsValid = true;
