@@ -100,6 +100,13 @@ namespace LanneVan.CustomControls
                             this.Source = ImageExtension.FromResource("LanneVan.Resources.Images.ios.in_cart_128px");
                         });
                     }
+                    else
+                    {
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            this.Source = ImageExtension.FromResource("LanneVan.Resources.Images.ios.add_shopping_cart_128px");
+                        });
+                    }
                 }
                 catch (Exception e)
                 {
