@@ -93,8 +93,8 @@ namespace LanneVan.Pages.Management.Tender
         {
             if (searchBar == null || searchBar.Text == null)
                 return true;
-            var item = obj as Models.InvestingModel;
-            if (item.Name.ToLower().Contains(searchBar.Text.ToLower()) || item.InvestingCode.ToLower().Contains(searchBar.Text.ToLower()))
+            var item = obj as Models.InvestingOrdersModel;
+            if (item.Code.ToLower().Contains(searchBar.Text.ToLower()) || item.InvestingCode.ToLower().Contains(searchBar.Text.ToLower()))
                 return true;
             return false;
         }
