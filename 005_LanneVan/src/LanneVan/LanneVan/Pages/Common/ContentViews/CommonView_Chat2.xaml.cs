@@ -58,7 +58,8 @@ namespace LanneVan.Pages.Common.ContentViews
             var loader = await Loader.Show(MultiLanguage.Translate("Loading"));
             ((List<FeedbackMessagesModel>)lstMessages.ItemsSource).Add(new FeedbackMessagesModel { Message = mensaje, CreatorID = App.LoggedUser.Account.ID, CreatorName = App.LoggedUser.NameSurname, CreatedDate = DateTime.Now });
             lstMessages.RefreshView();
-            editorInstance.Text = "";
+            if (editorInstance != null)
+                editorInstance.Text = "";
             await loader.Cancel();
 
         }
@@ -73,6 +74,10 @@ namespace LanneVan.Pages.Common.ContentViews
             if (e.NewTextValue.Length > 0)
             {
                 newMessageTemplate.Message = e.NewTextValue;
+            }
+            else
+            {
+                newMessageTemplate.Message = null;
             }
             
         }
