@@ -196,6 +196,17 @@ namespace LanneVan.Pages.ContentViews
                     RatingList.Add(NewItem);
                 }
             }
+            else
+            {
+                var NewItem = new ProductReviewsModel()
+                {
+                    AccountID = App.LoggedUser.AccountID,
+                    ProductID = Convert.ToInt32(chk.AutomationId),
+                    IsNameHidden = chk.IsChecked.Value,
+                    OrderID = Items[0].OrderID
+                };
+                RatingList.Add(NewItem);
+            }
             
         }
     }
