@@ -64,9 +64,9 @@ public partial class Shop_AddToCartFromCV : ContentView, IContentView
 
     private async void btnIncreaseCount_Clicked(object sender, EventArgs e)
     {
-        if (!string.IsNullOrEmpty(txtCount.Text))
+        if (short.TryParse(txtCount.Text, out short currentCount))
         {
-            txtCount.Text = (Convert.ToInt16(txtCount.Text.ToString()) + 1).ToString();
+            txtCount.Text = (currentCount + 1).ToString();
         }
         else
         {
@@ -76,11 +76,11 @@ public partial class Shop_AddToCartFromCV : ContentView, IContentView
 
     private async void btnDecraseCount_Clicked(object sender, EventArgs e)
     {
-        if (!string.IsNullOrEmpty(txtCount.Text))
+        if (short.TryParse(txtCount.Text, out short currentCount))
         {
-            if (Convert.ToInt16(txtCount.Text.ToString()) > 1)
+            if (currentCount > 1)
             {
-                txtCount.Text = (Convert.ToInt16(txtCount.Text.ToString()) - 1).ToString();
+                txtCount.Text = (currentCount - 1).ToString();
             }
             else
             {
