@@ -34,7 +34,13 @@ namespace LanneVan.Pages.Management.Customer
             {
                 var list = await App.RestBridge.GetCustomersList();
                 var customer = list.Data?.FirstOrDefault(x => string.Equals(x.Email, txtEmail.Text.Trim(), StringComparison.OrdinalIgnoreCase));
-                res = customer == null ? list : await App.RestBridge.SendLanneVanInvitation(new SupplierIniviationRequestArgs { SupplierAccountID = customer.ID });
+                if (customer == null)
+                {
+                    await activity.Cancel();
+                    await Toast.Show(MultiLanguage.Translate("Dialog.InvitationNotSent"));
+                    return;
+                }
+                res = await App.RestBridge.SendLanneVanInvitation(new SupplierIniviationRequestArgs { SupplierAccountID = customer.ID });
             }
             await activity.Cancel();
             if (!res.Success)
