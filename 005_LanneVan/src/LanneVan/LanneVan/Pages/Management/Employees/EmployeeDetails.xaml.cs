@@ -39,6 +39,8 @@ namespace LanneVan.Pages.Management.Employees
             {
                 EmployeeModel data = (EmployeeModel)res.ExpectedObject;
                 this.EmployeeData = data;
+                BindingContext = EmployeeData;
+                Title = EmployeeData.GoodName;
 
                 if (EmployeeData.BusinessCard != null)
                     UpdateBusinessCardPhoto(EmployeeData.BusinessCard);
