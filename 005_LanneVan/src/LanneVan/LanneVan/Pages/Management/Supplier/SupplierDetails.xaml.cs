@@ -54,7 +54,7 @@ namespace LanneVan.Pages.Management.Supplier
             MessagingCenter.Unsubscribe<Page>(this, "admin_supplier_update");
             MessagingCenter.Subscribe<Page>(this, "admin_supplier_update", (sender) =>
             {
-                _ = Task.Run(async () =>
+                MainThread.BeginInvokeOnMainThread(async () =>
                   {
                       await loadDetails();
                   });
