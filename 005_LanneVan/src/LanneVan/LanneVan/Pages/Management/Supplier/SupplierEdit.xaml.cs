@@ -48,7 +48,12 @@ namespace LanneVan.Pages.Management.Supplier
                 txtDebit.Text = "0";
             }
 
-            SupplierData.Debit = decimal.Parse(txtDebit.Text);
+            if (!decimal.TryParse(txtDebit.Text, out var debit))
+            {
+                await Toast.Show("Invalid debit amount", false);
+                return;
+            }
+            SupplierData.Debit = debit;
 
             var activity = await Loader.Show("Loading...");
             var res = await App.RestBridge.AdminEditSupplierAccount(editSupplier);
