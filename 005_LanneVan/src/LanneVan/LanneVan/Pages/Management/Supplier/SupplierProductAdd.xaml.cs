@@ -238,6 +238,7 @@ namespace LanneVan.Pages.Management.Supplier
 
             if (iSelectedSubModelCount == 1)
             {
+                btn = (Forms9Patch.StateButton)grdSubModels.Children.Where(x => x.GetType() == typeof(Forms9Patch.StateButton)).First(x => ((Forms9Patch.Button)x).IsSelected);
                 
                 var iSelectedID = ((int)Int32.Parse(((Forms9Patch.Button)btn).CommandParameter.ToString()));
 
@@ -277,6 +278,7 @@ namespace LanneVan.Pages.Management.Supplier
             
             if (iSelectedPartTypeCount == 1)
             {
+                btn = (Forms9Patch.StateButton)grdPartTypes.Children.Where(x => x.GetType() == typeof(Forms9Patch.StateButton)).First(x => ((Forms9Patch.Button)x).IsSelected);
                 var iSelectedID = ((int)Int32.Parse(((Forms9Patch.Button)btn).CommandParameter.ToString()));
 
                 var partTypeModel = ((List<PartTypeModel>)grdPartTypes.ItemsSource).Where(x => x.ID == iSelectedID).First();
@@ -316,6 +318,7 @@ namespace LanneVan.Pages.Management.Supplier
 
             if (iSelectedProductTypeCount == 1)
             {
+                btn = (Forms9Patch.StateButton)grdProductType.Children.Where(x => x.GetType() == typeof(Forms9Patch.StateButton)).First(x => ((Forms9Patch.Button)x).IsSelected);
                 var iSelectedID = ((int)Int32.Parse(((Forms9Patch.Button)btn).CommandParameter.ToString()));
 
                 var productQualityModel = ((List<QualityTypeModel>)grdProductType.ItemsSource).Where(x => x.ID == iSelectedID).First();
