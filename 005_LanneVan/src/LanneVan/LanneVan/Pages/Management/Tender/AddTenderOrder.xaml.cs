@@ -599,6 +599,8 @@ namespace LanneVan.Pages.Management.Tender
             catch (Exception E)
             {
                 await this.DisplayAlert("خطأ", E.ToString(), "تم");
+                this.btnSave.IsEnabled = true;
+                this.Indicate(false);
             }
 
         }
