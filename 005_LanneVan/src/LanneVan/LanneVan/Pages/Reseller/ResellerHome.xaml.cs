@@ -135,6 +135,12 @@ namespace LanneVan.Pages.Reseller
                     this.imgHome.TintColor = Color.FromHex(this.color_selected);
                     this.lblHome.TextColor = Color.FromHex(this.color_selected);
                     break;
+                case 2:
+                    this.Title = "Products";
+                    this.view_resller_products.IsVisible = true;
+                    this.imgProducts.TintColor = Color.FromHex(this.color_selected);
+                    this.lblProducts.TextColor = Color.FromHex(this.color_selected);
+                    break;
                 case 3:
                     this.Title = "Management";
                     this.view_admin_manage.IsVisible = true;
