@@ -32,7 +32,8 @@ namespace LanneVan.Pages.Shop
             InitializeComponent();
             txtShopItems.Completed += (object sender, EventArgs e) =>
             {
-                BindingContext = new NewSaleViewModel(this, int.Parse(txtShopItems.Text));
+                if (int.TryParse(txtShopItems.Text, out int count))
+                    BindingContext = new NewSaleViewModel(this, count);
             };
         }
         #endregion
@@ -46,7 +47,7 @@ namespace LanneVan.Pages.Shop
         private void btnIncreaseCount_Clicked(object sender, EventArgs e)
         {
             var vm = ((BindingContext as NewSaleViewModel));
-            int qt = int.Parse(txtShopItems.Text);
+            int.TryParse(txtShopItems.Text, out int qt);
             qt = qt + 1;
             // Validazione della quantità massima acquistabile.
             if (qt < vm.MaximumSelectableQuantity)
@@ -93,7 +94,7 @@ namespace LanneVan.Pages.Shop
         private void btnDecraseCount_Clicked(object sender, EventArgs e)
         {
             var vm = ((BindingContext as NewSaleViewModel));
-            int qt = int.Parse(txtShopItems.Text);
+            int.TryParse(txtShopItems.Text, out int qt);
             // Validazione dell'inserimento del valore almeno = 1.
             if (qt > 1)
             {
