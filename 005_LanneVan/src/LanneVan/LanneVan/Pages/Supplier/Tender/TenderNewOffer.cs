@@ -38,7 +38,7 @@ namespace LanneVan.Pages.Supplier
             var products = new List<InvestingProductModel>();
             foreach (var line in lines.Where(x => !string.IsNullOrWhiteSpace(x.Price) || !string.IsNullOrWhiteSpace(x.Amount)))
             {
-                if (!decimal.TryParse(line.Price, NumberStyles.Number, CultureInfo.InvariantCulture, out var price) || price <= 0
+                if (!decimal.TryParse(line.Price, NumberStyles.Number, CultureInfo.CurrentCulture, out var price) || price <= 0
                     || !int.TryParse(line.Amount, out var amount) || amount <= 0)
                 {
                     await Tellenex.Xam.Dialogs.DisplayAlert.Show("Warning", "Please enter a price and an amount for " + line.Name + ".", "OK");
