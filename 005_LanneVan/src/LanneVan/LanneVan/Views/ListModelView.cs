@@ -18,6 +18,8 @@ namespace LanneVan.Views
         int currentPage;
         int itemsCount;
         int? pageTotal;
+        int loadVersion;
+        bool isLoading;
 
         protected ListModelView()
         {
@@ -55,13 +57,17 @@ namespace LanneVan.Views
 
         public async Task RefreshData(bool isLoadMore = false)
         {
-            if (isLoadMore && Items.Count >= ItemsCount)
+            if (isLoadMore && (isLoading || Items.Count >= ItemsCount))
                 return;
+            int version = ++loadVersion;
+            isLoading = true;
             IsBusy = true;
             try
             {
                 int page = isLoadMore ? currentPage + 1 : 1;
                 RestResponseModel res = await Fetch(page);
+                if (isLoadMore && version != loadVersion)
+                    return;
                 if (!isLoadMore)
                     Items.Clear();
                 pageTotal = null;
@@ -75,7 +81,11 @@ namespace LanneVan.Views
             }
             finally
             {
-                IsBusy = false;
+                if (version == loadVersion)
+                {
+                    isLoading = false;
+                    IsBusy = false;
+                }
             }
         }
 
