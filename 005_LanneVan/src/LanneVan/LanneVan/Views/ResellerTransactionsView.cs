@@ -9,7 +9,13 @@ namespace LanneVan.Views
         public ResellerTransactionsView(bool load)
         {
             if (load)
-                _ = RefreshData();
+                _ = LoadAfterInit();
+        }
+
+        private async Task LoadAfterInit()
+        {
+            await Task.Yield();
+            await RefreshData();
         }
 
         public int CompanyAccountID { get; set; }
