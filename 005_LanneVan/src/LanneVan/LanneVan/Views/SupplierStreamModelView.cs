@@ -11,10 +11,25 @@ namespace LanneVan.Views
         public SupplierStreamModelView(bool load)
         {
             if (load)
-                _ = RefreshData();
+                _loadPending = true;
         }
 
-        public int SupplierAccountID { get; set; }
+        bool _loadPending;
+        int _supplierAccountID;
+
+        public int SupplierAccountID
+        {
+            get => _supplierAccountID;
+            set
+            {
+                _supplierAccountID = value;
+                if (_loadPending)
+                {
+                    _loadPending = false;
+                    _ = RefreshData();
+                }
+            }
+        }
 
         public bool IsRefreshing { get; private set; }
 
