@@ -145,7 +145,7 @@ namespace LanneVan.Pages.Account
                     new Syncfusion.DataSource.SortDescriptor
                     {
                         Direction = Syncfusion.DataSource.ListSortDirection.Descending,
-                        PropertyName = "Create Date"
+                        PropertyName = "CreateDate"
                     }
                 }
             });
@@ -245,7 +245,7 @@ namespace LanneVan.Pages.Account
                                                 TextColor = (Color)Application.Current.Resources ["FrameBackgroundColor"],
                                                 VerticalTextAlignment = TextAlignment.Center,
                                             }.Bind(Label.TextProperty,
-                                                "Booking Timestamp",
+                                                "BookingTimestamp",
                                                 convert: (time) => $"Date: {Convert.ToDateTime(time).ToString("d")}"),
                                             new ExtendedLabel
                                             {
@@ -254,8 +254,8 @@ namespace LanneVan.Pages.Account
                                                 TextColor = (Color)Application.Current.Resources ["FrameBackgroundColor"],
                                                 VerticalTextAlignment = TextAlignment.Center,
                                             }.Bind(Label.TextProperty,
-                                                "Booking Timestamp",
-                                                convert: (time) => Convert.ToDateTime(time).ToString("hh:mm"))
+                                                "BookingTimestamp",
+                                                convert: (time) => Convert.ToDateTime(time).ToString("HH:mm"))
                                         }
                                     },
                                     new ExtendedLabel
