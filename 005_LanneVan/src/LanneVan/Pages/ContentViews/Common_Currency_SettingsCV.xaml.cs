@@ -28,6 +28,8 @@ namespace LanneVan.Pages.ContentViews
         public async Task<bool> DoSave()
         {
             var item = (CurrencyModel)lstItems.SelectedItem;
+            if (item == null)
+                return false;
 
             var args = new CurrencyUpdateRequest
             {
@@ -48,7 +50,9 @@ namespace LanneVan.Pages.ContentViews
                     this.ExpectedData = createdItem;
                 }
             }
-            return true;
+            else
+                await Toast.Show(response.StatusDesc, false);
+            return response.Success;
         }
 
         public async Task<bool> OnAcceptButton()
