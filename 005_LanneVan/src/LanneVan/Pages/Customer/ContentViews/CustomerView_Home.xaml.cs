@@ -117,7 +117,6 @@ namespace LanneVan.Pages.Customer.ContentViews
 				var trimmedProductHistory = ((System.Collections.IEnumerable)lstProductHistory.ItemsSource).OfType<MN.Product>()
 											.Where(x => x.iproductId != product.iproductId)
 											.ToList()
-											.OrderByDescending(x => x.iproductId)
 											.Skip(0)
 											.Take(maxItemCount - 1);
 
