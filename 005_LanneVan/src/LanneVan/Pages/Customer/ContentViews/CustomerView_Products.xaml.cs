@@ -107,6 +107,8 @@ namespace LanneVan.Pages.Customer.ContentViews
         private async void LstItemsGrid_SelectionChanged(object sender, ItemSelectionChangedEventArgs e)
         {
             var addedItems = e.AddedItems;
+            if (addedItems.Count == 0)
+                return;
             int _index = lstItemsGrid.DataSource.Items.IndexOf(addedItems[0]);
 
             if(_index >= 0)
@@ -115,7 +117,7 @@ namespace LanneVan.Pages.Customer.ContentViews
                 await Navigation.PushAsync(new Common.Products.ProductView(_obj));
             }
 
-            lstItemsGrid.SelectedItem = -1;
+            lstItemsGrid.SelectedItem = null;
         }
 
         void OnFilterTextChanged(object sender, TextChangedEventArgs e)
