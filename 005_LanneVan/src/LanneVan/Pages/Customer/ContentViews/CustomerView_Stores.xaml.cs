@@ -69,7 +69,7 @@ namespace LanneVan.Pages.Customer.ContentViews
             break;
           case "gps":
             string[] latLon = store.StoreGeoCode.Split(';');
-            var location = new Location(Convert.ToDouble(latLon[0]), Convert.ToDouble(latLon[1]));
+            var location = new Location(Convert.ToDouble(latLon[0], System.Globalization.CultureInfo.InvariantCulture), Convert.ToDouble(latLon[1], System.Globalization.CultureInfo.InvariantCulture));
             var options = new MapLaunchOptions { Name = store.StoreName };
             await Xamarin.Essentials.Map.OpenAsync(location, options);
             break;
