@@ -185,6 +185,7 @@ namespace LanneVan.Pages.Filter
             if (isSubModel)
             {
                 await subModelsView.RefreshData();
+                await modelsView.RefreshData();
                 await FilterToModel();
             }
             if (isQuality)
@@ -202,6 +203,7 @@ namespace LanneVan.Pages.Filter
         {
             if (CategoriesItemData.Count > 0)
             {
+                FilteredPartTypesItems = new ObservableCollection<PartTypeModel>();
                 foreach (var item in CategoriesItemData)
                 {
                     var partType = partsView.Items.Where(x => x.CategoryID == item.ID).ToList();
@@ -216,7 +218,7 @@ namespace LanneVan.Pages.Filter
             if (FilteredPartTypesItems.Count > 0)
             {
                 lstPartTypes.ItemsSource = FilteredPartTypesItems;
-                foreach (var item1 in PartItemData)
+                foreach (var item1 in PartItemData.Where(p => FilteredPartTypesItems.Any(x => x.ID == p.ID)))
                 {
                     lstPartTypes.SelectedItems.Add(FilteredPartTypesItems.Single(x => x.ID == item1.ID));
                 }
@@ -257,9 +259,18 @@ namespace LanneVan.Pages.Filter
                 pnlModel.IsVisible = false;
                 lblNoModels.IsVisible = true;
             }
+            else
+            {
+                lstModels.ItemsSource = modelsView.Items;
+                foreach (var item1 in ModelItemData)
+                {
+                    lstModels.SelectedItems.Add(modelsView.Items.Single(x => x.ID == item1.ID));
+                }
+            }
         }
         private async Task FilterToModel()
         {
+            FilteredSubModelsItems.Clear();
             if (BrandItemData.Count > 0)
             {
                 if (ModelItemData.Count <= 0)
