@@ -276,12 +276,13 @@ namespace LanneVan.Pages.Management.Accounting
                     selectedSortColumn = this.SortList[0];
 
                     this.SortList[0].SortDirection = SortDirection.Desc;
+                    this.sortDirection = this.SortList[0].SortDirection;
                 }
 
                 var result = await AccountingService.MasterBalanceOperations(
                     this.skip, Pagesize,
                     this.selectedSortColumn.DataMember,
-                    this.SortList[0].SortDirection,
+                    this.sortDirection,
                     searchKeyword: filterText.Text
                 );
 
@@ -308,8 +309,8 @@ namespace LanneVan.Pages.Management.Accounting
                     }
                     else if (items.Count != 0)
                     {
-                        result.BalanceOperations.RemoveAt(0);
-                        if (result.BalanceOperations.Count > 0) this.lstItemsHelper.Add(items);
+                        items.RemoveAt(0);
+                        if (items.Count > 0) this.lstItemsHelper.Add(items);
 
                         this.skip += Pagesize;
                     }
