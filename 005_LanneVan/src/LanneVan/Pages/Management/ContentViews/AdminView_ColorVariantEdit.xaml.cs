@@ -103,7 +103,7 @@ namespace LanneVan.Pages.Management.ContentViews
                 return false;
             }
             AddOrEditColorRequest itemData = new AddOrEditColorRequest();
-            itemData.MLData = MLData;
+            itemData.MLData = MLData ?? new MultiLanguageVariantDataModel();
             itemData.OldPath = Path;
             itemData.MLData.Path = txtColorName.Text;
             
