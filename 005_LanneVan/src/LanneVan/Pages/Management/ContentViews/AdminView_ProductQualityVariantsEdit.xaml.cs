@@ -86,7 +86,7 @@ namespace LanneVan.Pages.Management.ContentViews
             {
                 LoadingDialogPage activity = await Tellenex.Xam.Dialogs.Loader.Show(MultiLanguage.Translate("Loading"));
                 AddOrEditQualityType itemData = new AddOrEditQualityType();
-                itemData.MLData = MLData;
+                itemData.MLData = MLData ?? new MultiLanguageVariantDataModel();
                 itemData.OldPath = Path;
                 itemData.MLData.Path = txtQualityName.Text;
 
