@@ -34,6 +34,7 @@ namespace LanneVan.Pages.Management.Products
 
             if (iButtonDataID == -1)
             {
+                extButton.IsSelected = false;
                 var result = await ContentViewDialog.Show(new AdminView_ColorVariantEdit(0), MultiLanguage.Translate("New Color"), MultiLanguage.Translate("Button.Cancel"), MultiLanguage.Translate("Button.Save"), "", false);
                 if (result.Success)
                     await loadColors();
