@@ -164,12 +164,12 @@ namespace LanneVan.Pages.Management.Products
 
             if (!string.IsNullOrEmpty(obj.Text))
             {
-                if (decimal.Parse(obj.Text) == 0)
+                if (!decimal.TryParse(obj.Text, out decimal newPrice) || newPrice == 0)
                 {
                     return;
                 }
 
-                currentObj.ANewPrice = decimal.Parse(obj.Text);
+                currentObj.ANewPrice = newPrice;
             }
             else
             {
