@@ -41,7 +41,7 @@ namespace LanneVan.Pages.Management.Shops
             MessagingCenter.Unsubscribe<Page>(this, "admin_store_update");
             MessagingCenter.Subscribe<Page>(this, "admin_store_update", (sender) =>
             {
-                Task.Run(async () =>
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     await this.loadDetails();
                 });
