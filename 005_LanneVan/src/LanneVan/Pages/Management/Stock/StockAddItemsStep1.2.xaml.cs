@@ -113,18 +113,26 @@ namespace LanneVan.Pages.Management.Stock
                 var tcs = new TaskCompletionSource<Shipment>();
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    var reqMan = new RequestManager();
+                    try
+                    {
+                        var reqMan = new RequestManager();
 
-                    var businessServices = await reqMan.GetBusinessServicesAsync();
-                    var page = new StockAddSelectShipmentPopup(
-                        sampleOrder.Shipments.Select(c => new ShipmentWithShipped()
-                        {
-                            Shipment = c,
-                            IsShipped = businessServices.Any(d => d.CompanyCode == c.CompanyCode),
-                            ShippedText = businessServices.Any(d => d.CompanyCode == c.CompanyCode) ? "Shipped by Privivik" : "This shipment will be pickup by Ixriro."
-                        }).ToList());
-                    await PopupService.Instance.PushAsync(page);
-                    tcs.SetResult(await page.WaitForResultAsync());
+                        var businessServices = await reqMan.GetBusinessServicesAsync();
+                        var page = new StockAddSelectShipmentPopup(
+                            sampleOrder.Shipments.Select(c => new ShipmentWithShipped()
+                            {
+                                Shipment = c,
+                                IsShipped = businessServices.Any(d => d.CompanyCode == c.CompanyCode),
+                                ShippedText = businessServices.Any(d => d.CompanyCode == c.CompanyCode) ? "Shipped by Privivik" : "This shipment will be pickup by Ixriro."
+                            }).ToList());
+                        await PopupService.Instance.PushAsync(page);
+                        tcs.SetResult(await page.WaitForResultAsync());
+                    }
+                    catch (Exception ex)
+                    {
+                        tcs1.TrySetException(ex);
+                        tcs.TrySetResult(null);
+                    }
                 });
 
                 var p = await tcs.Task;
@@ -208,8 +216,8 @@ namespace LanneVan.Pages.Management.Stock
             lblNoSamples.IsVisible = orders.Count == 0;
             foreach (var item in orders)
             {
-                item.InstanceVariables["TOP_COLOR"] = Application.Current.Properties["BOTTOM_COLOR"];
-                item.InstanceVariables["BOTTOM_COLOR"] = Application.Current.Properties["TOP_COLOR"];
+                item.InstanceVariables["TOP_COLOR"] = GetStoredColor("BOTTOM_COLOR", "#e7270f");
+                item.InstanceVariables["BOTTOM_COLOR"] = GetStoredColor("TOP_COLOR", "#FFFFFF");
                 item.InstanceVariables["IMAGE_NAME"] = "siparisgonder1_green.png";
             }
             lstSamples.ItemsSource = orders;
@@ -226,11 +234,16 @@ namespace LanneVan.Pages.Management.Stock
             lblNoOrders.IsVisible = orders.Count == 0;
             foreach(var item in orders)
             {
-                item.InstanceVariables["TOP_COLOR"] = Application.Current.Properties["TOP_COLOR"];
-                item.InstanceVariables["BOTTOM_COLOR"] = Application.Current.Properties["BOTTOM_COLOR"];
+                item.InstanceVariables["TOP_COLOR"] = GetStoredColor("TOP_COLOR", "#FFFFFF");
+                item.InstanceVariables["BOTTOM_COLOR"] = GetStoredColor("BOTTOM_COLOR", "#e7270f");
                 item.InstanceVariables["IMAGE_NAME"] = "urun_order.png";
             }
             lstOrders.ItemsSource = orders;
+        }
+
+        private static object GetStoredColor(string key, string fallback)
+        {
+            return Application.Current.Properties.TryGetValue(key, out var value) ? value : fallback;
         }
 
         SelectedOrder selected;
