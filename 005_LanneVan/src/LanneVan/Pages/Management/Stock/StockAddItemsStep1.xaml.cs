@@ -145,6 +145,7 @@ namespace LanneVan.Pages.Management.Stock
             if (singleItem.Shipments.Count > 1)
             {
                 IsMultiple = true;
+                btnContinue.IsEnabled = false;
                 pnlSampleShipments.IsVisible = true;
                 lstSampleShipments.ItemsSource = singleItem.Shipments;
                 var count = singleItem.Shipments.Count;
@@ -205,6 +206,7 @@ namespace LanneVan.Pages.Management.Stock
             if (singleItem.Shipments.Count > 1)
             {
                 IsMultiple = true;
+                btnContinue.IsEnabled = false;
                 pnlOrderShipments.IsVisible = true;
                 lstOrderShipments.ItemsSource = singleItem.Shipments;
                 var count = singleItem.Shipments.Count;
