@@ -50,7 +50,7 @@ namespace LanneVan.Pages.Management.Stock
             }
 
             InvestingSampleShipmentsModel shipment;
-            if (sampleData.Shipments.Count > 1)
+            if (sampleData.Shipments.Count > 1 && this.shipmentData != null)
             {
                 shipment = sampleData.Shipments.Where(x => x.ID == this.shipmentData.ID).FirstOrDefault();
             }
