@@ -26,7 +26,7 @@ namespace LanneVan.Pages.Management.Stock
             MessagingCenter.Subscribe<Page, List<StockModel>>(this, "added_ProductStockDetail", (sender, value) =>
             {
                 ItemsLoaded = false;
-                Task.Run(async () =>
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     await LoadData();
                 });
