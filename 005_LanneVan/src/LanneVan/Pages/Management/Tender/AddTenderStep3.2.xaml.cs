@@ -351,7 +351,7 @@ namespace LanneVan.Pages.Management.Tender
                 if (tempViews.Count == 0 || tempViews.Count < Suppliers.Count)
                     Suppliers.Clear();
 
-                pnlSearchFrame.IsVisible = Suppliers.Count < 10;
+                pnlSearchFrame.IsVisible = Suppliers.Count < 10 || !String.IsNullOrEmpty(filterTextString);
                 lstSuppliers.EndPullToRefresh();
             }
             catch (Exception e)
