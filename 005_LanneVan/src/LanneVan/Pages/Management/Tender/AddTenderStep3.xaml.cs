@@ -33,6 +33,7 @@ namespace LanneVan.Pages.Management.Tender
         {
             tenderData = new InvestingModel { Name = "Not 1" };
             InitializeComponent();
+            selectedSupplierList = new AdminSupplierListModelView(false);
             selectedSupplierList.Items = new System.Collections.ObjectModel.ObservableCollection<AccountModel>();
             lstSuppliers.SelectionChanged += LstSuppliers_SelectionChanged;
         }
@@ -172,13 +173,13 @@ namespace LanneVan.Pages.Management.Tender
                             IsDefault = x.IsDescending ? true : false,
                             Command = new RelayCommand((obj) =>
                             {
-                                sortList.ForEach(item => item.IsDescending = false);
+                                sortList.Where(item => item != x).ToList().ForEach(item => item.IsDescending = false);
+                                x.IsDescending = !x.IsDescending;
                                 var dialogButton = (DialogButton)obj;
                                 dialogButton.BackgroundColor = (Color)(x.IsDescending ? App.Current.Resources["DangerLightColor"] : App.Current.Resources["PrimaryColor"]);
                                 dialogButton.Color = x.IsDescending ? (Color)App.Current.Resources["DangerDarkColor"] : (Color)App.Current.Resources["SecondaryDarkColor"];
                                 dialogButton.IsDefault = x.IsDescending ? true : false;
                                 dialogButton.IsEnabled = sortData != x;
-                                x.IsDescending = !x.IsDescending;
                             })
                         }))
                             messageDialog.Buttons.Add(button);
