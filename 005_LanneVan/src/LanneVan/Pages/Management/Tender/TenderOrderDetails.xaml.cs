@@ -243,10 +243,10 @@ namespace LanneVan.Pages.Management.Tender
 
       switch (Option)
       {
-        case var a when a.Equals("Cancel"):
+        case var a when a == "Cancel":
           break;
 
-        case var a when a.Equals("Yes"):
+        case var a when a == "Yes":
           LoadingIndicator.IsVisible = true;
           var httpClient = new HttpClient();
           var content = new FormUrlEncodedContent(new[]
