@@ -59,6 +59,7 @@ namespace LanneVan.Pages.Management.Warehouse
             btnAccSort = new Tellenex.Xam.Controls.ToolButton();
             btnAccSort.Clicked += btnAccSort_Clicked;
             pnlAccSearchFrame = CreateSearchFrame(filterAccText, btnAccSort);
+            pnlAccSearchFrame.IsVisible = false;
             pnlAcc.Children.Add(pnlAccSearchFrame, 0, 0);
 
             lblNoTeamMembers = CreateMessageLabel();
@@ -67,7 +68,7 @@ namespace LanneVan.Pages.Management.Warehouse
 
             lstEmployees = new SfListView
             {
-                IsVisible = false,
+                IsVisible = true,
                 ItemSize = 75,
                 ItemSpacing = new Thickness(5),
                 SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple,
@@ -81,7 +82,7 @@ namespace LanneVan.Pages.Management.Warehouse
             root.Children.Add(pnlAcc, 0, 0);
 
             // Warehouses panel
-            pnlWH = new Grid { IsVisible = false };
+            pnlWH = new Grid { IsVisible = true };
             pnlWH.RowDefinitions.Add(new RowDefinition { Height = 45 });
             pnlWH.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             pnlWH.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
@@ -110,6 +111,7 @@ namespace LanneVan.Pages.Management.Warehouse
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             lstWarehouses.SetBinding(SfListView.ItemsSourceProperty, "Items");
+            lstWarehouses.SelectionChanged += lstWarehouses_SelectionChanged;
             lstWarehouses.ItemTemplate = new DataTemplate(new WarehouseItemTemplate { root = this }.LoadDataTemplate);
             lstWarehouses.SelectedItemTemplate = new DataTemplate(new WarehouseSelectedItemTemplate { root = this }.LoadDataTemplate);
             pnlWH.Children.Add(lstWarehouses, 0, 1);
@@ -225,6 +227,10 @@ namespace LanneVan.Pages.Management.Warehouse
         private async void btnSave_Clicked(object sender, EventArgs e)
         {
             var data = lstWarehouses.SelectedItem as Warehouse;
+            if (data == null)
+            {
+                return;
+            }
 
             var result = await WarehousesApi.IsNameAlreadyExists(data.ID, data.Name, data.CompanyID);
 
@@ -255,12 +261,12 @@ namespace LanneVan.Pages.Management.Warehouse
             lblEmpty.IsVisible = false;
             lblNoTeamMembers.IsVisible = false;
 
+            lstEmployees.ItemsSource = AccountsApi.GetAllActiveForCompany();
+
             lstWarehouses.ItemsSource = new List<Warehouse>();
             NewWarehouses();
             lstWarehouses.ItemsSource = WarehousesApi.ToList();
             ExpandWarehouse(true);
-
-            lstEmployees.ItemsSource = AccountsApi.GetAllActiveForCompany();
 
             if ((lstEmployees.ItemsSource as IList<Account>).Count == 1)
             {
