@@ -64,11 +64,11 @@ namespace LanneVan.Pages.Reseller.Products
 			var item = txt.BindingContext as ProductModel;
 			if ( !string.IsNullOrEmpty( ( sender as ExtendedEntry ).Text))
             {
-				if ( int.Parse ( ( sender as ExtendedEntry ).Text) == 0 )
+				if ( !int.TryParse ( ( sender as ExtendedEntry ).Text, out int count ) || count == 0 )
 				{
 					return;
 				}
-				item.RCartCount = int.Parse( ( sender as ExtendedEntry ).Text );
+				item.RCartCount = count;
 			}
 			else
 			{
