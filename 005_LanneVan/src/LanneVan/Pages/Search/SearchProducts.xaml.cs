@@ -178,7 +178,7 @@ namespace LanneVan.Pages.Search
         {
             var SelectedItem = (ProductModel)lstItems.SelectedItem;
             await Navigation.PushAsync(new ProductView(SelectedItem), true);
-            lstItems.SelectedItem = -1;
+            lstItems.SelectedItem = null;
         }
 
         void chipDiscovery_ChipClicked(System.Object sender, System.EventArgs e)
