@@ -64,6 +64,10 @@ namespace LanneVan.Pages.Common.Order
 
             await activity.Cancel();
 
+            btnPayNow.IsVisible = false;
+            btnCancelOrder.IsVisible = false;
+            pnlDelivery.IsVisible = false;
+
             switch ((OrderStatus)orderView.Order.StatusID)
             {
                 case OrderStatus.PaymentWaiting:
