@@ -20,6 +20,8 @@ namespace LanneVan.Pages.Management.Shipments
        
         AdminProductShipmentModelView vStocks = new AdminProductShipmentModelView(false);
 
+        bool shippingCompaniesLoaded;
+
         public NewShipment()
         {
             InitializeComponent();
@@ -37,11 +39,16 @@ namespace LanneVan.Pages.Management.Shipments
         {
             base.OnAppearing();
             txtNote.Keyboard = Keyboard.Create(KeyboardFlags.CapitalizeSentence);
+            if (shippingCompaniesLoaded)
+            {
+                return;
+            }
             LoadingDialogPage activity = await Loader.Show("Loading...");
             RestResponseModel resShip = await App.RestBridge.GetShippingCompanies();
             await activity.Cancel();
             if (resShip.Success)
             {
+                shippingCompaniesLoaded = true;
                 List<ShipmentCompanyModel> res = (List<ShipmentCompanyModel>)resShip.ExpectedObject;
                 cmbShippingCompany.DataSource = res;
                 cmbShippingCompany.DisplayMemberPath = "Name";
