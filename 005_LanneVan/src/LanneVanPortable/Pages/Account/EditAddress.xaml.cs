@@ -89,8 +89,9 @@ namespace LanneVan.Pages.Account
             {
                 if (addressData.CityID.HasValue)
                 {
-                    var city = cityView.Items.Single(x => x.ID == addressData.CityID);
-                    cmbCity.SelectedItem = city;
+                    var city = cityView.Items.FirstOrDefault(x => x.ID == addressData.CityID);
+                    if (city != null)
+                        cmbCity.SelectedItem = city;
                 }
             }
         }
@@ -106,8 +107,9 @@ namespace LanneVan.Pages.Account
 
             if (isEditMode)
             {
-                var province = provinceView.Items.Single(x => x.ID == addressData.ProvinceID);
-                cmbProvince.SelectedItem = province;
+                var province = provinceView.Items.FirstOrDefault(x => x.ID == addressData.ProvinceID);
+                if (province != null)
+                    cmbProvince.SelectedItem = province;
             }
 
         }
@@ -122,6 +124,12 @@ namespace LanneVan.Pages.Account
             if (cmbProvince.SelectedIndex > -1)
                 provinceID = ((ProvinceModel)cmbProvince.SelectedItem).ID;
 
+            if (!int.TryParse(txtPostCode.Text, out int postCode))
+            {
+                await Toast.Show(MultiLanguage.Translate("Invalid Post Code"), false);
+                return;
+            }
+
             
             var args = new AddOrEditAccountAddressRequest()
             {
@@ -134,7 +142,7 @@ namespace LanneVan.Pages.Account
                     ContactPhone = txtContactPhone.Text,
                     IsDefault = chkIsDefault.IsChecked.Value,
                     AccountID = App.LoggedUser.AccountID,
-                    PostCode = int.Parse(txtPostCode.Text),
+                    PostCode = postCode,
                     CityID = cityID,
                     ProvinceID = provinceID,
                     CountryID = countryID,
