@@ -209,6 +209,7 @@ namespace LanneVan.Pages.Management.ContentViews
 
 					// Remove item(XE)
 					list.Remove(list.Single(x => x.ID == _ItemData.ID));
+					cmbParent.DataSource = list.Where(x => x.ParentID == 0).ToList();
 					cmbParent.SelectedItem = list.Single(x => x.ID == _ItemData.ParentID);
 				}
 
