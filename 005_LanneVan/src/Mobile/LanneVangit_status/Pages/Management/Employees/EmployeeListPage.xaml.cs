@@ -83,7 +83,7 @@ namespace LanneVan.Pages.Management.Employees
                         }
                         await DBManager.Instance.RefreshCache();
 
-                        this._source = DBManager.Instance.Employees();
+                        this._source = DBManager.Instance.Employees().OrderBy(emp => emp.Title).ToList();
                         this.lstEmployees.ItemsSource = this._source;
                         this.lstEmployees.IsBusy = false;
                     } catch (Exception ex)
