@@ -42,13 +42,13 @@ namespace LanneVan.Pages.Management.Stock
 
             MessagingCenter.Subscribe<Page, List<StockModel>>(this, "added_ProductStockDetail", (sender, stockList) =>
             {
-                Task.Run(async () => {
+                Device.BeginInvokeOnMainThread(async () => {
                     await UpdateStockList(stockList);
                 });
             });
 
             MessagingCenter.Subscribe<Page, StockModel>(this, "update_stock", (sender, values) => {
-                Task.Run(async () => {
+                Device.BeginInvokeOnMainThread(async () => {
                     await UpdatestockItem(values);
                 });
             });
@@ -77,6 +77,9 @@ namespace LanneVan.Pages.Management.Stock
                 {
                     modelView.ItemsMore.Add(stockList[i]);
                 }
+
+                lblEmpty.IsVisible = false;
+                lstItems.IsVisible = true;
             }            
         }
 
