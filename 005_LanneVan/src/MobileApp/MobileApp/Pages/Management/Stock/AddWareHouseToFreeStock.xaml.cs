@@ -218,7 +218,7 @@ namespace LanneVan.Pages.Management.Stock
             {
                 await Navigation.PopAsync();
             }
-            if (WarehouseID == 0)
+            else if (WarehouseID == 0)
             {
                 await Navigation.PushAsync(new AddStockWithQRCode(ProductID, model));
             }
