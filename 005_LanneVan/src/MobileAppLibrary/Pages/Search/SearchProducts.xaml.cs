@@ -43,7 +43,6 @@ namespace LanneVan.Pages.Search
                 var grid = new Grid()
                 {
                     Margin = new Thickness(0, 4, 0, 4),
-                    BindingContext = this,
                     Padding = new Thickness(16),
                     RowSpacing = 4,
                     BackgroundColor = Color.White,
