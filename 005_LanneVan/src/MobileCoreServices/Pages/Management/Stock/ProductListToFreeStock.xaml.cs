@@ -83,6 +83,7 @@ namespace LanneVan.Pages.Management.Stock
 
                 searchModelView.SearchText = filterText.Text;
                 await searchModelView.RefreshData();
+                lstItems.IsBusy = false;
 
                 if (searchModelView.ItemsCount > 0)
                 {
