@@ -279,7 +279,7 @@ namespace LanneVan.Pages.Common.ContentViews
                     IsPopOpen = false;
                 }
 
-                if (result.Success && result.ExpectedObject != null)
+                if (result != null && result.Success && result.ExpectedObject != null)
                 {
                     LanneVan.Settings.DevSrv = ((ServerModel)result.ExpectedObject).Url;
                     Statics.ApiUri = LanneVan.Settings.DevSrv;
