@@ -96,7 +96,12 @@ namespace LanneVan.Pages.Account
                         if (Account != null)
                             await this.CreateLoggedUserFromSocial(Account, "Google");
                     }
-                    catch(Exception ex) { }
+                    catch(Exception ex)
+                    {
+                        await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"),
+                                                ex.Message,
+                                                MultiLanguage.Translate("Button.OK"));
+                    }
                     break;
                 case "apple":
                     try
@@ -193,8 +198,15 @@ namespace LanneVan.Pages.Account
             };
 
             LoadingDialogPage activity = await Loader.Show(MultiLanguage.Translate("Connecting"));
-            RestResponseModel result = await App.RestBridge.LoginWithSocial(req);
-            await activity.Cancel();
+            RestResponseModel result;
+            try
+            {
+                result = await App.RestBridge.LoginWithSocial(req);
+            }
+            finally
+            {
+                await activity.Cancel();
+            }
 
             if (result.Success)
             {
