@@ -78,6 +78,10 @@ namespace LanneVan.Pages.Common.Feedback
         private async void LstTickets_SelectionChanged(object sender, ItemSelectionChangedEventArgs e)
         {
             var items = e.AddedItems;
+            if (items.Count == 0)
+            {
+                return;
+            }
             var selectedIndex = ((IList<object>)this.lstTickets.DataSource.Items).IndexOf(items[0]);
 
             ////Get current selected item to detail view
