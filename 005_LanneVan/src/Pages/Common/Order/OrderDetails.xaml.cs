@@ -38,8 +38,11 @@ namespace LanneVan.Pages.Common.Order
                      {
                          Task.Delay(TimeSpan.FromMilliseconds(200)).ContinueWith(action =>
                          {
-                             if (productList.DataSource.Count > 0)
-                                 productList.ScrollTo(0);
+                             Device.BeginInvokeOnMainThread(() =>
+                             {
+                                 if (productList.DataSource.Count > 0)
+                                     productList.ScrollTo(0);
+                             });
 
                          });
                      });
