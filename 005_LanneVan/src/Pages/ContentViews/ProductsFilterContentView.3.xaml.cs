@@ -49,6 +49,8 @@ namespace LanneVan.Pages.ContentViews
         {
             Task.Run(async () =>
             {
+                try
+                {
                 Loading = true;
 
                 var categoriesParameters = PaginationParameters.Deserialize(await Tellenex.Xam.Dialogs.StorageProvider.ReadTextAsync(SettingsService.CategoriesKey));
@@ -105,6 +107,15 @@ namespace LanneVan.Pages.ContentViews
                         LoadDataTemplate();
                     }
 
+                    Loading = false;
+                }
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
+                finally
+                {
                     Loading = false;
                 }
             });
