@@ -325,6 +325,7 @@ namespace LanneVan.Pages.ContentViews
 			lstPartTypes.SelectedItem = onPartAny;
 			lstBrands.SelectedItem = onBrandAny;
 			lstModels.SelectedItem = onModelAny;
+			lstSubmodels.SelectedItem = onSubModelAny;
 			lstColor.SelectedItem = onColorAny;
 			lstQuality.SelectedItem = onQualityAny;
 
