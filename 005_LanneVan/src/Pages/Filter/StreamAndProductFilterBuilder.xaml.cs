@@ -26,6 +26,7 @@ namespace LanneVan.Pages.Filter
             this.InitializeComponent();
 
             this.Title = Language.HasValue(proj, subSection) ? Language.GetValue(proj, subSection) : this.Title;
+            base.Title = this.Title;
             this.DataTemplate = new ProductAndStreamTemplateSelector();            
 
             this.BindingContext = this;
