@@ -100,11 +100,12 @@ namespace LanneVan.Pages.Management.Accounting
 
         private async void btnFromGallery_Clicked(object sender, EventArgs e)
         {
-            this.imageBytes = await GalleryPicker.Show();
+            var picked = await GalleryPicker.Show();
 
-            if (this.imageBytes != null)
+            if (picked != null)
             {
-                this.imgPhoto.Source = ImageSource.FromStream(() => new MemoryStream(imageBytes));
+                this.imageBytes = picked;
+                this.imgPhoto.Source = ImageSource.FromStream(() => new MemoryStream(picked));
             }
         }
 
