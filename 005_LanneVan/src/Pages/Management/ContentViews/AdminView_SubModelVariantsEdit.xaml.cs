@@ -82,14 +82,14 @@ namespace LanneVan.Pages.Management.ContentViews
             LoadingDialogPage activity = await Loader.Show(MultiLanguage.Translate("Loading"));
 
             RestResponseModel res = await App.RestBridge.GetBrands();
-            if (res != null)
+            if (res != null && res.Success && res.ExpectedObject != null)
             {
                 lstBrands = ((JToken)res.ExpectedObject).ToObject<List<BrandModel>>();
             }
 
             RestResponseModel res2 = await App.RestBridge.GetModels();
             await activity.Cancel();
-            if (res2 != null)
+            if (res2 != null && res2.Success && res2.ExpectedObject != null)
             {
                 lstModels = ((JToken)res2.ExpectedObject).ToObject<List<ModelModel>>();
             }
