@@ -125,8 +125,10 @@ namespace LanneVan.Pages.Management.Customer
 
                     lstCustomerOrders.RefreshMode = ListViewRefreshMode.Manual;
                     lstCustomerOrders.ItemsSource = customerOrderList;
+                    lstCustomerOrders.Refreshing -= RefreshOrders;
                     lstCustomerOrders.Refreshing += RefreshOrders;
                     lstCustomerOrders.LoadMoreOption = LOA;
+                    lstCustomerOrders.LoadMore -= LstMovementsLoadMore;
                     lstCustomerOrders.LoadMore += LstMovementsLoadMore;
                     lstCustomerOrders.RefreshMode = ListViewRefreshMode.PullDown;
 
@@ -161,7 +163,9 @@ namespace LanneVan.Pages.Management.Customer
                 lstCartItems.RefreshHeaderTemplate = viewCartRefreshHeader(lstCartItems);
                 lstCartItems.RefreshContentTemplate = viewCartRefreshContent(lstCartItems);
 
+                lstCartItems.Refreshing -= RefreshCart;
                 lstCartItems.Refreshing += RefreshCart;
+                lstCartItems.ItemTapped -= CartItemTapped;
                 lstCartItems.ItemTapped += CartItemTapped;
 
             }
