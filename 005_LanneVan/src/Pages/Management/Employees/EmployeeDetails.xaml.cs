@@ -200,7 +200,7 @@ namespace LanneVan.Pages.Management.Employees
             #region TAB VIEW
             tvEmployeeDetails = new SfTabView
             {
-                DisplayMode = TabDisplayMode.Image,
+                DisplayMode = TabDisplayMode.Text,
                 VerticalOptions = LayoutOptions.StartAndExpand,
                 VisibleHeaderCount = 3
             };
