@@ -32,6 +32,8 @@ namespace LanneVan.Pages.Management.HomeStream {
             try {
                 AppData.MainPage = this;
                 AppData.FlyoutOn = true;
+                MessagingCenter.Unsubscribe<object>(this, "SendClickPreviewSreamPage");
+                MessagingCenter.Unsubscribe<object>(this, "SendActiveP42Menu");
                 MessagingCenter.Subscribe<object>(this, "SendClickPreviewSreamPage", (arg) => {
                     OpenButtonPreviewPage();
                 });
