@@ -240,7 +240,7 @@ namespace LanneVan.Pages.Management.HomeStream
 			}
 		}
 
-		private void lstItems_ItemTapped(object sender, ItemTappedEventArgs e)
+		private void lstItems_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
 		{
 			DetailView();
 		}
