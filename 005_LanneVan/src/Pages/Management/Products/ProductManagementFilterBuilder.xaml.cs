@@ -137,7 +137,7 @@ namespace LanneVan.Pages.Management.Products
             if (result.Success)
             {
 
-                isBrandEditClicked = true;
+                isBrandEditClicked = BrandItemSourceCounter > 0;
 
                 var res = (List<BrandModel>)result.ExpectedObject;
 
@@ -342,7 +342,7 @@ namespace LanneVan.Pages.Management.Products
 
                 if (result.Success)
                 {
-                    isModelEditClicked = true;
+                    isModelEditClicked = ModelItemSourceCounter > 0;
                     var res = (List<ModelModel>)result.ExpectedObject;
 
                     if (res.Except(filterView.ModelItemData).Count() > 0)
@@ -391,13 +391,14 @@ namespace LanneVan.Pages.Management.Products
                         }
                     }
 
+                    var brandEditState = isBrandEditClicked;
                     isBrandEditClicked = false;
                     //remove not relative Submodels
                     foreach (SubModelModel removeSubModel in removeSubModelsList)
                     {
                         filterView.SubModelItemData.Remove(removeSubModel);
                     }
-                    isBrandEditClicked = true;
+                    isBrandEditClicked = brandEditState;
 
                     chipSelectedSubModels.ItemsSource = filterView.SubModelItemData;
                 }
@@ -613,6 +614,11 @@ namespace LanneVan.Pages.Management.Products
                 {
                     ProductManagement.lstFilters.Var_Submodels.Add(item);
                 }
+            }
+
+            foreach (var item in filterView.ColorItemData)
+            {
+                ProductManagement.lstFilters.Var_Colors.Add(item);
             }
 
             if (chipSelectedQualities.ItemsSource.Count > 0)
