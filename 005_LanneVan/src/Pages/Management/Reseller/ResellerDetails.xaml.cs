@@ -40,7 +40,7 @@ namespace LanneVan.Pages.Management.Reseller
             MessagingCenter.Subscribe<Page>(this, "admin_reseller_update",
                 new Action<Page>((sender) =>
                 {
-                    Task.Run(async () =>
+                    Device.BeginInvokeOnMainThread(async () =>
                    {
                         await loadDetails();
                    });
