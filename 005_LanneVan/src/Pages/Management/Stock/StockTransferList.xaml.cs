@@ -350,7 +350,7 @@ namespace LanneVan.Pages.Management.Stock
             if (resFilter != null)
             {
                 this.Filter = new StockTransportPackFilterModel();
-                if (resFilter.ID > 0)
+                if (resFilter.ID != 0)
                 {
                     this.Filter.StatusID = resFilter.ID;
                     await ApplyFilters();
