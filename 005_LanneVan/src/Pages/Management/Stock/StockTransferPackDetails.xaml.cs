@@ -147,7 +147,7 @@ namespace LanneVan.Pages.Management.Stock {
         private SearchBar SearchBar;
 
         private async void btnOptions_Clicked(object sender, EventArgs e) {
-            if (ItemData.StatusID == 2) {
+            if (ItemData == null || ItemData.StatusID == 2) {
                 await Toast.Show(MultiLanguage.Translate("Dialog.NoOption"), false);
             }
             else {
