@@ -262,11 +262,11 @@ namespace LanneVan.Pages.Management.Tender
             {
                 int index = lstOtherProducts.DataSource.Items.IndexOf(obj);
                 InvestingProductModel item = (InvestingProductModel)lstOtherProducts.DataSource.Items[index];
-                item.ItemCount = 100;
                 var productInTenderList = tenderSelectedProductsView.Items.IndexOf(item);
 
                 if (productInTenderList < 0)
                 {
+                    item.ItemCount = 100;
                     tenderSelectedProductsView.Items.Add(item);
                 }
             }
