@@ -43,6 +43,11 @@ namespace LanneVan.Pages.Management.Tender
             _searchTender = BindingContext as SearchTenderViewModel;
 
             _tenderDetail = await GetSearchTenderViewModelAsync();
+            if (_tenderDetail == null)
+            {
+                HasLoading = false;
+                return;
+            }
 
             //Tender
             _tender = ObjectOperations.Convert<ListSearchTenderViewModel, Models.Tender>(_tenderDetail);
