@@ -186,11 +186,12 @@ namespace LanneVan.Pages.Reseller.ContentViews
 
             if (!string.IsNullOrEmpty(txt.Text))
             {
-                if (int.Parse(txt.Text) == 0)
+                int count;
+                if (!int.TryParse(txt.Text, out count) || count == 0)
                 {
                     return;
                 }
-                item.RCartCount = int.Parse(txt.Text);
+                item.RCartCount = count;
             }
             else {
                 item.RCartCount = 0;
