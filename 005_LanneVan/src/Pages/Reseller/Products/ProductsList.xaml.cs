@@ -107,7 +107,7 @@ namespace LanneVan.Pages.Reseller.Products
                 countEntry.Completed += txtCountChanged;
                 countEntry.Focused += txtCount_Focused;
                 countEntry.SetBinding(Entry.PlaceholderProperty, new Binding("MinOrder", stringFormat: "Min Order: {0:0} pcs"));
-                countEntry.SetBinding(Entry.TextProperty, "MinOrder", BindingMode.TwoWay);
+                countEntry.SetBinding(Entry.TextProperty, "MinOrder", BindingMode.OneWay);
                 countEntry.TextChanged += txtCountChanged;
 
                 return new Frame()
