@@ -374,7 +374,7 @@ namespace LanneVan.Pages.Search
         private void filterText_SearchButtonPressed(object sender, EventArgs args)
         {
             var bar = (sender as Xamarin.Forms.SearchBar);
-            if(this.lstItems.IsVisible && !string.IsNullOrEmpty(bar.Text))
+            if(!string.IsNullOrEmpty(bar.Text))
             {
                 (this.BindingContext as VMSearchProducts).SearchCommand.Execute(null);
 
