@@ -63,6 +63,8 @@ namespace LanneVan.Pages.Shop
             if (!isLoaded)
             {
                 var activity = await Tellenex.Xam.Dialogs.Loader.Show(MultiLanguage.Translate(@"Loading"));
+                try
+                {
 
                 viewModel.CompanyID = App.LoggedUser.CompanyID;
 
@@ -81,7 +83,11 @@ namespace LanneVan.Pages.Shop
                     lstItems.IsVisible = false;
                 }
 
-                await activity.Cancel();
+                }
+                finally
+                {
+                    await activity.Cancel();
+                }
 
                 isLoaded = true;
             }            
