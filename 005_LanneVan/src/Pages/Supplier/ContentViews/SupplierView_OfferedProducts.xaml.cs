@@ -21,7 +21,7 @@ namespace LanneVan.Pages.Supplier.ContentViews
             MessagingCenter.Unsubscribe<Page>(this, "nspo_Update");
             MessagingCenter.Subscribe<Page>(this, "nspo_Update", (sender) =>
             {
-                Task.Run(async () => {
+                Device.BeginInvokeOnMainThread(async () => {
                     await Load();
                     return;
                 });
