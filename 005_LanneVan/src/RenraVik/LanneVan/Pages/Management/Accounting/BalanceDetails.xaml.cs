@@ -26,7 +26,7 @@ namespace LanneVan.Pages.Management.Accounting
             MessagingCenter.Subscribe<Page>(this, "added_NewBalance",  (sender) =>
             {
                 ItemsLoaded = false;
-                _ = Task.Run(async () => { await LoadData(); });
+                Device.BeginInvokeOnMainThread(async () => { await LoadData(); });
             });
         }
 
