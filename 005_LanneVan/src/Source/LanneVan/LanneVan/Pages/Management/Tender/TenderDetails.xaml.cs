@@ -155,7 +155,7 @@ namespace LanneVan.Pages.Management.Tender
 		{
             if(this.AppTenderProceedStatusModel.StatusList.Count <= 2)
             {
-                if(this.AppTenderProceedStatusModel.StatusList[1].ProceedType == "CLOSE")
+                if(this.AppTenderProceedStatusModel.StatusList.Count > 1 && this.AppTenderProceedStatusModel.StatusList[1].ProceedType == "CLOSE")
                 {
 					this.AppTenderProceedStatusModel.SelectedTenderId = this.AppTenderModel.Id;
 					this.AppTenderProceedStatusModel.LaunchUpdateStatusPage.Execute(null);
@@ -186,7 +186,7 @@ namespace LanneVan.Pages.Management.Tender
             if(SelectedTenderType == TenderTypeEnum.COMPLETED)
             {
                 Syncfusion.ListView.XForms.SfListView lv = (Syncfusion.ListView.XForms.SfListView)sender;
-                Product p = (Product)lv.SelectedItem;
+                Product p = (Product)e.ItemData;
                 this.AppTenderProductModel.SelectedTenderProductViewModel = p;
                 this.AppTenderProductModel.RequestFromPageId = 1; ////From TENDER_DETAILS
                 this.AppTenderProductModel.LaunchTenderProductDetailsPage.Execute(null);
