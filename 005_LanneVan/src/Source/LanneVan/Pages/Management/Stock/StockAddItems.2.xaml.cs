@@ -144,7 +144,7 @@ namespace LanneVan.Pages.Management.Stock
 			{
 				HeightRequest = 40,
 				Placeholder = "QR Code ",
-				Text = "MSMPL0000000001"
+				Text = string.Empty
 			};
 			txtQrCode.SetValue(ExtendedEntry.BorderErrorColorProperty, Color.Red);
 			txtQrCode.SetValue(ExtendedEntry.CornerRadiusProperty, 10);
