@@ -285,6 +285,7 @@ namespace LanneVan.Pages.Management.Stock
             ColorModel term = ((List<ColorModel>)grdColors.ItemsSource).Where(x => x.ID == iSelID).First();
             strColor = term.Name;
             strColorCode = term.Code;
+            iSelectedColorTypeID = iSelID;
             updateBreadCrumb(strPartType, strBrand, strModel, strSubModel, strQualityType, strColor);
             updateProdName(strPartTypeCode, strBrandCode, strModelCode, strSubModelCode, strQuatliyTypeCode, strColorCode);
             goNext();
