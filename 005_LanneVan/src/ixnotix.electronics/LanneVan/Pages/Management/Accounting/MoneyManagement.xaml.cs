@@ -41,7 +41,14 @@ namespace LanneVan.Pages.Management.Accounting
                 loadingPage = await Tellenex.Xam.Dialogs.Loader.Show(MultiLanguage.Translate("Loading"));
 
             // Load Data
-            await this.viewModel.RefreshData();
+            try
+            {
+                await this.viewModel.RefreshData();
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
 
             // Clear Selected Items
             this.lstItems.SelectedItems.Clear();
