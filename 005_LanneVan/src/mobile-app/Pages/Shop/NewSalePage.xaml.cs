@@ -92,6 +92,7 @@ namespace LanneVan.Pages.Shop
 							ProductsMore.Clear();
 
 						}
+						lstSearchResults.LoadMoreOption = LoadMoreOption.Auto;
 						if (listSearchProduct?.Count() == ProductsMore?.Count())
 						{
 							lstSearchResults.LoadMoreOption = LoadMoreOption.None;
@@ -106,7 +107,6 @@ namespace LanneVan.Pages.Shop
 						lstSearchResults.IsVisible = true;
 						lblNoSearchResults.IsVisible = false;
 						}
-					lstSearchResults.LoadMoreOption = LoadMoreOption.Auto;
 					});
 				}
 				else
