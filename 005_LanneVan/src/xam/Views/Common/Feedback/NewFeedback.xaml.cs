@@ -38,12 +38,14 @@ namespace LanneVan.Pages.Common.Feedback
         {
             if (await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Confirm"), MultiLanguage.Translate("Dialog.NewFeedBack"), MultiLanguage.Translate("Button.Yes"), MultiLanguage.Translate("Button.Cancel")))
             {
+                if (!(cmbType.SelectedItem is FeedbackTypesModel selectedType))
+                    return;
                 var activity = await Loader.Show(MultiLanguage.Translate("Loading"));
                 var args = new AddOrEditFeedbackRequestArgs();
                 args.CreatorID = App.LoggedUser.Account.ID;
                 args.CreatorName = App.LoggedUser.Account.Name;
 
-                args.Feedback = new FeedbackModel { Title = txtTitle.Text, TypeID = ((FeedbackTypesModel)cmbType.SelectedItem).ID };
+                args.Feedback = new FeedbackModel { Title = txtTitle.Text, TypeID = selectedType.ID };
                 args.FeedbackMessage = new FeedbackMessagesModel { Message = txtMessage.Text };
                 args.FeedbackMessage.Message += Environment.NewLine + Device.RuntimePlatform + " " + App.APPVERSION_STRING.ToString();
                 var r = await App.RestBridge.AddorEditFeedback(args);
