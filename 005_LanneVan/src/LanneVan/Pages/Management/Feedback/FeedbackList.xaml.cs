@@ -214,6 +214,10 @@ namespace LanneVan.Pages.Management.Feedback
         private async void LstTickets_SelectionChanged(object sender, ItemSelectionChangedEventArgs e)
         {
             IList<object> selection = e.AddedItems;
+            if (selection.Count == 0)
+            {
+                return;
+            }
             var dataSource = lstTickets.DataSource;
             var indexOfInvoice = ((IList<object>)dataSource.Items).IndexOf(selection[0]);
 
