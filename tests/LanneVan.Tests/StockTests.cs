@@ -169,9 +169,15 @@ namespace LanneVan.Tests
         {
             using (var app = OpenStock())
             {
+                lock (app.Store.Sync)
+                    app.Store.Products.Single(x => x.ID == 3).OemCode = null;
                 app.Driver.Tap("Main warehouse");
                 Wait(app, () => app.Driver.TopPage is StockManagementProductFilterList);
                 See(app, "iPhone 12 Battery");
+                See(app, "Galaxy S10 Back Cover White");
+                app.Driver.Type("filterText", "battery");
+                Assert.DoesNotContain("Galaxy S10 Back Cover White", app.Screen);
+                app.Driver.Type("filterText", "");
                 app.Driver.Tap("iPhone 12 Battery");
                 app.Driver.Tap("Details");
                 Wait(app, () => app.Driver.TopPage is StockWarehouseFilterList);
