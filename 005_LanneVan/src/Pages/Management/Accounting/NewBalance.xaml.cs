@@ -111,7 +111,7 @@ namespace LanneVan.Pages.Management.Accounting
 
         private async void btnFromCamera_Clicked(object sender, EventArgs e)
         {
-            this.imageBytes = await CameraPicker.Show();
+            this.imageBytes = await CameraPicker.Show() ?? this.imageBytes;
 
             if (this.imageBytes != null)
             {
