@@ -42,7 +42,7 @@ namespace LanneVan.Pages.Management.ContentViews
 
         async void btnFromGallery_Clicked(object sender, EventArgs e)
         {
-            imageBytes = await GalleryPicker.Show();
+            imageBytes = await GalleryPicker.Show() ?? imageBytes;
             if (imageBytes != null)
             {
                 imgPhoto.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
@@ -51,7 +51,7 @@ namespace LanneVan.Pages.Management.ContentViews
 
         async void btnFromCamera_Clicked(object sender, EventArgs e)
         {
-            imageBytes = await CameraPicker.Show();
+            imageBytes = await CameraPicker.Show() ?? imageBytes;
             if (imageBytes != null)
             {
                 imgPhoto.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
