@@ -264,6 +264,8 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Products");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductManagement), app.Screen);
                 Assert.True(app.Driver.WaitForText("iPhone 11 LCD Screen Black"), app.Screen);
+                app.Driver.Type("(New Price)", "-");
+                Assert.Empty(app.Driver.Ui.Errors);
                 app.Driver.Tap("btnOptions");
                 app.Driver.Tap("Publish");
                 app.Driver.Tap("Yes");
