@@ -218,6 +218,10 @@ namespace LanneVan.Tests
                 d.Answer("Edit Details");
                 Assert.True(d.WaitFor(() => d.TopPage is LanneVan.Pages.Management.Supplier.SupplierEdit && d.Show().Contains("txtSupplierPhone \"+1 555 0104\"")), d.Show());
                 Assert.Contains("txtSupplierTitle \"Sam Components Co\"", d.Show());
+                d.Type("txtDebit", "abc");
+                d.Tap("btnSave");
+                Assert.Empty(d.Ui.Errors);
+                Assert.True(d.WaitFor(() => !d.Show().Contains("ToastPage")), d.Show());
                 d.Back();
                 d.Tap("iPhone 11 LCD Screen Black");
                 d.Answer("Delete Product");
