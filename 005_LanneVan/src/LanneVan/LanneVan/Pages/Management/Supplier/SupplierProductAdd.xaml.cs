@@ -356,6 +356,7 @@ namespace LanneVan.Pages.Management.Supplier
 
             if (iSelectedColorCount == 1)
             {
+                btn = (Forms9Patch.StateButton)grdColors.Children.Where(x => x.GetType() == typeof(Forms9Patch.StateButton)).First(x => ((Forms9Patch.Button)x).IsSelected);
                 var iSelectedID = ((int)Int32.Parse(((Forms9Patch.Button)btn).CommandParameter.ToString()));
 
                 var colorModel = ((List<ColorModel>)grdColors.ItemsSource).Where(x => x.ID == iSelectedID).First();
