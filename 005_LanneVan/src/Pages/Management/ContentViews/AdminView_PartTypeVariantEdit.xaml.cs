@@ -118,7 +118,7 @@ namespace LanneVan.Pages.Management.ContentViews
             var activity = await Loader.Show(MultiLanguage.Translate("Loading"));
 
             AddOrEditPartType itemData = new AddOrEditPartType();
-            itemData.MLData = MLData;
+            itemData.MLData = MLData ?? new MultiLanguageVariantDataModel();
             itemData.OldPath = Path;
             itemData.MLData.Path = txtPartTypeName.Text;
 
