@@ -108,6 +108,8 @@ namespace LanneVan.Tests
                 app.Driver.Tap("Apply");
                 Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("iPhone 12 Battery")), app.Screen);
                 app.Driver.Tap("Galaxy S10 Back Cover White");
+                app.Driver.Type("txtCount", "-");
+                Assert.Empty(app.Driver.Ui.Errors);
                 app.Driver.Type("txtCount", "3");
                 app.Driver.Tap("Galaxy S10 LCD Screen Black");
                 See(app, "$36.00");
