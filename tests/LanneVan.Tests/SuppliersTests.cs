@@ -279,7 +279,14 @@ namespace LanneVan.Tests
                     foreach (var choice in new[] { "SM-G973F", "LCD Screen", "Premium copy", "Black" })
                     {
                         Assert.True(d.WaitForText(choice), d.Show());
+                        if (pass == 0 && choice == "LCD Screen")
+                            d.Tap("Back Cover");
                         d.Tap(choice);
+                        if (pass == 0 && choice == "LCD Screen")
+                        {
+                            d.Tap("Back Cover");
+                            Assert.True(d.Show().Contains(">\r\nLCD Screen"), d.Show());
+                        }
                         d.Tap("NEXT");
                     }
                     Assert.True(d.WaitForText("Galaxy S10 LCD Screen Black"), d.Show());
