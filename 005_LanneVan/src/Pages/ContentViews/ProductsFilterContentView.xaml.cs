@@ -34,7 +34,7 @@ namespace LanneVan.Pages.ContentViews
 		ColorModel onColorAny;
 		QualityTypeModel onQualityAny;
 		PublishStatusModel onPublishAny;
-		static List<LanneVan.Models.Request.CustomerProductsFilter> lstFilters = new List<LanneVan.Models.Request.CustomerProductsFilter>();
+		List<LanneVan.Models.Request.CustomerProductsFilter> lstFilters = new List<LanneVan.Models.Request.CustomerProductsFilter>();
 
 		bool itemsLoaded;
 
@@ -321,6 +321,8 @@ namespace LanneVan.Pages.ContentViews
 		{
 			tvFilters.SelectedIndex = 0;
 
+			bool instantFilters = Settings.CustomerProductsPageInstantFilters;
+
 			chkInstant.IsChecked = false;
 			lstPartTypes.SelectedItem = onPartAny;
 			lstBrands.SelectedItem = onBrandAny;
@@ -331,7 +333,7 @@ namespace LanneVan.Pages.ContentViews
 
 			lbtnPartTypes.Text = lbtnBrands.Text = lbtnModels.Text = lbtnSubModels.Text = lbtnColors.Text = lbtnQuality.Text = MultiLanguage.Translate("Any");
 
-			chkInstant.IsChecked = Settings.CustomerProductsPageInstantFilters;
+			chkInstant.IsChecked = instantFilters;
 
 			lstFilters.Clear();
 		}
