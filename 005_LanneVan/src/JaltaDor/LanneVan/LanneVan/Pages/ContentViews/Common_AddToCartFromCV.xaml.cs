@@ -71,9 +71,9 @@ namespace LanneVan.Pages.ContentViews
 
         async void btnIncreaseCount_Clicked(System.Object sender, System.EventArgs e)
         {
-            if (!string.IsNullOrEmpty(txtCount.Text))
+            if (short.TryParse(this.txtCount.Text, out short currentCount))
             {
-                this.txtCount.Text = (Convert.ToInt16(this.txtCount.Text.ToString()) + 1).ToString();
+                this.txtCount.Text = (currentCount + 1).ToString();
             }
             else
             {
@@ -83,11 +83,11 @@ namespace LanneVan.Pages.ContentViews
 
         async void btnDecraseCount_Clicked(System.Object sender, System.EventArgs e)
         {
-            if (!string.IsNullOrEmpty(txtCount.Text))
+            if (short.TryParse(this.txtCount.Text, out short currentCount))
             {
-                if (Convert.ToInt16(this.txtCount.Text.ToString()) > 1)
+                if (currentCount > 1)
                 {
-                    this.txtCount.Text = (Convert.ToInt16(this.txtCount.Text.ToString()) - 1).ToString();
+                    this.txtCount.Text = (currentCount - 1).ToString();
                 }
                 else
                 {
