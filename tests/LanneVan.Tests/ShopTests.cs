@@ -35,6 +35,10 @@ namespace LanneVan.Tests
                 Assert.Equal(1, app.Driver.Scan("LV-STK-00004"));
                 See(app, "iPhone 12 Battery");
                 app.Driver.Tap("btnAddToCart");
+                app.Driver.Type("txtCount", "1.5");
+                app.Driver.Tap(app.Numbered("txtCount", "ToolButton")); // the count's increase button
+                See(app, "txtCount \"1\"");
+                Assert.Empty(app.Driver.Ui.Errors);
                 app.Driver.Type("txtCount", "2");
                 app.Driver.Tap("Button.AddtoCart");
                 Assert.True(app.Driver.WaitFor(() => app.Store.CartItemsCount(ShopID) == 2), app.Screen);
