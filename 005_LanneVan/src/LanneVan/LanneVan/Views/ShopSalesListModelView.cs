@@ -12,7 +12,13 @@ namespace LanneVan.Views
         public ShopSalesListModelView(bool LoadData = true)
         {
             if (LoadData)
-                _ = RefreshData();
+                _ = RefreshAfterInit();
+        }
+
+        private async Task RefreshAfterInit()
+        {
+            await Task.Yield();
+            await RefreshData();
         }
 
         protected override Task<RestResponseModel> Fetch(int page)
