@@ -161,18 +161,26 @@ namespace LanneVan.Pages.Management.Stock
                 var tcs = new TaskCompletionSource<Shipment>();
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    var reqMan = new RequestManager();
+                    try
+                    {
+                        var reqMan = new RequestManager();
 
-                    var businessServices = await reqMan.GetBusinessServicesAsync();
-                    var page = new StockAddSelectShipmentPopup(
-                        productOrder.Shipments.Select(c => new ShipmentWithShipped()
-                                { 
-                                    Shipment = c, 
-                                    IsShipped = businessServices.Any(d => d.CompanyCode == c.CompanyCode),
-                                    ShippedText = businessServices.Any(d => d.CompanyCode == c.CompanyCode) ? "Shipped by Privivik" : "This shipment will be pickup by Ixriro."
-                                }).ToList());
-                    await PopupService.Instance.PushAsync(page);
-                    tcs.SetResult(await page.WaitForResultAsync());
+                        var businessServices = await reqMan.GetBusinessServicesAsync();
+                        var page = new StockAddSelectShipmentPopup(
+                            productOrder.Shipments.Select(c => new ShipmentWithShipped()
+                                    { 
+                                        Shipment = c, 
+                                        IsShipped = businessServices.Any(d => d.CompanyCode == c.CompanyCode),
+                                        ShippedText = businessServices.Any(d => d.CompanyCode == c.CompanyCode) ? "Shipped by Privivik" : "This shipment will be pickup by Ixriro."
+                                    }).ToList());
+                        await PopupService.Instance.PushAsync(page);
+                        tcs.SetResult(await page.WaitForResultAsync());
+                    }
+                    catch (Exception ex)
+                    {
+                        tcs1.TrySetException(ex);
+                        tcs.TrySetResult(null);
+                    }
                 });
 
                 var p = await tcs.Task;
