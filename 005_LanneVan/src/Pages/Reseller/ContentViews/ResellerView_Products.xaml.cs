@@ -606,6 +606,7 @@ namespace LanneVan.Pages.Reseller.ContentViews
             lstPartTypes.SelectedItem = onPartAny;
             lstBrands.SelectedItem = onBrandAny;
             lstModels.SelectedItem = onModelAny;
+            lstSubmodels.SelectedItem = onSubModelAny;
             lstColor.SelectedItem = onColorAny;
             lstQuality.SelectedItem = onQualityAny;
 
