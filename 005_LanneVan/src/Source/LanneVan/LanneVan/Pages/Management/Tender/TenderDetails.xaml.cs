@@ -198,7 +198,7 @@ namespace LanneVan.Pages.Management.Tender
             if (SelectedTenderType == TenderTypeEnum.CLOSED || SelectedTenderType == TenderTypeEnum.COMPLETED)
             {
                 Syncfusion.ListView.XForms.SfListView lv = (Syncfusion.ListView.XForms.SfListView)sender;
-                Supplier s = (Supplier)lv.SelectedItem;
+                Supplier s = (Supplier)e.ItemData;
                 this.AppTenderSupplierModel.SelTenderSupplierViewModel = s;
                 this.AppTenderSupplierModel.RequestFromPageId = 1; ////From TENDER_DETAILS
                 this.AppTenderSupplierModel.LaunchTenderSupplierDetailsPage.Execute(null);
