@@ -103,6 +103,12 @@ namespace LanneVan.Tests
                 var d = app.Driver;
                 Assert.True(d.WaitFor(() => d.TopPage is TenderOrders && d.Show().Contains("TO-0001")), d.Show());
                 Assert.Contains("\" " + new System.DateTime(2026, 11, 26).ToString("d") + "\"", d.Show());
+                d.Type("filterText", "TND-0001");
+                Assert.True(d.WaitForText("TO-0001") && d.Ui.Errors.Count == 0, d.Show());
+                d.Type("filterText", "TO-9");
+                Assert.True(d.WaitFor(() => !d.Show().Contains("TO-0001")), d.Show());
+                d.Type("filterText", "");
+                Assert.True(d.WaitForText("TO-0001"), d.Show());
                 d.Tap("TO-0001");
                 Assert.True(d.WaitFor(() => d.TopPage is TenderOrderDetails && d.Show().Contains("Galaxy S10 LCD Screen Black")), d.Show());
                 d.Tap("Shipments");
