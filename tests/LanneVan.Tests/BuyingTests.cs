@@ -117,6 +117,9 @@ namespace LanneVan.Tests
                 app.Driver.Type("txtContactName", "Cem Customer");
                 app.Driver.Type("txtAddress1", "5 Market Street");
                 app.Driver.Pick("cmbCountry", "United States");
+                app.Driver.Tap("Button.Save");
+                See(app, "Invalid Post Code");
+                Assert.True(app.Driver.WaitFor(() => !app.Screen.Contains("ToastPage"), System.TimeSpan.FromSeconds(15)), app.Screen);
                 app.Driver.Type("txtPostCode", "94105");
                 app.Driver.Tap("Button.Save");
                 WaitForPage<OrderConfirmation>(app);
