@@ -116,6 +116,10 @@ namespace LanneVan.Pages.Management.Tests
                 await Tellenex.Xam.Dialogs.DisplayAlert.Show("Success", "Operation Succeed", "OK");
                 await Navigation.PushAsync(new TestManagement(), true);
             }
+            else
+            {
+                await Tellenex.Xam.Dialogs.DisplayAlert.Show("Error", "Operation Failed", "OK");
+            }
 
             loader.Cancel();
         }
