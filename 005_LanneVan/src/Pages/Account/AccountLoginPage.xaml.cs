@@ -131,7 +131,7 @@ namespace LanneVan.Pages.Account
                                 await this.CreateLoggedUserFromSocial(Account, "Apple");
                         }
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex) { await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), ex.Message, MultiLanguage.Translate("Button.OK")); }
                     break;
                 case "facebook":
                     try
@@ -140,7 +140,7 @@ namespace LanneVan.Pages.Account
                         if (Account != null)
                             await this.CreateLoggedUserFromSocial(Account, "Facebook");
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex) { await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), ex.Message, MultiLanguage.Translate("Button.OK")); }
                     break;
                 case "twitter":
                     try
@@ -149,7 +149,7 @@ namespace LanneVan.Pages.Account
                         if (Account != null)
                             await this.CreateLoggedUserFromSocial(Account, "Twitter");
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex) { await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), ex.Message, MultiLanguage.Translate("Button.OK")); }
                     break;
                 case "microsoft":
                     try
@@ -158,7 +158,7 @@ namespace LanneVan.Pages.Account
                         if (Account != null)
                             await this.CreateLoggedUserFromSocial(Account, "Microsoft");
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex) { await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), ex.Message, MultiLanguage.Translate("Button.OK")); }
                     break;
                 case "instagram":
                     try
@@ -167,7 +167,7 @@ namespace LanneVan.Pages.Account
                         if (Account != null)
                             await this.CreateLoggedUserFromSocial(Account, "Instagram");
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex) { await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), ex.Message, MultiLanguage.Translate("Button.OK")); }
                     break;
                 case "yandex":
                     try
@@ -176,7 +176,7 @@ namespace LanneVan.Pages.Account
                         if (Account != null)
                             await this.CreateLoggedUserFromSocial(Account, "Yandex");
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex) { await Tellenex.Xam.Dialogs.DisplayAlert.Show(MultiLanguage.Translate("Dialog.Title.Warning"), ex.Message, MultiLanguage.Translate("Button.OK")); }
                     break;
             }
             
