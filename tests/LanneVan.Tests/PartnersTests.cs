@@ -152,12 +152,19 @@ namespace LanneVan.Tests
                 app.Driver.Type("txtQrCode", "LV-STK-00005");
                 app.Driver.Enter("txtQrCode");
                 Assert.True(app.Driver.WaitForText("LV-STK-00005"), app.Screen);
+                // the company picked stays after the scanner page was opened and closed
+                app.Driver.Pick("cmbShippingCompany", "Road Cargo");
+                app.Driver.Tap("btnQRCode");
+                Assert.Equal(1, app.Driver.Scan("LV-STK-00005"));
+                Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is NewShipment), app.Screen);
+                WaitToastGone(app);
                 app.Driver.Tap("btnCreateShipment");
                 app.Driver.Answer("Yes");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is OrderDetails), app.Screen);
                 var shipment = app.Store.OrderShipments.Single();
                 Assert.Equal(order.ID, shipment.OrderID);
                 Assert.Equal(new[] { 4, 5 }, shipment.StockIDs.OrderBy(x => x));
+                Assert.Equal(2, shipment.ShipmentCompanyID);
                 Assert.True(app.Store.Stock.Single(x => x.ID == 4).OnTransport);
                 Assert.Equal((int)OrderStatus.Shipped, order.StatusID);
             }
