@@ -1,4 +1,4 @@
-// Stand-in for the LanneVan server: the languages a user may choose, saving a currency's exchange rate and an account group (issues account, money).
+// Stand-in for the LanneVan server: the languages a user may choose, saving a currency's exchange rate and an account group.
 using System.Linq;
 using LanneVan.Models;
 using LanneVan.Models.Request;

@@ -1,4 +1,4 @@
-// Stand-in for the LanneVan server: account groups, payment types, balances and feedback handling (issue money).
+// Stand-in for the LanneVan server: account groups, payment types, balances and feedback handling.
 using System.Collections.Generic;
 using System.Linq;
 using LanneVan.Models;
