@@ -6,7 +6,7 @@ using Tellenex.Xam.Controls.Enums;
 
 namespace LanneVan.Pages.Filter {
     public partial class StreamAndProductFilterBuilder : global::Xamarin.Forms.ContentPage {
-        private sealed partial class bqe {
+        private sealed partial class ModelTileTemplate {
             internal object LoadDataTemplate() {
                 var frame = new Frame {
                     Padding = new Thickness(5),

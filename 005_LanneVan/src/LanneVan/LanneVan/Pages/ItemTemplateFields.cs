@@ -2,7 +2,7 @@ namespace LanneVan.Pages.Common.Order
 {
     public partial class OrderConfirmation
     {
-        private sealed partial class bzm { internal object[] parentValues; }
+        private sealed partial class OrderLineTemplate { internal object[] parentValues; }
     }
 }
 
@@ -19,7 +19,7 @@ namespace LanneVan.Pages.Filter
     public partial class StreamAndProductFilterBuilder
     {
         private sealed partial class ProductTileTemplate { internal object[] parentValues; }
-        private sealed partial class bqe { internal object[] parentValues; }
+        private sealed partial class ModelTileTemplate { internal object[] parentValues; }
     }
 }
 
@@ -36,11 +36,11 @@ namespace LanneVan.Pages.Management.Products
     public partial class ProductFilterBuilder
     {
         private sealed partial class ProductTileTemplate { internal object[] parentValues; }
-        private sealed partial class azv { internal object[] parentValues; }
+        private sealed partial class CategoryTileTemplate { internal object[] parentValues; }
     }
     public partial class ProductManagement
     {
-        private sealed partial class bbp { internal ProductManagement root; }
+        private sealed partial class ProductItemTemplate { internal ProductManagement root; }
     }
 }
 
@@ -56,7 +56,7 @@ namespace LanneVan.Pages.Reseller.Products
 {
     public partial class ProductsList
     {
-        private sealed partial class ym { internal ProductsList root; internal object[] parentValues; }
+        private sealed partial class ProductItemTemplate { internal ProductsList root; internal object[] parentValues; }
     }
 }
 
@@ -64,7 +64,7 @@ namespace LanneVan.Pages.Management.Stock
 {
     public partial class StockAddItems
     {
-        private sealed partial class aoo { internal StockAddItems root; }
+        private sealed partial class BarcodeItemTemplate { internal StockAddItems root; }
     }
 }
 
@@ -72,6 +72,6 @@ namespace LanneVan.Pages.Supplier
 {
     public partial class TenderOrderDetails
     {
-        private sealed partial class tq { internal object[] parentValues; }
+        private sealed partial class TenderOrderLineTemplate { internal object[] parentValues; }
     }
 }

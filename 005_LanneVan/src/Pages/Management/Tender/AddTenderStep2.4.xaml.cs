@@ -4,7 +4,7 @@ namespace LanneVan.Pages.Management.Tender
 {
     public partial class AddTenderStep2 : ContentPage
     {
-        private sealed partial class aeu
+        private sealed partial class TenderProductTemplate
         {
             internal object LoadDataTemplate()
             {

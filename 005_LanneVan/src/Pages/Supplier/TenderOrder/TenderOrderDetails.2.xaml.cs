@@ -4,7 +4,7 @@ namespace LanneVan.Pages.Supplier
 {
     public partial class TenderOrderDetails : ContentPage
     {
-        private sealed partial class tq
+        private sealed partial class TenderOrderLineTemplate
         {
             internal object LoadDataTemplate()
             {

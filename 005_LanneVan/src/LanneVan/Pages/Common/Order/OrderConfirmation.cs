@@ -2,7 +2,7 @@ namespace LanneVan.Pages.Common.Order
 {
     public partial class OrderConfirmation : global::Xamarin.Forms.ContentPage
     {
-        private sealed partial class bzm
+        private sealed partial class OrderLineTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -5,7 +5,7 @@ namespace LanneVan.Pages.Management.Stock
 {
 	public partial class StockAddItems : ContentPage
 	{
-		private sealed partial class aoo
+		private sealed partial class BarcodeItemTemplate
 		{
 			internal object LoadDataTemplate()
 			{

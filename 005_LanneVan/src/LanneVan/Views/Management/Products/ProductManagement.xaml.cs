@@ -10,7 +10,7 @@ namespace LanneVan.Pages.Management.Products
 {
 	public partial class ProductManagement : ContentPage
 	{
-		private sealed partial class bbp
+		private sealed partial class ProductItemTemplate
 		{
 			internal object LoadDataTemplate()
 			{

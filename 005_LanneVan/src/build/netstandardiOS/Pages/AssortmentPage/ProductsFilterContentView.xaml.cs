@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace LanneVan.Pages.ContentViews {
     public partial class ProductsFilterContentView : global::Xamarin.Forms.ContentView, global::Tellenex.Xam.Dialogs.Interfaces.IContentView {
         private sealed partial
-        class bwk {
+        class CheckedNameTemplate {
             internal
             object LoadDataTemplate () {
                 var grid = new Grid ();
@@ -34,10 +34,10 @@ namespace LanneVan.Pages.ContentViews {
         }
 
         private sealed
-        class bwl {
+        class NameTemplate {
             internal object[] parentValues;
             internal ProductsFilterContentView root;
-            public bwl () {
+            public NameTemplate () {
             }
 
             internal
@@ -59,10 +59,10 @@ namespace LanneVan.Pages.ContentViews {
         }
 
         private sealed partial
-        class bwm {
+        class ImageTileTemplate {
             internal object[] parentValues;
             internal ProductsFilterContentView root;
-            public bwm () {
+            public ImageTileTemplate () {
             }
         }
     }

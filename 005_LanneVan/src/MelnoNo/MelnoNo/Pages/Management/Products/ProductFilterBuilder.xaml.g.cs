@@ -5,7 +5,7 @@ namespace LanneVan.Pages.Management.Products
 {
     public partial class ProductFilterBuilder : ContentPage
     {
-        private sealed partial class azv
+        private sealed partial class CategoryTileTemplate
         {
             internal object LoadDataTemplate()
             {

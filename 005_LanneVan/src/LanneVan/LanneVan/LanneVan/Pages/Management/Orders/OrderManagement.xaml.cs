@@ -8,7 +8,7 @@ namespace LanneVan.Pages.Management.Orders
 {
     public partial class OrderManagement : ContentPage
     {
-        private sealed partial class bea
+        private sealed partial class OrderItemTemplate
         {
             internal object LoadDataTemplate()
             {

@@ -7,7 +7,7 @@ namespace LanneVan.Pages.Reseller.Products
 {
     public partial class ProductsList
     {
-        private sealed partial class ym
+        private sealed partial class ProductItemTemplate
         {
             internal object LoadDataTemplate()
             {
