@@ -278,6 +278,12 @@ namespace LanneVan.Tests
                 Assert.True(product.IsPublished);
                 WaitToastGone(app);
                 app.Driver.Tap("btnOptions");
+                app.Driver.Tap("Create Special Product");
+                app.Driver.Tap("Yes");
+                Assert.True(app.Driver.WaitFor(() => app.Store.AdminLogs.Any(x => x.LogText.EndsWith("featured"))), app.Screen);
+                Assert.True(product.IsFeatured);
+                WaitToastGone(app);
+                app.Driver.Tap("btnOptions");
                 app.Driver.Tap("Edit Price");
                 Assert.True(app.Driver.WaitFor(() => app.Driver.TopPage is ProductPriceEdit));
                 app.Driver.Type("txtPrice", "");

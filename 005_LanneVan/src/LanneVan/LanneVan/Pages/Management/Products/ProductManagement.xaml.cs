@@ -517,6 +517,7 @@ namespace LanneVan.Pages.Management.Products
                 var activity = await Loader.Show("Loading...");
                 AdminProductFeaturedRequestArgs req = new AdminProductFeaturedRequestArgs
                 {
+                    IsFeatured = true,
                     ProductID = ProductData.ID,
                 };
 
