@@ -135,7 +135,7 @@ namespace LanneVan.Pages.Management.Orders
                 Grid.SetRow(amountLabel, 2);
                 Grid.SetColumn(amountLabel, 1);
                 amountLabel.SetBinding(Xamarin.Forms.Label.TextProperty,
-                    new Binding("TotalAmount", converterParameter: Application.Current.Resources["Currency"]));
+                    new Binding("TotalAmount", converter: (IValueConverter)Application.Current.Resources["Currency"]));
                 amountLabel.SetDynamicResource(Xamarin.Forms.Label.TextColorProperty, "WarningRed");
                 grid.Children.Add(amountLabel);
 
