@@ -77,7 +77,7 @@ namespace LanneVan.Pages.Management.HomeStream
             var commentSection = new StackLayout();
             commentSection.Children.Add(CreateSectionLabel("Default Comment", "Regular"));
             commentSection.Children.Add(CreateHintLabel("Label.DefaultCommentShows"));
-            txtDefaultComment = CreateEditor("StreamContent");
+            txtDefaultComment = CreateEditor("DefaultComment.Comment");
             txtDefaultComment.Behaviors.Add(new Tellenex.Xam.Controls.Behaviors.EmptyEditorValidatorBehavior());
             commentSection.Children.Add(txtDefaultComment);
 
