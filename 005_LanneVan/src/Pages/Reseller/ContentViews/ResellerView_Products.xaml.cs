@@ -74,6 +74,8 @@ namespace LanneVan.Pages.Reseller.ContentViews
 
             productsView = new CustomerProductsModelView();
             productsView.CustomerID = App.AccountID;
+            productsView.Filters = lstFilters;
+            productsView.IsFilterApplied = true;
             
             partsView = new PartTypesModelView(false);
             
