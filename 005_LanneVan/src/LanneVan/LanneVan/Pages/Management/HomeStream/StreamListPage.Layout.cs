@@ -246,7 +246,8 @@ namespace LanneVan.Pages.Management.HomeStream
                     VerticalOptions = LayoutOptions.FillAndExpand, 
                     RowDefinitions =
                     {
-                        new RowDefinition() { Height = new GridLength(1, GridUnitType.Star) }
+                        new RowDefinition() { Height = new GridLength(1, GridUnitType.Star) },
+                        new RowDefinition() { Height = GridLength.Auto }
                     },
                     ColumnDefinitions =
                     {
@@ -307,7 +308,7 @@ namespace LanneVan.Pages.Management.HomeStream
                         FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("14"),
                     };
                     dateLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("CreatedAt"));
-                    gridResult.Children.Add(dateLabel, 1, 0);
+                    gridResult.Children.Add(dateLabel, 1, 1);
 
                     mainGrid.Children.Add(gridResult, 1, 0);
 
@@ -406,7 +407,8 @@ namespace LanneVan.Pages.Management.HomeStream
                         VerticalOptions = LayoutOptions.FillAndExpand,
                         RowDefinitions =
                     {
-                        new RowDefinition() { Height = new GridLength(1, GridUnitType.Star) }
+                        new RowDefinition() { Height = new GridLength(1, GridUnitType.Star) },
+                        new RowDefinition() { Height = GridLength.Auto }
                     },
                         ColumnDefinitions =
                     {
@@ -466,7 +468,7 @@ namespace LanneVan.Pages.Management.HomeStream
                         FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("14"),
                     };
                     dateLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("CreatedAt"));
-                    gridResult.Children.Add(dateLabel, 1, 0);
+                    gridResult.Children.Add(dateLabel, 1, 1);
 
                     mainGrid.Children.Add(gridResult);
 
