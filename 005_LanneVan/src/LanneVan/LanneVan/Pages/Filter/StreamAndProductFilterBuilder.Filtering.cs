@@ -311,6 +311,14 @@ namespace LanneVan.Pages.Filter
                 pnlSubModel.IsVisible = false;
                 lblNoBrandSubModels.IsVisible = true;
             }
+            else
+            {
+                lstSubModels.ItemsSource = subModelsView.Items;
+                foreach (var item1 in SubModelItemData)
+                {
+                    lstSubModels.SelectedItems.Add(subModelsView.Items.Single(x => x.ID == item1.ID));
+                }
+            }
         }
 
         #endregion
